@@ -1,0 +1,47 @@
+using System;
+using System.Threading;
+using RennoVik.App.Domain.Common;
+using RennoVik.App.UI.Units.ViewModels;
+using RennoVik.Core.Entities;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace RennoVik.App.UI.Units.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ClaimsPage : ContentPage
+    {
+        private ClaimsViewModel _viewModel;
+
+        public ClaimsPage()
+        {
+            InitializeComponent();
+
+            _viewModel = App.ServiceProvider.GetService<ClaimsViewModel>();
+
+            BindingContext = _viewModel;
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            MessagingCenter.Subscribe<GenericMessage, Unit>(this, "UpdateFilterUnit", (sender, args) =>
+            {
+                _viewModel.SelectedUnit = args;
+                _viewModel.SelectedUnitLabel = args.Descripcion;
+                _viewModel.CancellationTokenSource = new CancellationTokenSource();
+                _viewModel.GetClaims().ConfigureAwait(false);
+            });
+
+            _viewModel.OnAppearing();
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<GenericMessage>(this, "UpdateFilterUnit");
+            _viewModel.CancellationTokenSource.Cancel();
+            _viewModel.IsBusy = false;
+        }
+    }
+}

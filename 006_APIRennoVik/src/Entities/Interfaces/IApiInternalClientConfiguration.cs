@@ -1,0 +1,8 @@
+namespace RennoVik.Api.Internal.Entities.Interfaces
+{
+    public interface IApiInternalClientConfiguration
+    {
+        string Url { get; set; }
+        ICredentialsConfig Credentials { get; set; }
+    }
+}

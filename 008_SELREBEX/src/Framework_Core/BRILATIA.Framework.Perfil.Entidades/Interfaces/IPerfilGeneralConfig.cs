@@ -1,0 +1,7 @@
+namespace BRILATIA.Framework.Perfil.Entidades.Interfaces
+{
+    public interface IPerfilGeneralConfig
+    {
+        string ConnectionString { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRILATIA.Framework.Social.Enums
+{
+    public enum OauthIdentityProviderEnum
+    {
+        GOOGLE,
+        FACEBOOK
+    }
+}

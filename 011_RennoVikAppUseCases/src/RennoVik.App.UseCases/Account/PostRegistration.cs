@@ -1,0 +1,38 @@
+using RennoVik.App.Data.Account.Interfaces;
+using RennoVik.App.UseCases.Base.Interface;
+using RennoVik.Core.Entities.Usuario;
+using BRILATIA.Framework.Libreria.Comun;
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace RennoVik.App.UseCases.Account
+{
+    public class PostRegistration
+    {
+        private IClientRepository _clientRepository;
+        private ICustomLogger _customLogger;
+
+        public PostRegistration(IClientRepository clientRepository, ICustomLogger customLogger)
+        {
+            _clientRepository = clientRepository;
+            _customLogger = customLogger;
+        }
+
+        public async Task<OperationResult<RespuestaGenerica>> Invoke(CancellationToken ct,ClientModel clientModel)
+        {
+            try
+            {
+                return await _clientRepository.PostRegistrationAsync(ct, clientModel);
+            }
+            catch (TaskCanceledException)
+            {
+                return null;
+            }
+            catch (Exception Ex)
+            {
+                return await _customLogger.HandleLogError<OperationResult<RespuestaGenerica>>(Ex, "No se pudo autenticar al usuario. Verifique sus datos e intente de nuevo.");
+            }
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using RennoVik.App.Data.MyUnits.Interfaces;
+using RennoVik.App.Domain.MyUnits;
+using RennoVik.App.UseCases.Base.Interface;
+using BRILATIA.Framework.Libreria.Comun;
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace RennoVik.App.UseCases.MyUnits
+{
+    public class GetConsumption
+    {
+        private IMyUnitsRepository _myUnitsRepository;
+        private ICustomLogger _customLogger;
+
+        public GetConsumption(IMyUnitsRepository myUnitsRepository, ICustomLogger customLogger)
+        {
+            _myUnitsRepository = myUnitsRepository;
+            _customLogger = customLogger;
+        }
+
+        public async Task<OperationResult<List<ConsumptionModel>>> Invoke(CancellationToken ct, string unit)
+        {
+            try
+            {
+                return await _myUnitsRepository.GetConsumptionAsync(ct, unit);
+            }
+            catch (TaskCanceledException)
+            {
+                return null;
+            }
+            catch (Exception e)
+            {
+                return await _customLogger.HandleLogError<OperationResult<List<ConsumptionModel>>>(e);
+            }
+        }
+    }
+}

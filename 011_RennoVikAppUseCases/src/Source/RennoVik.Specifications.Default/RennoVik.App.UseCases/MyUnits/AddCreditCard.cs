@@ -1,0 +1,52 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using RennoVik.App.Data.MyUnits.Interfaces;
+using RennoVik.App.UseCases.Base.Interface;
+using BRILATIA.Framework.Libreria.Comun;
+using RennoVik.Core.Entities;
+
+namespace RennoVik.App.UseCases.MyUnits
+{
+    public class AddCreditCard
+    {
+        #region Attributes
+
+        private IMyUnitsRepository _myUnitsRepository = null;
+        private ICustomLogger _customLogger = null;
+        #endregion
+
+        #region Constructors
+
+        public AddCreditCard(IMyUnitsRepository myUnitsRepository, ICustomLogger customLogger)
+        {
+            _myUnitsRepository = myUnitsRepository;
+            _customLogger = customLogger;
+        }
+
+        #endregion
+
+        #region Actions
+
+        public async Task<OperationResult<bool>> Invoke(CancellationToken ct, CreditCard creditCard)
+        {
+
+            try
+            {
+                return await _myUnitsRepository.AddCreditCardAsync(ct, creditCard);
+            }
+            catch (TaskCanceledException)
+            {
+                return null;
+            }
+            catch (Exception ex)
+            {
+                return new OperationResult<bool>(ex.Message);
+            }
+        }
+
+
+        #endregion
+
+    }
+}

@@ -1,0 +1,9 @@
+using RennoVik.App.Domain.Notifications;
+
+namespace RennoVik.App.Services.Notifications.Interfaces
+{
+    public interface INotificationActionService
+    {
+        void TriggerAction(PushAction pushAction);
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+
+namespace RennoVik.Core.Entities.Usuario
+{
+    public class ClientComplete
+    {
+        public int ClienteId { get; set; }
+        public string NroDocumento { get; set; }
+        public int SexoId { get; set; }
+        public string Sexo { get; set; }
+        public string TipoDocumento { get; set; }
+        public string MovilCodigoArea { get; set; }
+        public string MovilNumero { get; set; }
+        public int UsuarioId { get; set; }
+        public string Nombre { get; set; }
+        public string Apellido { get; set; }
+        public string Email { get; set; }
+        public string NombreUsuario { get; set; }
+        public DateTime FechaCreacion { get; set; }
+        public DateTime FechaUltimoLogin { get; set; }
+        public bool Habilitado { get; set; }
+        public bool Bloqueado { get; set; }
+        public bool Verificado { get; set; }
+        public int UnidadesRegistradasCantidad { get; set; }
+        public bool EstaCompleto => !string.IsNullOrEmpty(Nombre)
+                                 && !string.IsNullOrEmpty(Apellido)
+                                 && !string.IsNullOrEmpty(Email)
+                                 && !string.IsNullOrEmpty(MovilCodigoArea)
+                                 && !string.IsNullOrEmpty(MovilNumero);
+        public string NombreCompleto => $"{Nombre} {Apellido}";
+        public string TelefonoCompleto => $"{MovilCodigoArea} {MovilNumero}";
+        public override string ToString() => $"{NombreCompleto} [{NombreUsuario}] ({UnidadesRegistradasCantidad} unidades)";
+        public string DescripcionCompleta => ToString();
+    }
+
+}

@@ -1,0 +1,7 @@
+namespace RennoVik.Core.Entities.Usuario
+{
+    public class UsuarioMail
+    {
+        public string Email { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRILATIA.Framework.Data.Dapper;
+public enum QueryStrategyEnum
+{
+    Base,
+    Direct,
+    Transaction
+}
