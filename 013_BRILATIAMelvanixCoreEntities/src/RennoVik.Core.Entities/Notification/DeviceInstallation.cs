@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 
-namespace RennoVik.Core.Entities.Notification
+namespace BRILATIA.Framework.Azure.NotificationHub.Models
 {
     public class DeviceInstallation
     {
@@ -14,6 +14,6 @@ namespace RennoVik.Core.Entities.Notification
         [Required]
         public string PushChannel { get; set; }
 
-        public IList<string> Tags { get; set; } = new string[] { };
+        public List<string> Tags { get; set; } = new List<string>();
     }
 }

@@ -1,0 +1,6 @@
+namespace BRILATIA.Framework.Azure.NotificationHub.Models
+{
+    public class NotificationRequest
+    {
+    }
+}

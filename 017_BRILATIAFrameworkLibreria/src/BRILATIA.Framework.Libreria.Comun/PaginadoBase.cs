@@ -1,0 +1,6 @@
+namespace BRILATIA.Framework.Libreria.Comun
+{
+    public class PaginadoBase
+    {
+    }
+}
