@@ -1,0 +1,6 @@
+namespace RennoVik.Api.Internal.Entities
+{
+    public class Zone
+    {
+    }
+}
