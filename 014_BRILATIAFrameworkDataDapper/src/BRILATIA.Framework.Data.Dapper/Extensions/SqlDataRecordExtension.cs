@@ -21,8 +21,8 @@ public static class SqlDataRecordExtension
     {
         if (!String.IsNullOrEmpty(value))
         {
-            var intValue = decimal.Parse(value);
-            rec.SetDecimal(index, intValue);
+            var intValue = int.Parse(value);
+            rec.SetInt32(index, intValue);
         }
         else
         {

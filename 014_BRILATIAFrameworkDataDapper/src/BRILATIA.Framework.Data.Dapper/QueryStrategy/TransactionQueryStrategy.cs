@@ -15,7 +15,7 @@ public class TransactionQueryStrategy : BaseQueryStrategy, ITransactionQueryStra
 
     public override async Task<IEnumerable<T>> QueryAsync<T>(string sql, CommandType commandType = CommandType.StoredProcedure)
     {
-        using SqlConnection conn = GetConnection();
+        SqlConnection conn = GetConnection();
 
         return await conn.QueryAsync<T>(
             sql,
@@ -27,7 +27,7 @@ public class TransactionQueryStrategy : BaseQueryStrategy, ITransactionQueryStra
 
     private SqlConnection GetConnection()
     {
-        return new SqlConnection(_dbConnection.ConnectionString);
+        return SqlTransactionInstance?.Connection ?? new SqlConnection(_dbConnection.ConnectionString);
     }
 
 
@@ -41,7 +41,7 @@ public class TransactionQueryStrategy : BaseQueryStrategy, ITransactionQueryStra
         IParametersQueryStrategy param = null,
         CommandType commandType = CommandType.StoredProcedure)
     {
-        using SqlConnection conn = GetConnection();
+        SqlConnection conn = GetConnection();
 
         return await conn.QueryAsync<T>(
             sql,
@@ -58,7 +58,7 @@ public class TransactionQueryStrategy : BaseQueryStrategy, ITransactionQueryStra
         int connectionTimeout = 30
         )
     {
-        using SqlConnection conn = GetConnection();
+        SqlConnection conn = GetConnection();
 
         return await conn.QueryAsync<T>(
             sql,
@@ -73,7 +73,7 @@ public class TransactionQueryStrategy : BaseQueryStrategy, ITransactionQueryStra
         IParametersQueryStrategy param = null,
         CommandType commandType = CommandType.StoredProcedure)
     {
-        return _dbConnection.QueryMultipleAsync(
+        return GetConnection().QueryMultipleAsync(
             sql,
             param?.Items,
             SqlTransactionInstance,
@@ -87,7 +87,7 @@ public class TransactionQueryStrategy : BaseQueryStrategy, ITransactionQueryStra
         IParametersQueryStrategy param = null,
         CommandType commandType = CommandType.StoredProcedure)
     {
-        return _dbConnection.QueryMultipleAsync(
+        return GetConnection().QueryMultipleAsync(
             sql,
             param?.Items,
             SqlTransactionInstance,
@@ -107,7 +107,7 @@ public class TransactionQueryStrategy : BaseQueryStrategy, ITransactionQueryStra
         IParametersQueryStrategy param = null,
         CommandType commandType = CommandType.StoredProcedure)
     {
-        using SqlConnection conn = GetConnection();
+        SqlConnection conn = GetConnection();
 
         return await conn.ExecuteAsync(
             sql,
@@ -123,7 +123,7 @@ public class TransactionQueryStrategy : BaseQueryStrategy, ITransactionQueryStra
         CommandType commandType = CommandType.StoredProcedure,
         int connectionTimeout = 30)
     {
-        using SqlConnection conn = GetConnection();
+        SqlConnection conn = GetConnection();
 
         return await conn.ExecuteAsync(
             sql,
@@ -151,7 +151,7 @@ public class TransactionQueryStrategy : BaseQueryStrategy, ITransactionQueryStra
         string splitOn = "Id",
         CommandType commandType = CommandType.StoredProcedure)
     {
-        using SqlConnection conn = GetConnection();
+        SqlConnection conn = GetConnection();
 
         return await conn.QueryAsync<TFirst, TSecond, TReturn>(
             sql,
@@ -171,7 +171,7 @@ public class TransactionQueryStrategy : BaseQueryStrategy, ITransactionQueryStra
         IParametersQueryStrategy param = null,
         CommandType commandType = CommandType.StoredProcedure)
     {
-        using SqlConnection conn = GetConnection();
+        SqlConnection conn = GetConnection();
 
         return await conn.QueryAsync<TFirst, TSecond, TReturn>(
             sql,
@@ -191,7 +191,7 @@ public class TransactionQueryStrategy : BaseQueryStrategy, ITransactionQueryStra
         IParametersQueryStrategy param = null,
         CommandType commandType = CommandType.StoredProcedure)
     {
-        using SqlConnection conn = GetConnection();
+        SqlConnection conn = GetConnection();
 
         return await conn.QueryAsync<TFirst, TSecond, TThird, TFour, TReturn>(
             sql,

@@ -1,0 +1,5 @@
+namespace BRILATIA.Framework.Data.Dapper.Interfaces;
+
+public interface ITransactionQueryStrategy : IQueryStrategy
+{
+}
