@@ -326,7 +326,7 @@ namespace RennoVik.Core.Entities.Enums
         [System.ComponentModel.Description("WEB")]
         WEB = 1,
         [System.ComponentModel.Description("APP")]
-        APP = 2
+        APP = 2, Mobile = APP
 
     }
 
