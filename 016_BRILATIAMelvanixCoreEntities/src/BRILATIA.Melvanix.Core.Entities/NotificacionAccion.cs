@@ -26,12 +26,8 @@ namespace BRILATIA.Melvanix.Core.Entities
 
                 if (TieneAccion)
                 {
-                    if (NotificacionAccionTipoId == (int)Enums.NotificacionAccionTipoEnum.Url_DEPRECAR
-                        || NotificacionAccionTipoId == (int)Enums.NotificacionAccionTipoEnum.LoadHtmlFullscreen_VISORHTML_SINAPI
-                        || NotificacionAccionTipoId == (int)Enums.NotificacionAccionTipoEnum.LoadHtmlFullscreen_VISORHTML_RUTAS
-                        || NotificacionAccionTipoId == (int)Enums.NotificacionAccionTipoEnum.LoadHtmlFullscreen_VISORHTML_ARCHIVO_LOCAL
-                        || NotificacionAccionTipoId == (int)Enums.NotificacionAccionTipoEnum.LoadHtmlInWebDirectly_VISORHTML_RUTAS
-                        || NotificacionAccionTipoId == (int)Enums.NotificacionAccionTipoEnum.LoadHtmlInWebDirectly_VISORHTML_ARCHIVO_LOCAL )
+                    if (NotificacionAccionTipoId == Enums.NotificacionAccionTipoEnum.EnlaceExterno.Value
+                        || NotificacionAccionTipoId == Enums.NotificacionAccionTipoEnum.NumeroUnidad.Value )
                     {
                         if (Metadata == null)
                         {
