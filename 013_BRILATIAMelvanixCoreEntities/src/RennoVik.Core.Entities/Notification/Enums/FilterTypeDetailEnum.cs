@@ -19,17 +19,17 @@ namespace RennoVik.Core.Entities.Notification.Enums
             switch (filterType)
             {
                 case FILTERTYPE_DESCRIPTION_ALL_USERS:
-                    return (int)NotificationFilterTypeEnum.All;
+                    return (int)NotificationFilterTypeEnum.ALL_USERS;
                 case FILTERTYPE_DESCRIPTION_USERS_EMAIL:
-                    return (int)NotificationFilterTypeEnum.Particulares;
+                    return (int)NotificationFilterTypeEnum.USERS_EMAIL;
                 case FILTERTYPE_DESCRIPTION_USERS_SPECIFIC:
-                    return (int)NotificationFilterTypeEnum.Especificos;
+                    return (int)NotificationFilterTypeEnum.USERS_SPECIFIC;
                 case FILTERTYPE_DESCRIPTION_LOGIN:
-                    return (int)NotificationFilterTypeEnum.Login;
+                    return (int)NotificationFilterTypeEnum.LOGIN;
                 case FILTERTYPE_DESCRIPTION_UNIDADES_ASOCIADAS:
-                    return (int)NotificationFilterTypeEnum.UnidadesAsociadas;
+                    return (int)NotificationFilterTypeEnum.UNIDADES_ASOCIADAS;
                 case FILTERTYPE_DESCRIPTION_UNIDADES_ZONA:
-                    return (int)NotificationFilterTypeEnum.UnidadesZona;
+                    return (int)NotificationFilterTypeEnum.UNIDADES_ZONA;
                 default:
                     return 0;
             }

@@ -25,7 +25,7 @@ namespace RennoVik.Core.Entities.Extensions
             if (count > ts.Count)
                 count = ts.Count;
 
-            for (int i = startIndex; i < count; i++)
+            for (int i = startIndex; i < startIndex + count && i < ts.Count; i++)
             {
                 if (match(ts[i])) 
                     return i;
