@@ -72,14 +72,14 @@ namespace RennoVik.App
             try
             {
                 var getUser = ServiceProvider.GetService<GetActualUser>();
-                var actualUser = getUser();
+                var actualUser = getUser.Invoke();
                 if (actualUser is not null)
                 {
                     var getNotifications = ServiceProvider.GetService<GetNotifications>();
                     var c = new CancellationTokenSource().Token;
 
-                    var count = await getNotifications(c, actualUser);
-                    MessagingCenter.Send(new GenericMessage(), "UpdateNotificationCountBell", count);
+                    var count = await getNotifications.Invoke(c, actualUser);
+                    if (count.HasValue) MessagingCenter.Send(new GenericMessage(), "UpdateNotificationCountBell", count.Value);
                 }
             }
             catch (Exception e)

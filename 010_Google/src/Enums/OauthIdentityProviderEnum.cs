@@ -3,6 +3,7 @@ namespace BRILATIA.Framework.Social.Enums
     public enum OauthIdentityProviderEnum
     {
         GOOGLE,
-        FACEBOOK
+        FACEBOOK,
+        APPLE
     }
 }

@@ -138,6 +138,7 @@ namespace RennoVik.App
             services.AddTransient<LoginViewModel>();
             services.AddTransient<RegistrationViewModel>();
             services.AddTransient<HomeViewModel>();
+            services.AddTransient<GuestHomeViewModel>();
             services.AddTransient<UserHomeViewModel>();
             services.AddTransient<MyUnitsViewModel>();
             services.AddTransient<HeaderInvoiceViewModel>();

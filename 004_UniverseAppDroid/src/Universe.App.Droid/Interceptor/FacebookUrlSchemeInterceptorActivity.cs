@@ -4,6 +4,7 @@ using Android.Content.PM;
 using Android.OS;
 using RennoVik.App.Droid.PageRenderers;
 using RennoVik.App.Framework.Config;
+using BRILATIA.Framework.Social.Enums;
 using Xamarin.Essentials;
 
 namespace RennoVik.App.Droid.Interceptor
@@ -20,7 +21,7 @@ namespace RennoVik.App.Droid.Interceptor
             base.OnCreate(savedInstanceState);
             System.Uri uri = new System.Uri(Intent.Data.ToString());
             App.SuccessExternalLogin = true;
-            LoginRenderer.AuthWeb.GetAuthorizationToken(uri, OauthIdentityProviderEnum.Facebook);     
+            LoginRenderer.AuthWeb.GetAuthorizationToken(uri, OauthIdentityProviderEnum.FACEBOOK);     
             var intent = new Intent(this, typeof(MainActivity));
             intent.SetFlags(ActivityFlags.ClearTop | ActivityFlags.SingleTop);
             StartActivity(intent);

@@ -6,6 +6,7 @@ namespace RennoVik.App.Droid.Interceptor
     using Android.OS;
     using RennoVik.App.Droid.PageRenderers;
     using RennoVik.App.Framework.Config;
+    using BRILATIA.Framework.Social.Enums;
     using Xamarin.Essentials;
 
     [Activity(Label = "GoogleAuthInterceptor", Exported = true)]
@@ -21,7 +22,7 @@ namespace RennoVik.App.Droid.Interceptor
             base.OnCreate(savedInstanceState);
             var uri = new System.Uri(Intent.Data.ToString());
             App.SuccessExternalLogin = true;
-            LoginRenderer.AuthWeb.GetAuthorizationToken(uri, OauthIdentityProviderEnum.Google);
+            LoginRenderer.AuthWeb.GetAuthorizationToken(uri, OauthIdentityProviderEnum.GOOGLE);
             var intent = new Intent(this, typeof(MainActivity));
             intent.SetFlags(ActivityFlags.ClearTop | ActivityFlags.SingleTop);
             StartActivity(intent);

@@ -2,7 +2,6 @@ using RennoVik.App.Domain.Configuration.Interfaces;
 using RennoVik.App.Services;
 using RennoVik.App.Services.Notifications;
 using RennoVik.App.Services.Notifications.Interfaces;
-using PushDemo.Services;
 using System;
 
 namespace RennoVik.App.Framework.Helpers

@@ -20,7 +20,7 @@ namespace RennoVik.App.Framework.Helpers
             }
         }
 
-        public static void Beat(BaseViewModel baseViewModel, string paramName, string value)
+        public static void Beat(BaseViewModel baseViewModel, string paramName, string value = null)
         {
         }
 

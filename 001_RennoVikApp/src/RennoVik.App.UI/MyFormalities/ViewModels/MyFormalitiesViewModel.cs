@@ -7,9 +7,11 @@ namespace RennoVik.App.UI.MyFormalities.ViewModels
     public class MyFormalitiesViewModel : BaseViewModel
     {
         private IRoutingService _routingService;
+        public Command ClaimCommand { get; }
         public MyFormalitiesViewModel(IRoutingService routingService)
         {
             _routingService = routingService;
+            ClaimCommand = new Command(async () => await _routingService.NavigateTo("unittab?tabroute=claims"));
 
             ShowPhone = true;
         }

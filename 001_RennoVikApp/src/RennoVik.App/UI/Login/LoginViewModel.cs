@@ -7,6 +7,7 @@ using RennoVik.App.Domain.Account.Enums;
 using RennoVik.App.Domain.Common;
 using RennoVik.App.Framework.Behavior;
 using RennoVik.App.Framework.Config;
+using BRILATIA.Framework.Social.Enums;
 using RennoVik.App.Framework.Helpers;
 using RennoVik.App.Framework.Services;
 using RennoVik.App.Services.Interfaces;
@@ -132,7 +133,7 @@ namespace RennoVik.App.UI.Login.ViewModels
                 return;
             }
             IsBusy = true;
-            await Application.Current.MainPage.Navigation.PushModalAsync(new ProviderLoginPage(OauthIdentityProviderEnum.GOOGLE, loginMode: true));
+            await Application.Current.MainPage.Navigation.PushModalAsync(new ProviderLoginPage(OauthIdentityProviderEnum.GOOGLE, fromLogin: true));
             TelemetryHelper.Beat(this, "BTN_GOOGLE", "GoogleLogin");
         }
 
@@ -143,7 +144,7 @@ namespace RennoVik.App.UI.Login.ViewModels
                 return;
             }
             IsBusy = true;
-            await Application.Current.MainPage.Navigation.PushModalAsync(new ProviderLoginPage(OauthIdentityProviderEnum.FACEBOOK, loginMode: true));
+            await Application.Current.MainPage.Navigation.PushModalAsync(new ProviderLoginPage(OauthIdentityProviderEnum.FACEBOOK, fromLogin: true));
             TelemetryHelper.Beat(this, "BTN_FACEBOOK", "FacebookLogin");
         }
 
@@ -185,7 +186,7 @@ namespace RennoVik.App.UI.Login.ViewModels
                         }
                         else
                         {
-                            await Application.Current.MainPage.Navigation.PushAsync(new RegistrationPage(loginSocialMode: true));
+                            await Application.Current.MainPage.Navigation.PushAsync(new RegistrationPage(isSocialRegistration: true));
                         }
                     }
                 }
@@ -201,7 +202,7 @@ namespace RennoVik.App.UI.Login.ViewModels
             }
             IsBusy = true;
             var loginResult = await _getLoginState.Invoke(CancellationTokenSource.Token);
-            IsNotAuthenticated = loginResult == LoginStateEnum.Unauthenticated;
+            IsNotAuthenticated = loginResult == LoginStateEnum.NotLogged;
             IsBusy = false;
         }
 
@@ -265,7 +266,7 @@ namespace RennoVik.App.UI.Login.ViewModels
                 return;
             }
             IsBusy = true;
-            await Application.Current.MainPage.Navigation.PushAsync(new RegistrationPage(loginSocialMode: false));
+            await Application.Current.MainPage.Navigation.PushAsync(new RegistrationPage(isSocialRegistration: false));
             TelemetryHelper.Beat(this, "BTN_REGISTRO", "Registrarse");
             IsBusy = false;
         }

@@ -1,6 +1,5 @@
 using System;
 using RennoVik.App.Services.Interfaces;
-using RennoVik.App.UI.Base.Services;
 using RennoVik.App.UI.Base.ViewModels;
 using Xamarin.Forms;
 

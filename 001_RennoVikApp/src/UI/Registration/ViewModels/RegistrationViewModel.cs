@@ -1,5 +1,6 @@
 using Acr.UserDialogs;
 using RennoVik.App.Framework.Config;
+using BRILATIA.Framework.Social.Enums;
 using RennoVik.App.Framework.Services;
 using RennoVik.App.Services.Interfaces;
 using RennoVik.App.UI.Base.ViewModels;

@@ -3,7 +3,6 @@ using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using RennoVik.App.Domain.Common;
-using RennoVik.App.Domain.Statics;
 using FFImageLoading.Forms;
 
 namespace RennoVik.App.UI.Units.Views

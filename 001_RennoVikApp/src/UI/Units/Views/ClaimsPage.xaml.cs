@@ -1,7 +1,5 @@
 using RennoVik.App.Framework.Converters;
-using RennoVik.App.Framework.ViewModels;
 using RennoVik.App.UI.Base.Views;
-using RennoVik.App.UI.Styles;
 using RennoVik.App.UI.Units.ViewModels;
 using FFImageLoading.Forms;
 using System;
@@ -12,6 +10,12 @@ namespace RennoVik.App.UI.Units.Views
 {
     public partial class ClaimsPage : ContentPage
     {
+        private CachedImage PickerUnitsArrow;
+
+        private object LoadClaimItemTemplate() => CreateClaimItemTemplate().CreateContent();
+
+        private object LoadPublicClaimItemTemplate() => LoadDataTemplate().CreateContent();
+
         private void InitializeComponent()
         {
             var inverterConverter = new InverterConverter();

@@ -538,7 +538,7 @@ namespace RennoVik.App.UI.PublicClaims.ViewModels
         {
             try
             {
-                var location = await _getLocation();
+                var location = await _getLocation.Invoke();
                 if (location != null)
                 {
                     MapInitialPosition = new Position(location.Latitude, location.Longitude);
@@ -657,7 +657,7 @@ namespace RennoVik.App.UI.PublicClaims.ViewModels
 
             if (App.ActualUser != null)
             {
-                var result = await _postAddPublicClaim(CancellationTokenSource.Token, claimFormalityModel);
+                var result = await _postAddPublicClaim.Invoke(CancellationTokenSource.Token, claimFormalityModel);
                 if (result != null)
                 {
                     if (result.IsSuccess && result.Data != null && result.Data.IsNew)

@@ -1,11 +1,8 @@
-using RennoVik.App.Data.Brokers;
 using RennoVik.App.Domain.Common;
 using RennoVik.App.Domain.Configuration.Interfaces;
 using RennoVik.App.Framework.Abstractions;
-using RennoVik.App.Helpers;
 using RennoVik.App.Services.Interfaces;
 using BRILATIA.Framework.Libreria.Comun;
-using BRILATIA.Framework.Membresia.Entidades.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

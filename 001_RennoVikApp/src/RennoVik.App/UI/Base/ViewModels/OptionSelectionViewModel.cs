@@ -75,7 +75,7 @@ namespace RennoVik.App.UI.Base.ViewModels
             this.IsBusy = true;
             try
             {
-                var claims = await _getPublicClaimsAvailable(CancellationTokenSource.Token);
+                var claims = await _getPublicClaimsAvailable.Invoke(CancellationTokenSource.Token);
                 if (claims.Data!=null)
                 {
                     foreach (var item in claims.Data)

@@ -67,7 +67,7 @@ namespace RennoVik.App.UI.UnitPreferences.ViewModels
             _userDialogs = userDialogs;
             CreditCard = new CreditCard
             {
-                DocumentType = DocumentTypeEnum.DocEnMarco,
+                DocumentType = DocumentTypeEnum.DNI,
                 Unit = App.ActualUser.SelectedUnit.Numero
             };
             ViewNameTelemetryInternal = "ASOCIAR_DEBITO_TARJETA";

@@ -1,7 +1,7 @@
 using RennoVik.App.Domain.Common;
 using RennoVik.App.Domain.Configuration.Interfaces;
 using RennoVik.App.Framework.Config;
-using RennoVik.App.UI.MainApp.Views;
+using BRILATIA.Framework.Social.Enums;
 using RennoVik.App.UI.Registration.Views;
 using RennoVik.App.UseCases.Account;
 using RennoVik.App.UseCases.Notification;
@@ -26,6 +26,7 @@ namespace RennoVik.App.UI.Login.Views
         public string ClientId { get; set; }
         public string PackageName { get; set; }
         public bool FromLogin { get; set; }
+        public string NotAuthenticated { get; set; }
 
         private readonly LoginSocialUser _loginSocialUser;
         private readonly GetClientByUserName _getClientByUserName;

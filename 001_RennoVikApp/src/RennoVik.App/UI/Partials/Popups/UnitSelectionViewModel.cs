@@ -1,4 +1,3 @@
-using RennoVik.App.Bootstrap;
 using RennoVik.App.Domain.Common;
 using RennoVik.App.Framework.Helpers;
 using RennoVik.App.UI.Base.ViewModels;

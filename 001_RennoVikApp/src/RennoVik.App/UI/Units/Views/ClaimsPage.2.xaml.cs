@@ -8,15 +8,8 @@ namespace RennoVik.App.UI.Units.Views
     using global::Xamarin.Forms.PlatformConfiguration.iOSSpecific;
     using global::Xamarin.Forms.Xaml;
 
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-
     public partial class ClaimsPage : ContentPage
     {
-        public ClaimsPage()
-        {
-            InitializeComponent();
-            On<iOS>().SetUseSafeArea(true);
-        }
 
         private static DataTemplate CreateClaimItemTemplate()
         {

@@ -5,6 +5,7 @@ using RennoVik.App.UI.Units.ViewModels;
 using RennoVik.Core.Entities;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 
 namespace RennoVik.App.UI.Units.Views
 {
@@ -16,6 +17,7 @@ namespace RennoVik.App.UI.Units.Views
         public ClaimsPage()
         {
             InitializeComponent();
+            On<Xamarin.Forms.PlatformConfiguration.iOS>().SetUseSafeArea(true);
 
             _viewModel = App.ServiceProvider.GetService<ClaimsViewModel>();
 

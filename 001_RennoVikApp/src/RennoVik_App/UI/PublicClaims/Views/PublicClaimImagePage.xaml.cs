@@ -1,6 +1,3 @@
-using RennoVik.App.Services.Caching;
-using RennoVik.App.Services.Logs;
-using RennoVik.App.Services.UI;
 using Microsoft.Extensions.DependencyInjection;
 using Rg.Plugins.Popup.Services;
 using System;

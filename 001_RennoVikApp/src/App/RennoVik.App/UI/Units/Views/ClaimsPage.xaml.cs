@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 namespace RennoVik.App.UI.Units.Views
 {
-    [Xamarin.Forms.Xaml.XamlCompilation(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
     public partial class ClaimsPage : ContentPage
     {
         private DataTemplate LoadDataTemplate()
@@ -35,7 +34,7 @@ namespace RennoVik.App.UI.Units.Views
                     Margin = new Thickness(0, 0, 0, -3),
                     FontSize = 14
                 };
-                labelNumber.SetBinding(Label.TextProperty, nameof(Models.Claim.Number));
+                labelNumber.SetBinding(Label.TextProperty, nameof(Domain.Claims.ClaimModel.Number));
 
                 layoutNumber.Children.Add(labelNumber);
 
@@ -56,7 +55,7 @@ namespace RennoVik.App.UI.Units.Views
                     HorizontalTextAlignment = TextAlignment.Start,
                     VerticalOptions = LayoutOptions.Center
                 };
-                labelClaim.SetBinding(Label.TextProperty, nameof(Models.Claim.Description));
+                labelClaim.SetBinding(Label.TextProperty, nameof(Domain.Claims.ClaimModel.Description));
 
                 layoutClaim.Children.Add(labelClaim);
 

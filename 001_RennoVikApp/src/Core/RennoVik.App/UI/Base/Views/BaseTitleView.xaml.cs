@@ -9,12 +9,7 @@ using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
 using Rg.Plugins.Popup;
-using RennoVik.App.UI.Base.Components;
-using RennoVik.App.UI.Listados.Views;
 using RennoVik.App.UI.Login.Views;
-using RennoVik.App.UI.Main.ViewModels;
-using RennoVik.App.UI.Main.Views;
-using RennoVik.App.UI.Reclamos.Views;
 
 namespace RennoVik.App.UI.Base.Views
 {

@@ -1,16 +1,12 @@
 using RennoVik.App.Domain.Account.Enums;
-using RennoVik.App.Domain.Analytics;
-using RennoVik.App.Domain.Analytics.Events;
 using RennoVik.App.Domain.Common;
 using RennoVik.App.Services.Interfaces;
-using RennoVik.App.UI.Base.Behaviors;
 using RennoVik.App.UI.Base.ViewModels;
 using RennoVik.App.UI.Base.Views;
 using RennoVik.App.UI.Login.Views;
 using RennoVik.App.UseCases.Account;
 using RennoVik.App.UseCases.Notification;
 using RennoVik.App.UseCases.ServicesStatus;
-using BRILATIA.Framework.Libreria.Validaciones;
 using Rg.Plugins.Popup.Animations;
 using Rg.Plugins.Popup.Enums;
 using Rg.Plugins.Popup.Pages;
@@ -30,7 +26,6 @@ using Xamarin.Forms.Xaml;
 using BRILATIA.Framework.Libreria.Comun;
 using RennoVik.App.UI.Login.ViewModels;
 using RennoVik.App.Domain.Configuration;
-using RennoVik.App.UI.Main.Home.Views;
 
 namespace RennoVik.App.UI.Loading.ViewModels;
 

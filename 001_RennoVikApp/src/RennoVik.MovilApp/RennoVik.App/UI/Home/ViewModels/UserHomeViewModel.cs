@@ -3,7 +3,6 @@ namespace RennoVik.App.UI.Home.ViewModels
     #region Usings
 
     using RennoVik.App.Framework.Behavior;
-    using RennoVik.App.Framework.Constants;
     using RennoVik.App.Services;
     using RennoVik.App.Services.Interfaces;
     using RennoVik.App.UseCases.Account;
@@ -13,8 +12,6 @@ namespace RennoVik.App.UI.Home.ViewModels
     using System.Threading.Tasks;
     using Xamarin.Forms;
     using RennoVik.App.Domain.Common;
-    using RennoVik.App.Framework.Localization;
-    using BRILATIA.Framework.Libreria.Extensions;
     using RennoVik.App.Framework.Abstractions;
     using RennoVik.App.Services.Notifications;
     using Xamarin.Essentials;

@@ -3,7 +3,6 @@ using RennoVik.App.Framework.Helpers;
 using RennoVik.App.Services.Interfaces;
 using RennoVik.App.UI.Base.ViewModels;
 using RennoVik.App.UI.Base.Views;
-using RennoVik.App.UI.Tenders.Views;
 using RennoVik.App.UseCases.Invoice;
 using RennoVik.App.UseCases.MyUnits;
 using RennoVik.App.UseCases.ShoppingCart;

@@ -1,0 +1,7 @@
+namespace RennoVik.App.Framework.Abstractions
+{
+    public interface IDeviceInfo
+    {
+        string GetPhoneNumber();
+    }
+}
