@@ -376,9 +376,9 @@ namespace RennoVik.App.Domain.Account.Enums
   }
   public enum LoginStateEnum : short
   {
-    NotAuthenticated = 0,
-    AppAuthenticated = 1,
-    UserAuthenticated = 2
+    NotLogged = 0,
+    AnonymousLogged = 1,
+    Logged = 2
   }
 }
 

@@ -19,12 +19,10 @@ using System.Text.Json;
 using Xamarin.Essentials;
 using System.Threading.Tasks;
 
-using RennoVik.Core.Entities.Globals;
 using RennoVik.Core.Entities.Usuario;
 
 using BRILATIA.Framework.Libreria.Comun;
 
-using RennoVik.App.Domain.Constants;
 
 using Microsoft.AppCenter.Crashes;
 

@@ -46,7 +46,7 @@ namespace RennoVik.App.UseCases.Notification
                 {   
                     int cant = response.Data.Count(n => !n.Leido.GetValueOrDefault());
                     user.NotificationBell = cant;
-                    _accountRepository.ActualUser.NotificationBell = cant;
+                    _accountRepository.ActualUser = user;
                     return cant;
                 }
                 else

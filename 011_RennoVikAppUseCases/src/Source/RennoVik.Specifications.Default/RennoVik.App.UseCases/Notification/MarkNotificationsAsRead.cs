@@ -39,7 +39,9 @@ namespace RennoVik.App.UseCases.Notification
                 var response = await _notificationRepository.MarkAllAsReadAsync(ct, userId);
                 if (response != null && response.IsSuccess && response.Data)
                 {
-                    _accountRepository.ActualUser.NotificationBell = 0;
+                    var user = _accountRepository.ActualUser;
+                    user.NotificationBell = 0;
+                    _accountRepository.ActualUser = user;
                     MessagingCenter.Send(new GenericMessage(), "UpdateNotificationCountBell", 0);
                 }
             }

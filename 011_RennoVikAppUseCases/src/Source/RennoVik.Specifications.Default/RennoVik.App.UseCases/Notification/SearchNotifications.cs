@@ -64,13 +64,13 @@ namespace RennoVik.App.UseCases.Notification
                         if (cant == 0)
                         {
                             user.NotificationBell = 0;
-                            _accountRepository.ActualUser.NotificationBell = 0;
+                            _accountRepository.ActualUser = user;
                         }
                         
                         MessagingCenter.Send(new GenericMessage(), "UpdateNotificationCountBell", cant);
                     }
                 }
-                result.Data = result.Data.OrderByDescending(x => x.Fecha).ToList();
+                if (result?.Data != null) result.Data = result.Data.OrderByDescending(x => x.Fecha).ToList();
                 return result;
             }
             catch (TaskCanceledException)
