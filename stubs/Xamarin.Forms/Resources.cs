@@ -1,0 +1,232 @@
+// Stands in for Xamarin.Forms (no rendering): ResourceDictionary, and Style/Setter/triggers/visual states kept as inert
+// holders (look is not applied). Behaviors attach for real; an EventTrigger runs its actions when its event fires.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Reflection;
+
+namespace Xamarin.Forms
+{
+    public class ResourceDictionary : IDictionary<string, object>
+    {
+        readonly Dictionary<string, object> _inner = new Dictionary<string, object>();
+        ResourceDictionary _merged;
+
+        public ICollection<ResourceDictionary> MergedDictionaries { get; } = new List<ResourceDictionary>();
+
+        /// <summary>A dictionary whose keys are read (merged) before this one's.</summary>
+        public Type MergedWith
+        {
+            get => _merged?.GetType();
+            set => _merged = value == null ? null : (ResourceDictionary)Activator.CreateInstance(value);
+        }
+
+        public Uri Source { get; set; }
+
+        /// <summary>Implicit styles (Style without x:Key) are stored under their target type's full name.</summary>
+        public void Add(Style style) => _inner[style.Class ?? style.TargetType?.FullName ?? Guid.NewGuid().ToString()] = style;
+        public void Add(ResourceDictionary mergedResourceDictionary) => MergedDictionaries.Add(mergedResourceDictionary);
+        public void Add(string key, object value)
+        {
+            if (_inner.ContainsKey(key)) throw new ArgumentException($"A resource with the key '{key}' is already present in the ResourceDictionary.");
+            _inner.Add(key, value);
+        }
+
+        public bool TryGetValue(string key, out object value)
+        {
+            if (_inner.TryGetValue(key, out value)) return true;
+            foreach (var m in MergedDictionaries.Reverse()) if (m.TryGetValue(key, out value)) return true;
+            if (_merged != null && _merged.TryGetValue(key, out value)) return true;
+            value = null;
+            return false;
+        }
+
+        public object this[string key]
+        {
+            get => TryGetValue(key, out var v) ? v : throw new KeyNotFoundException($"The resource '{key}' is not present in the dictionary.");
+            set => _inner[key] = value;
+        }
+
+        public bool ContainsKey(string key) => TryGetValue(key, out _);
+        public bool Remove(string key) => _inner.Remove(key);
+        public ICollection<string> Keys => _inner.Keys;
+        public ICollection<object> Values => _inner.Values;
+        public int Count => _inner.Count;
+        public bool IsReadOnly => false;
+        public void Add(KeyValuePair<string, object> item) => Add(item.Key, item.Value);
+        public void Clear() => _inner.Clear();
+        public bool Contains(KeyValuePair<string, object> item) => ((ICollection<KeyValuePair<string, object>>)_inner).Contains(item);
+        public void CopyTo(KeyValuePair<string, object>[] array, int arrayIndex) => ((ICollection<KeyValuePair<string, object>>)_inner).CopyTo(array, arrayIndex);
+        public bool Remove(KeyValuePair<string, object> item) => _inner.Remove(item.Key);
+        public IEnumerator<KeyValuePair<string, object>> GetEnumerator() => _inner.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    public sealed class Style
+    {
+        public Style(Type targetType) { TargetType = targetType; }
+        public Type TargetType { get; }
+        public Style BasedOn { get; set; }
+        public string BaseResourceKey { get; set; }
+        public string Class { get; set; }
+        public bool ApplyToDerivedTypes { get; set; }
+        public bool CanCascade { get; set; }
+        public IList<Setter> Setters { get; } = new List<Setter>();
+        public IList<TriggerBase> Triggers { get; } = new List<TriggerBase>();
+        public IList<Behavior> Behaviors { get; } = new List<Behavior>();
+    }
+
+    public class Setter
+    {
+        public BindableProperty Property { get; set; }
+        public object Value { get; set; }
+        public string TargetName { get; set; }
+    }
+
+    public sealed class Condition
+    {
+        public BindableProperty Property { get; set; }
+        public BindingBase Binding { get; set; }
+        public object Value { get; set; }
+    }
+    public sealed class PropertyCondition { public BindableProperty Property { get; set; } public object Value { get; set; } }
+    public sealed class BindingCondition { public BindingBase Binding { get; set; } public object Value { get; set; } }
+
+    public abstract class TriggerBase : BindableObject
+    {
+        protected TriggerBase(Type targetType) { TargetType = targetType; }
+        public Type TargetType { get; }
+        public IList<TriggerAction> EnterActions { get; } = new List<TriggerAction>();
+        public IList<TriggerAction> ExitActions { get; } = new List<TriggerAction>();
+        public IList<Setter> Setters { get; } = new List<Setter>();
+        public bool IsSealed { get; set; }
+        internal virtual void AttachTo(BindableObject bindable) { }
+        internal virtual void DetachFrom(BindableObject bindable) { }
+    }
+
+    public sealed class Trigger : TriggerBase
+    {
+        public Trigger(Type targetType) : base(targetType) { }
+        public BindableProperty Property { get; set; }
+        public object Value { get; set; }
+    }
+
+    public sealed class DataTrigger : TriggerBase
+    {
+        public DataTrigger(Type targetType) : base(targetType) { }
+        public BindingBase Binding { get; set; }
+        public object Value { get; set; }
+    }
+
+    public sealed class MultiTrigger : TriggerBase
+    {
+        public MultiTrigger(Type targetType) : base(targetType) { }
+        public IList<Condition> Conditions { get; } = new List<Condition>();
+    }
+
+    /// <summary>Runs its Actions when the named event of the element it is attached to fires.</summary>
+    public sealed class EventTrigger : TriggerBase
+    {
+        readonly Dictionary<BindableObject, (EventInfo, Delegate)> _hooks = new Dictionary<BindableObject, (EventInfo, Delegate)>();
+        public EventTrigger() : base(typeof(BindableObject)) { }
+        public string Event { get; set; }
+        public IList<TriggerAction> Actions { get; } = new List<TriggerAction>();
+
+        internal override void AttachTo(BindableObject bindable)
+        {
+            var ev = bindable.GetType().GetEvent(Event ?? "", BindingFlags.Public | BindingFlags.Instance);
+            if (ev == null) throw new InvalidOperationException($"No event named {Event} on {bindable.GetType().Name}");
+            var invoke = ev.EventHandlerType.GetMethod("Invoke");
+            var ps = invoke.GetParameters().Select(p => System.Linq.Expressions.Expression.Parameter(p.ParameterType)).ToArray();
+            Action run = () => { foreach (var a in Actions) a.DoInvoke(bindable); };
+            var body = System.Linq.Expressions.Expression.Invoke(System.Linq.Expressions.Expression.Constant(run));
+            var d = System.Linq.Expressions.Expression.Lambda(ev.EventHandlerType, body, ps).Compile();
+            ev.AddEventHandler(bindable, d);
+            _hooks[bindable] = (ev, d);
+        }
+
+        internal override void DetachFrom(BindableObject bindable)
+        {
+            if (_hooks.TryGetValue(bindable, out var h)) { h.Item1.RemoveEventHandler(bindable, h.Item2); _hooks.Remove(bindable); }
+        }
+    }
+
+    public abstract class TriggerAction
+    {
+        protected TriggerAction(Type associatedType) { AssociatedType = associatedType; }
+        protected Type AssociatedType { get; }
+        protected abstract void Invoke(object sender);
+        internal void DoInvoke(object sender) => Invoke(sender);
+    }
+
+    public abstract class TriggerAction<T> : TriggerAction where T : BindableObject
+    {
+        protected TriggerAction() : base(typeof(T)) { }
+        protected override void Invoke(object sender) => Invoke((T)sender);
+        protected abstract void Invoke(T sender);
+    }
+
+    public abstract class Behavior : BindableObject
+    {
+        protected Behavior() : this(typeof(BindableObject)) { }
+        internal Behavior(Type associatedType) { AssociatedType = associatedType; }
+        protected Type AssociatedType { get; }
+        internal void AttachTo(BindableObject bindable) => OnAttachedTo(bindable);
+        internal void DetachFrom(BindableObject bindable) => OnDetachingFrom(bindable);
+        protected virtual void OnAttachedTo(BindableObject bindable) { }
+        protected virtual void OnDetachingFrom(BindableObject bindable) { }
+    }
+
+    public abstract class Behavior<T> : Behavior where T : BindableObject
+    {
+        protected Behavior() : base(typeof(T)) { }
+        protected override void OnAttachedTo(BindableObject bindable) { base.OnAttachedTo(bindable); OnAttachedTo((T)bindable); }
+        protected virtual void OnAttachedTo(T bindable) { }
+        protected override void OnDetachingFrom(BindableObject bindable) { OnDetachingFrom((T)bindable); base.OnDetachingFrom(bindable); }
+        protected virtual void OnDetachingFrom(T bindable) { }
+    }
+
+    /// <summary>Behaviors/Triggers of an element: each attaches to the element when added and detaches when removed.</summary>
+    internal sealed class AttachedCollection<T> : ObservableCollection<T>
+    {
+        readonly BindableObject _owner;
+        readonly Action<T, BindableObject> _attach, _detach;
+        public AttachedCollection(BindableObject owner, Action<T, BindableObject> attach, Action<T, BindableObject> detach) { _owner = owner; _attach = attach; _detach = detach; }
+        protected override void InsertItem(int index, T item) { base.InsertItem(index, item); _attach(item, _owner); }
+        protected override void RemoveItem(int index) { var item = this[index]; base.RemoveItem(index); _detach(item, _owner); }
+        protected override void ClearItems() { foreach (var i in this.ToList()) _detach(i, _owner); base.ClearItems(); }
+    }
+
+    public static class VisualStateManager
+    {
+        public static readonly BindableProperty VisualStateGroupsProperty = BindableProperty.CreateAttached("VisualStateGroups", typeof(VisualStateGroupList), typeof(VisualElement),
+            null, defaultValueCreator: b => new VisualStateGroupList());
+        public static IList<VisualStateGroup> GetVisualStateGroups(VisualElement visualElement) => (IList<VisualStateGroup>)visualElement.GetValue(VisualStateGroupsProperty);
+        public static void SetVisualStateGroups(VisualElement visualElement, VisualStateGroupList value) => visualElement.SetValue(VisualStateGroupsProperty, value);
+        /// <summary>Records the state asked for (look is not applied).</summary>
+        public static bool GoToState(VisualElement visualElement, string name) { visualElement.SetValue(CurrentStateProperty, name); return true; }
+        internal static readonly BindableProperty CurrentStateProperty = BindableProperty.CreateAttached("CurrentState", typeof(string), typeof(VisualElement), null);
+        public class CommonStates { public const string Normal = "Normal"; public const string Disabled = "Disabled"; public const string Focused = "Focused"; public const string Selected = "Selected"; }
+    }
+
+    public class VisualStateGroupList : List<VisualStateGroup> { }
+
+    public sealed class VisualStateGroup
+    {
+        public string Name { get; set; }
+        public Type TargetType { get; set; }
+        public IList<VisualState> States { get; } = new List<VisualState>();
+    }
+
+    public sealed class VisualState
+    {
+        public string Name { get; set; }
+        public Type TargetType { get; set; }
+        public IList<Setter> Setters { get; } = new List<Setter>();
+        public IList<StateTriggerBase> StateTriggers { get; } = new List<StateTriggerBase>();
+    }
+
+    public abstract class StateTriggerBase : BindableObject { }
+}
