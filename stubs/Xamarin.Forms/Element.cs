@@ -45,6 +45,8 @@ namespace Xamarin.Forms
                 OnParentSet();
                 ReapplyAncestorBindings(this);
                 OnPropertyChanged();
+                if (value != null && value.HasRenderer) AttachRenderers(this);
+                else if (value == null && HasRenderer) DetachRenderers(this);
             }
         }
 
@@ -112,6 +114,24 @@ namespace Xamarin.Forms
         {
             e.ReapplyBindings(b => b.NeedsAncestor);
             foreach (var c in e._logicalChildren.ToList()) ReapplyAncestorBindings(c);
+        }
+
+        // ---- the platform's renderer: set when the element is first shown, cleared when its page is taken away ----
+
+        /// <summary>True while a (virtual) platform renderer exists for this element; each change raises PropertyChanged("Renderer"),
+        /// as Xamarin.Forms does when a view joins or leaves the visual tree.</summary>
+        public bool HasRenderer { get; private set; }
+
+        internal static void AttachRenderers(Element e)
+        {
+            if (!e.HasRenderer) { e.HasRenderer = true; e.OnPropertyChanged("Renderer"); }
+            foreach (var c in e._logicalChildren.ToList()) AttachRenderers(c);
+        }
+
+        internal static void DetachRenderers(Element e)
+        {
+            foreach (var c in e._logicalChildren.ToList()) DetachRenderers(c);
+            if (e.HasRenderer) { e.HasRenderer = false; e.OnPropertyChanged("Renderer"); }
         }
 
         // ---- names (x:Name / x:Reference) ----
@@ -276,6 +296,7 @@ namespace Xamarin.Forms
         public void BatchCommit() { }
     }
 
+    [TypeConverter(typeof(VisualTypeConverter))]
     public interface IVisual { }
 
     public static class VisualMarker

@@ -40,11 +40,14 @@ namespace Xamarin.Forms
                 if (value == null) throw new ArgumentNullException(nameof(value));
                 if (ReferenceEquals(_mainPage, value)) return;
                 OnPropertyChanging();
-                var wasShown = IsStarted ? ShownPage : null;
+                // a new root page takes the place of the old one and of its modal pages
+                if (IsStarted) TopPage?.SendDisappearing();
+                foreach (var m in ModalStackInternal.ToList()) m.Parent = null;
+                ModalStackInternal.Clear();
                 if (_mainPage != null) RemoveLogicalChild(_mainPage);
                 _mainPage = value;
                 AddLogicalChild(value);
-                if (IsStarted && ModalStackInternal.Count == 0) { wasShown?.SendDisappearing(); value.SendAppearing(); }
+                if (IsStarted) value.SendAppearing();
                 OnPropertyChanged();
             }
         }
@@ -131,11 +134,18 @@ namespace Xamarin.Forms
             TopPage?.SendAppearing();
         }
 
-        public void SendSleep() { ShownPageChain().ToList().ForEach(p => { }); OnSleep(); }
+        public void SendSleep() => OnSleep();
         public void SendResume() => OnResume();
         public void SendOnAppLinkRequestReceived(Uri uri) => OnAppLinkRequestReceived(uri);
 
-        IEnumerable<Page> ShownPageChain() { var p = TopPage; while (p != null) { yield return p; p = (p as IPageContainer<Page>)?.CurrentPage; } }
+        /// <summary>The Android back button: the shown pages may handle it; otherwise the top modal page is closed.
+        /// Returns false when nothing handled it (the platform would then leave the app).</summary>
+        public bool SendBackButtonPressed()
+        {
+            if (TopPage?.SendBackButtonPressed() == true) return true;
+            if (ModalStackInternal.Count > 0) { PopModal().GetAwaiter().GetResult(); return true; }
+            return false;
+        }
 
         public Task SavePropertiesAsync() => Task.CompletedTask;
         public void Quit() { }
@@ -200,7 +210,7 @@ namespace Xamarin.Forms
         protected virtual void OnRemovePage(Page page) => throw new InvalidOperationException("RemovePage is not supported globally on Android, please use a NavigationPage.");
     }
 
-    public class Page : VisualElement, ILayout
+    public partial class Page : VisualElement, ILayout
     {
         public static readonly BindableProperty TitleProperty = BindableProperty.Create(nameof(Title), typeof(string), typeof(Page), null);
         public static readonly BindableProperty IconImageSourceProperty = BindableProperty.Create(nameof(IconImageSource), typeof(ImageSource), typeof(Page), null);
@@ -251,7 +261,7 @@ namespace Xamarin.Forms
         {
             if (_hasAppeared) return;
             _hasAppeared = true;
-            if (IsBusy) { }
+            AttachRenderers(this);
             OnAppearing();
             Appearing?.Invoke(this, EventArgs.Empty);
             Application.Current?.OnPageAppearing(this);
@@ -272,6 +282,7 @@ namespace Xamarin.Forms
         /// innermost container pops a page. Returns whether something handled it.</summary>
         public bool SendBackButtonPressed()
         {
+            if (this is Shell) return OnBackButtonPressed();
             var inner = (this as IPageContainer<Page>)?.CurrentPage;
             if (inner != null && !ReferenceEquals(inner, this) && inner.SendBackButtonPressed()) return true;
             return OnBackButtonPressed();
@@ -514,7 +525,7 @@ namespace Xamarin.Forms
         protected virtual void OnCurrentPageChanged() => CurrentPageChanged?.Invoke(this, EventArgs.Empty);
     }
 
-    public class TabbedPage : MultiPage<Page>
+    public partial class TabbedPage : MultiPage<Page>
     {
         public static readonly BindableProperty BarBackgroundColorProperty = BindableProperty.Create(nameof(BarBackgroundColor), typeof(Color), typeof(TabbedPage), Color.Default);
         public static readonly BindableProperty BarTextColorProperty = BindableProperty.Create(nameof(BarTextColor), typeof(Color), typeof(TabbedPage), Color.Default);

@@ -64,6 +64,7 @@ namespace Xamarin.Forms
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
+    [ContentProperty(nameof(Setters))]
     public sealed class Style
     {
         public Style(Type targetType) { TargetType = targetType; }
@@ -106,20 +107,84 @@ namespace Xamarin.Forms
         internal virtual void DetachFrom(BindableObject bindable) { }
     }
 
-    public sealed class Trigger : TriggerBase
+    /// <summary>A trigger on an element (not in a Style): while its condition holds, its Setters apply (the values they
+    /// replaced come back when it stops holding) and its Enter/ExitActions run.</summary>
+    public abstract class ConditionTrigger : TriggerBase
+    {
+        static int s_ids;
+        readonly BindableProperty _watch;
+        readonly Dictionary<BindableObject, List<(BindableObject, BindableProperty, object)>> _applied = new Dictionary<BindableObject, List<(BindableObject, BindableProperty, object)>>();
+
+        protected ConditionTrigger(Type targetType) : base(targetType)
+        {
+            _watch = BindableProperty.CreateAttached("TriggerValue" + s_ids++, typeof(object), typeof(ConditionTrigger), null,
+                propertyChanged: (b, o, n) => Evaluate(b, n));
+        }
+
+        public object Value { get; set; }
+        internal abstract BindingBase Watch { get; }
+
+        internal override void AttachTo(BindableObject bindable) { var w = Watch; if (w == null) return; bindable.SetBinding(_watch, w); Evaluate(bindable, bindable.GetValue(_watch)); }
+        internal override void DetachFrom(BindableObject bindable) { bindable.RemoveBinding(_watch); Leave(bindable); }
+
+        void Evaluate(BindableObject bindable, object current)
+        {
+            object expected = Value;
+            if (current != null && expected != null && !current.GetType().IsInstanceOfType(expected)
+                && Internals.TypeConversion.TryConvertTo(expected, current.GetType(), out var c)) expected = c;
+            bool holds = Equals(current, expected);
+            if (holds && !_applied.ContainsKey(bindable)) Enter(bindable);
+            else if (!holds && _applied.ContainsKey(bindable)) Leave(bindable);
+        }
+
+        void Enter(BindableObject bindable)
+        {
+            var list = new List<(BindableObject, BindableProperty, object)>();
+            _applied[bindable] = list;
+            foreach (var s in Setters)
+            {
+                var target = s.TargetName == null ? bindable : (bindable as Element)?.FindByName(s.TargetName) as BindableObject;
+                if (target == null || s.Property == null) continue;
+                list.Add((target, s.Property, target.GetValue(s.Property)));
+                if (s.Value is BindingBase b) target.SetBinding(s.Property, b);
+                else target.SetValue(s.Property, Internals.TypeConversion.ConvertTo(s.Value, s.Property.ReturnType));
+            }
+            foreach (var a in EnterActions) a.DoInvoke(bindable);
+        }
+
+        void Leave(BindableObject bindable)
+        {
+            if (!_applied.TryGetValue(bindable, out var list)) return;
+            _applied.Remove(bindable);
+            for (int i = list.Count - 1; i >= 0; i--)
+            {
+                var (target, property, old) = list[i];
+                target.RemoveBinding(property);
+                target.SetValue(property, old);
+            }
+            foreach (var a in ExitActions) a.DoInvoke(bindable);
+        }
+    }
+
+    [ContentProperty(nameof(Setters))]
+    public sealed class Trigger : ConditionTrigger
     {
         public Trigger(Type targetType) : base(targetType) { }
         public BindableProperty Property { get; set; }
-        public object Value { get; set; }
+        internal override BindingBase Watch => Property == null ? null : new Binding(Property.PropertyName, source: RelativeBindingSource.Self);
     }
 
-    public sealed class DataTrigger : TriggerBase
+    [ContentProperty(nameof(Setters))]
+    public sealed class DataTrigger : ConditionTrigger
     {
         public DataTrigger(Type targetType) : base(targetType) { }
         public BindingBase Binding { get; set; }
-        public object Value { get; set; }
+        internal override BindingBase Watch => Binding is Binding b
+            ? new Binding(b.Path, b.Mode == BindingMode.TwoWay ? BindingMode.OneWay : b.Mode, b.Converter, b.ConverterParameter, b.StringFormat, b.Source)
+            : Binding;
     }
 
+    [ContentProperty(nameof(Setters))]
     public sealed class MultiTrigger : TriggerBase
     {
         public MultiTrigger(Type targetType) : base(targetType) { }
@@ -127,6 +192,7 @@ namespace Xamarin.Forms
     }
 
     /// <summary>Runs its Actions when the named event of the element it is attached to fires.</summary>
+    [ContentProperty(nameof(Actions))]
     public sealed class EventTrigger : TriggerBase
     {
         readonly Dictionary<BindableObject, (EventInfo, Delegate)> _hooks = new Dictionary<BindableObject, (EventInfo, Delegate)>();
@@ -213,6 +279,7 @@ namespace Xamarin.Forms
 
     public class VisualStateGroupList : List<VisualStateGroup> { }
 
+    [ContentProperty(nameof(States))]
     public sealed class VisualStateGroup
     {
         public string Name { get; set; }
@@ -220,6 +287,7 @@ namespace Xamarin.Forms
         public IList<VisualState> States { get; } = new List<VisualState>();
     }
 
+    [ContentProperty(nameof(Setters))]
     public sealed class VisualState
     {
         public string Name { get; set; }

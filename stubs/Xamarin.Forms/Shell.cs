@@ -620,8 +620,10 @@ namespace Xamarin.Forms
                 foreach (var attr in target.GetType().GetCustomAttributes<QueryPropertyAttribute>(true))
                 {
                     if (!query.TryGetValue(attr.QueryId, out var raw)) continue;
-                    var prop = target.GetType().GetProperty(attr.Name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
-                               ?? throw new InvalidOperationException($"[QueryProperty] names a missing property {attr.Name} on {target.GetType().Name}");
+                    PropertyInfo prop = null;
+                    for (var t = target.GetType(); t != null && prop == null; t = t.BaseType)
+                        prop = t.GetProperty(attr.Name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                    _ = prop ?? throw new InvalidOperationException($"[QueryProperty] names a missing property {attr.Name} on {target.GetType().Name}");
                     prop.SetValue(target, Internals.TypeConversion.ConvertTo(Uri.UnescapeDataString(raw), prop.PropertyType));
                 }
             }
