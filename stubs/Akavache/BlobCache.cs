@@ -19,6 +19,10 @@ namespace Akavache
     public static class BlobCache
     {
         public static IBlobCache LocalMachine { get; set; } = new InMemoryBlobCache();
+
+        public static string ApplicationName { get; set; }
+
+        public static void EnsureInitialized() { }
     }
 
     public class InMemoryBlobCache : IBlobCache

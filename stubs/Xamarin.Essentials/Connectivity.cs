@@ -13,5 +13,7 @@ namespace Xamarin.Essentials
     public static class Connectivity
     {
         public static NetworkAccess NetworkAccess { get; set; } = NetworkAccess.Internet;
+
+        public static event System.EventHandler<ConnectivityChangedEventArgs> ConnectivityChanged;
     }
 }

@@ -10,6 +10,7 @@ namespace Xamarin.Essentials
         private DevicePlatform(string name) => _name = name;
 
         public static DevicePlatform Android { get; } = new DevicePlatform("Android");
+        public static DevicePlatform iOS { get; } = new DevicePlatform("iOS");
 
         public override string ToString() => _name ?? string.Empty;
         public bool Equals(DevicePlatform other) => _name == other._name;

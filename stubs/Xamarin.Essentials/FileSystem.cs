@@ -7,6 +7,8 @@ namespace Xamarin.Essentials
     {
         private static readonly string Root = Path.Combine(Path.GetTempPath(), "RennoVik.App");
 
+        public static string AppDataDirectory => Directory.CreateDirectory(Path.Combine(Root, "data")).FullName;
+
         public static string CacheDirectory => Directory.CreateDirectory(Path.Combine(Root, "cache")).FullName;
     }
 }
