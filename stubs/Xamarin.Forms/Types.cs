@@ -405,3 +405,39 @@ namespace Xamarin.Forms
     public enum ClearButtonVisibility { Never, WhileEditing }
     public enum ReturnType { Default, Done, Go, Next, Search, Send }
 }
+
+namespace Xamarin.Forms
+{
+    /// <summary>An easing curve (animations are not run here; the curve is kept as given).</summary>
+    [TypeConverter(typeof(EasingTypeConverter))]
+    public class Easing
+    {
+        readonly Func<double, double> _f;
+        public Easing(Func<double, double> easingFunc) { _f = easingFunc ?? throw new ArgumentNullException(nameof(easingFunc)); }
+        public double Ease(double v) => _f(v);
+        public static implicit operator Easing(Func<double, double> func) => new Easing(func);
+
+        public static readonly Easing Linear = new Easing(x => x);
+        public static readonly Easing SinOut = new Easing(x => Math.Sin(x * Math.PI * 0.5));
+        public static readonly Easing SinIn = new Easing(x => 1.0 - Math.Cos(x * Math.PI * 0.5));
+        public static readonly Easing SinInOut = new Easing(x => -Math.Cos(Math.PI * x) / 2.0 + 0.5);
+        public static readonly Easing CubicIn = new Easing(x => x * x * x);
+        public static readonly Easing CubicOut = new Easing(x => Math.Pow(x - 1.0, 3.0) + 1.0);
+        public static readonly Easing CubicInOut = new Easing(x => x < 0.5f ? Math.Pow(x * 2.0, 3.0) / 2.0 : (Math.Pow((x - 1) * 2.0, 3.0) + 2.0) / 2.0);
+        public static readonly Easing BounceOut = new Easing(p => p < 1 / 2.75 ? 7.5625 * p * p : p < 2 / 2.75 ? 7.5625 * (p -= 1.5 / 2.75) * p + .75 : p < 2.5 / 2.75 ? 7.5625 * (p -= 2.25 / 2.75) * p + .9375 : 7.5625 * (p -= 2.625 / 2.75) * p + .984375);
+        public static readonly Easing BounceIn = new Easing(p => 1.0 - BounceOut.Ease(1 - p));
+        public static readonly Easing SpringIn = new Easing(x => x * x * ((1.70158 + 1) * x - 1.70158));
+        public static readonly Easing SpringOut = new Easing(x => (x - 1) * (x - 1) * ((1.70158 + 1) * (x - 1) + 1.70158) + 1);
+    }
+
+    public sealed class EasingTypeConverter : TypeConverter
+    {
+        public override object ConvertFromInvariantString(string value)
+        {
+            var name = value?.Trim() ?? "";
+            if (name.StartsWith("Easing.")) name = name.Substring(7);
+            var f = typeof(Easing).GetField(name, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.IgnoreCase);
+            return f?.GetValue(null) ?? throw new InvalidOperationException($"Cannot convert \"{value}\" into Xamarin.Forms.Easing");
+        }
+    }
+}
