@@ -106,7 +106,11 @@ namespace Xamarin.Forms
 
         protected override void OnBindingContextChanged()
         {
-            foreach (var c in _logicalChildren.ToList()) SetInheritedBindingContext(c, BindingContext);
+            foreach (var c in _logicalChildren.ToList())
+            {
+                SetInheritedBindingContext(c, BindingContext);
+                if (c.IsSet(BindingContextProperty)) ReapplyAncestorBindings(c);   // RelativeSource bindings below may read this context
+            }
             base.OnBindingContextChanged();
         }
 

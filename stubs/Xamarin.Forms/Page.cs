@@ -337,6 +337,7 @@ namespace Xamarin.Forms
 
     public abstract class BaseMenuItem : Element { }
 
+    [ContentProperty(nameof(Content))]
     public class ContentPage : TemplatedPage
     {
         public static readonly BindableProperty ContentProperty = BindableProperty.Create(nameof(Content), typeof(View), typeof(ContentPage), null,
@@ -487,6 +488,7 @@ namespace Xamarin.Forms
         }
     }
 
+    [ContentProperty(nameof(Children))]
     public abstract class MultiPage<T> : Page, IPageContainer<T> where T : Page
     {
         readonly ObservableCollection<T> _children = new ObservableCollection<T>();

@@ -67,6 +67,7 @@ namespace Xamarin.Forms
         public ControlTemplate(Func<object> loadTemplate) : base(loadTemplate) { }
     }
 
+    [ContentProperty(nameof(Content))]
     public class ContentPresenter : Layout
     {
         public static readonly BindableProperty ContentProperty = BindableProperty.Create(nameof(Content), typeof(View), typeof(ContentPresenter), null,
@@ -117,6 +118,7 @@ namespace Xamarin.Forms
         protected internal object GetTemplateChild(string name) => _templateRoot?.FindByName(name);
     }
 
+    [ContentProperty(nameof(Content))]
     public class ContentView : TemplatedView
     {
         public static readonly BindableProperty ContentProperty = BindableProperty.Create(nameof(Content), typeof(View), typeof(ContentView), null,
