@@ -12,5 +12,6 @@ namespace RennoVik.App.Domain.Account
     public int NotificationItems { get; set; }
     public Unit SelectedUnit { get; set; }
     public string MenuName => $"{Name} {SurName}";
+    public string FullName => $"{Name} {SurName}";
   }
 }

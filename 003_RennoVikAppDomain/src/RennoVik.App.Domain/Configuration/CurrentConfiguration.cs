@@ -18,5 +18,8 @@ namespace RennoVik.App.Domain.Configuration
     public string BranchOfficesMapUrl { get; set; }
     public string iOSAppStoreName { get; set; }
     public string iOSAppStoreId { get; set; }
+    public string GoogleAndroidClientId { get; set; }
+    public string GoogleiOSClientId { get; set; }
+    public string FacebookClientId { get; set; }
   }
 }

@@ -15,5 +15,8 @@ namespace RennoVik.App.Domain.Configuration.Interfaces
     string BranchOfficesMapUrl { get; set; }
     string iOSAppStoreName { get; set; }
     string iOSAppStoreId { get; set; }
+    string GoogleAndroidClientId { get; set; }
+    string GoogleiOSClientId { get; set; }
+    string FacebookClientId { get; set; }
   }
 }
