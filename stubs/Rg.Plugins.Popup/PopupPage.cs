@@ -21,11 +21,7 @@ namespace Rg.Plugins.Popup.Enums
 
 namespace Rg.Plugins.Popup.Interfaces.Animations
 {
-    public interface IPopupAnimation
-    {
-        void Preparing(View content, Pages.PopupPage page);
-        void Disposing(View content, Pages.PopupPage page);
-    }
+    public interface IPopupAnimation { }
 }
 
 namespace Rg.Plugins.Popup.Animations
@@ -41,9 +37,6 @@ namespace Rg.Plugins.Popup.Animations
         public Easing EasingIn { get; set; } = Easing.SinOut;
         public Easing EasingOut { get; set; } = Easing.SinIn;
         public bool HasBackgroundAnimation { get; set; } = true;
-
-        public void Preparing(View content, Pages.PopupPage page) { }
-        public void Disposing(View content, Pages.PopupPage page) { }
     }
 }
 
@@ -53,22 +46,8 @@ namespace Rg.Plugins.Popup.Pages
     {
         public static readonly BindableProperty AnimationProperty = BindableProperty.Create(nameof(Animation), typeof(IPopupAnimation), typeof(PopupPage), null);
         public static readonly BindableProperty CloseWhenBackgroundIsClickedProperty = BindableProperty.Create(nameof(CloseWhenBackgroundIsClicked), typeof(bool), typeof(PopupPage), true);
-        public static readonly BindableProperty HasSystemPaddingProperty = BindableProperty.Create(nameof(HasSystemPadding), typeof(bool), typeof(PopupPage), true);
 
         public IPopupAnimation Animation { get => (IPopupAnimation)GetValue(AnimationProperty); set => SetValue(AnimationProperty, value); }
         public bool CloseWhenBackgroundIsClicked { get => (bool)GetValue(CloseWhenBackgroundIsClickedProperty); set => SetValue(CloseWhenBackgroundIsClickedProperty, value); }
-        public bool HasSystemPadding { get => (bool)GetValue(HasSystemPaddingProperty); set => SetValue(HasSystemPaddingProperty, value); }
-
-        public event System.EventHandler BackgroundClicked;
-
-        /// <summary>A tap outside the popup's content: raises BackgroundClicked, and closes the popup when it is set to.</summary>
-        public async System.Threading.Tasks.Task SendBackgroundClick()
-        {
-            BackgroundClicked?.Invoke(this, System.EventArgs.Empty);
-            if (OnBackgroundClicked() && Services.PopupNavigation.Instance.PopupStack.Contains(this))
-                await Services.PopupNavigation.Instance.RemovePageAsync(this);
-        }
-
-        protected virtual bool OnBackgroundClicked() => CloseWhenBackgroundIsClicked;
     }
 }
