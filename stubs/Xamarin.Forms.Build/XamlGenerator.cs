@@ -37,36 +37,46 @@ namespace Xamarin.Forms.Build
                     return (Path: pair.Left.Path, ResourceId: string.IsNullOrEmpty(id) ? null : id, Text: pair.Left.GetText(ct)?.ToString());
                 });
 
-            context.RegisterSourceOutput(files, (spc, f) =>
+            context.RegisterSourceOutput(files.Collect(), (spc, all) =>
             {
-                if (f.Text == null) return;
-                string source, hint;
-                try
+                var classes = new Dictionary<string, string>();   // x:Class -> the file that gave it
+                foreach (var f in all.OrderBy(x => x.Path, StringComparer.Ordinal))
                 {
-                    if (!Generate(f.Path, f.ResourceId ?? Path.GetFileName(f.Path), f.Text, out hint, out source)) return;
+                    if (f.Text == null) continue;
+                    string source, hint, cls;
+                    try
+                    {
+                        if (!Generate(f.Path, f.ResourceId ?? Path.GetFileName(f.Path), f.Text, out cls, out hint, out source)) continue;
+                    }
+                    catch (XmlException ex)
+                    {
+                        var pos = new LinePosition(Math.Max(0, ex.LineNumber - 1), Math.Max(0, ex.LinePosition - 1));
+                        spc.ReportDiagnostic(Diagnostic.Create(BadXaml, Location.Create(f.Path, default, new LinePositionSpan(pos, pos)), f.Path + ": " + ex.Message));
+                        continue;
+                    }
+                    catch (InvalidOperationException ex)
+                    {
+                        spc.ReportDiagnostic(Diagnostic.Create(BadXaml, Location.None, f.Path + ": " + ex.Message));
+                        continue;
+                    }
+                    if (classes.TryGetValue(cls, out var first))
+                    {
+                        spc.ReportDiagnostic(Diagnostic.Create(BadXaml, Location.None,
+                            $"x:Class {cls} stands in two XAML files: {first} and {f.Path}. Keep one out with <XamlRemove Include=\"...\" /> (or <None Remove=\"...\" />)."));
+                        continue;
+                    }
+                    classes[cls] = f.Path;
+                    spc.AddSource(hint, SourceText.From(source, Encoding.UTF8));
                 }
-                catch (XmlException ex)
-                {
-                    spc.ReportDiagnostic(Diagnostic.Create(BadXaml, Location.Create(f.Path, default, new LinePositionSpan(
-                        new LinePosition(Math.Max(0, ex.LineNumber - 1), Math.Max(0, ex.LinePosition - 1)), new LinePosition(Math.Max(0, ex.LineNumber - 1), Math.Max(0, ex.LinePosition - 1)))),
-                        f.Path + ": " + ex.Message));
-                    return;
-                }
-                catch (InvalidOperationException ex)
-                {
-                    spc.ReportDiagnostic(Diagnostic.Create(BadXaml, Location.None, f.Path + ": " + ex.Message));
-                    return;
-                }
-                spc.AddSource(hint, SourceText.From(source, Encoding.UTF8));
             });
         }
 
-        static bool Generate(string path, string resourceId, string text, out string hint, out string source)
+        static bool Generate(string path, string resourceId, string text, out string cls, out string hint, out string source)
         {
-            hint = source = null;
+            hint = source = cls = null;
             var doc = XDocument.Parse(text, LoadOptions.SetLineInfo);
             var root = doc.Root;
-            var cls = (string)root.Attribute(XName.Get("Class", XNs));
+            cls = (string)root.Attribute(XName.Get("Class", XNs));
             if (string.IsNullOrWhiteSpace(cls)) return false;
             cls = cls.Trim();
             int dot = cls.LastIndexOf('.');
