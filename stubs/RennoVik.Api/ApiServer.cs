@@ -60,7 +60,7 @@ namespace RennoVik.Api
         public static WebApplication Create(string[] args, string dataFile = null, LogLevel? nivel = null)
         {
             var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args, ContentRootPath = AppContext.BaseDirectory });
-            if (nivel.HasValue) builder.Logging.SetMinimumLevel(nivel.Value);
+            if (nivel.HasValue) builder.Logging.SetMinimumLevel(nivel.Value).AddFilter("Microsoft", nivel.Value).AddFilter("Microsoft.Hosting.Lifetime", nivel.Value);
 
             var opciones = new OpcionesApi();
             builder.Configuration.GetSection("Api").Bind(opciones);
@@ -73,6 +73,7 @@ namespace RennoVik.Api
 
             var app = builder.Build();
             app.Use(Autenticar);
+            app.UseRouting();
             RutasToken.Mapear(app);
             RutasCuenta.Mapear(app);
             RutasUnidades.Mapear(app);
@@ -87,7 +88,17 @@ namespace RennoVik.Api
         private static JsonSerializerOptions Json(JsonSerializerOptions o)
         {
             o.Converters.Add(new JsonStringEnumConverter(new PrimeraMinuscula()));
+            o.Converters.Add(new FechaSinZona());
             return o;
+        }
+
+        // Fechas ISO sin zona horaria, como las manda la app
+        private sealed class FechaSinZona : JsonConverter<DateTime>
+        {
+            public override DateTime Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options) => reader.GetDateTime();
+
+            public override void Write(Utf8JsonWriter writer, DateTime value, JsonSerializerOptions options) =>
+                writer.WriteStringValue(value.ToString("yyyy-MM-ddTHH:mm:ss.FFFFFFF", System.Globalization.CultureInfo.InvariantCulture));
         }
 
         private sealed class PrimeraMinuscula : JsonNamingPolicy
@@ -98,6 +109,8 @@ namespace RennoVik.Api
         // Toda llamada a /api (salvo las instalaciones push, que la app hace sin token) lleva un token vigente de esta api
         private static async Task Autenticar(HttpContext ctx, Func<Task> siguiente)
         {
+            // Un valor de ruta vacío llega como "//" (api/claim//claims)
+            if (ctx.Request.Path.Value.Contains("//")) ctx.Request.Path = ctx.Request.Path.Value.Replace("//", "/");
             var ruta = ctx.Request.Path;
             if (ruta.StartsWithSegments("/api") && !ruta.StartsWithSegments("/api/notifications"))
             {
@@ -123,8 +136,9 @@ namespace RennoVik.Api
         public static IResult Ok<T>(T data, string mensaje) =>
             Results.Json(new OperationResult<T> { IsSuccess = true, Data = data, Errors = null, Messages = new List<string> { mensaje } });
 
-        public static IResult Falla(string mensaje) =>
-            Results.Json(new OperationResult<object> { IsSuccess = false, Errors = null, Messages = new List<string> { mensaje } });
+        /// <summary>Operación no hecha: isSuccess false, el motivo en messages y data vacía (false donde data es un bool)</summary>
+        public static IResult Falla(string mensaje, object vacio = null) =>
+            Results.Json(new OperationResult<object> { IsSuccess = false, Data = vacio, Errors = null, Messages = new List<string> { mensaje } });
 
         /// <summary>Resultado de negocio: la operación se procesó, con éxito o no</summary>
         public static IResult Respuesta(bool exito, string mensaje, long? id = null) =>
@@ -155,12 +169,12 @@ namespace RennoVik.Api
         }
 
         /// <summary>Como ConCliente, con una unidad asociada al cliente</summary>
-        public static IResult ConUnidad(HttpContext ctx, string unidad, Func<Estado, Cliente, Unidad, IResult> f) =>
+        public static IResult ConUnidad(HttpContext ctx, string unidad, Func<Estado, Cliente, Unidad, IResult> f, object vacio = null) =>
             ConCliente(ctx, (e, c) =>
             {
                 var u = e.Unidad(unidad);
-                if (u == null) return Falla($"La unidad {unidad} no existe");
-                if (!c.Unidades.Any(x => x.Numero == u.Numero)) return Falla($"La unidad {unidad} no está asociada a su cuenta");
+                if (u == null) return Falla($"La unidad {unidad} no existe", vacio);
+                if (!c.Unidades.Any(x => x.Numero == u.Numero)) return Falla($"La unidad {unidad} no está asociada a su cuenta", vacio);
                 return f(e, c, u);
             });
 

@@ -115,6 +115,10 @@ namespace RennoVik.Api
                 return Respuesta(true, "Su cuenta se eliminó correctamente");
             }));
 
+            // Buzón de la api: los correos que "envió" a una dirección (el enlace del cambio de contraseña)
+            app.MapGet("/correos/{email}", (string email, HttpContext ctx) => ConEstado(ctx, e =>
+                Results.Json(e.Correos.Where(x => string.Equals(x.Para, email, StringComparison.OrdinalIgnoreCase)).ToList())));
+
             app.MapGet("/api/client/units", (HttpContext ctx) => ConCliente(ctx, (e, c) => Unidades(e, c, new ClientUnitFilter())));
 
             app.MapPost("/api/client/filteredunits", (ClientUnitFilter filtro, HttpContext ctx) => ConCliente(ctx, (e, c) => Unidades(e, c, filtro)));

@@ -35,10 +35,10 @@ namespace RennoVik.Api
             // Sin MensajeIds se aplica a todas las del usuario
             app.MapPost("/api/notification/state/update", (NotificacionEstadoActualizar m, HttpContext ctx) => ConCliente(ctx, (e, c) =>
             {
-                if (m.UsuarioId.HasValue && m.UsuarioId != c.UsuarioId) return Falla("No puede modificar las notificaciones de otro usuario");
+                if (m.UsuarioId.HasValue && m.UsuarioId != c.UsuarioId) return Falla("No puede modificar las notificaciones de otro usuario", false);
                 var ids = (m.MensajeIds ?? new List<int?>()).Where(i => i.HasValue).ToList();
                 var mensajes = e.Notificaciones.Where(x => x.UsuarioId == c.UsuarioId && (!ids.Any() || ids.Contains(x.MensajeId))).ToList();
-                if (ids.Any() && !mensajes.Any()) return Falla("No se encontraron las notificaciones");
+                if (ids.Any() && !mensajes.Any()) return Falla("No se encontraron las notificaciones", false);
                 foreach (var x in mensajes)
                 {
                     x.Leido = m.Leido ?? x.Leido;
@@ -49,14 +49,14 @@ namespace RennoVik.Api
 
             app.MapPost("/api/notification/{userId:int}/markallasread", (int userId, HttpContext ctx) => ConCliente(ctx, (e, c) =>
             {
-                if (userId != c.UsuarioId) return Falla("No puede modificar las notificaciones de otro usuario");
+                if (userId != c.UsuarioId) return Falla("No puede modificar las notificaciones de otro usuario", false);
                 e.Notificaciones.Where(x => x.UsuarioId == c.UsuarioId).ToList().ForEach(x => x.Leido = true);
                 return Ok(true);
             }));
 
             app.MapPost("/api/notification/delete", (NotificacionFiltro f, HttpContext ctx) => ConCliente(ctx, (e, c) =>
                 e.Notificaciones.RemoveAll(x => x.UsuarioId == c.UsuarioId && f.MensajeId.HasValue && x.MensajeId == f.MensajeId) == 0
-                    ? Falla($"No se encontró la notificación {f.MensajeId}")
+                    ? Falla($"No se encontró la notificación {f.MensajeId}", false)
                     : Ok(true)));
 
             app.MapPut("/api/notifications/installations", (DeviceInstallation d, HttpContext ctx) => ConEstado(ctx, e =>

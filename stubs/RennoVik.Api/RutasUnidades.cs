@@ -145,7 +145,7 @@ namespace RennoVik.Api
                     : numero.Length < 13 || numero.Length > 19 || !Luhn(numero) ? "El número de tarjeta no es válido"
                     : ValidarTitular(u, m.Name, m.Surname, m.DocumentNumber, m.AreaCode, m.PhoneNumber);
                 return Debito(e, c, u, error, new SolicitudDebito { Tarjeta = m });
-            }));
+            }, false));
 
             app.MapPost("/api/directdebit/bankaccount", (BankAccount m, HttpContext ctx) => ConUnidad(ctx, m.Unit.ToString(), (e, c, u) =>
             {
@@ -153,7 +153,7 @@ namespace RennoVik.Api
                     : !Cbu(m.CBU?.Trim() ?? "") ? "El CBU no es válido"
                     : ValidarTitular(u, m.Name, m.Surname, m.DocumentNumber, m.AreaCode, m.PhoneNumber);
                 return Debito(e, c, u, error, new SolicitudDebito { Cuenta = m });
-            }));
+            }, false));
 
             app.MapGet("/api/invoice/{invoice}/pdf", (string invoice, HttpContext ctx) => ConCliente(ctx, (e, c) =>
             {
@@ -198,7 +198,7 @@ namespace RennoVik.Api
         private static IResult Debito(Estado e, Cliente c, Unidad u, string error, SolicitudDebito solicitud)
         {
             error ??= u.DebitoAutomatico ? $"La unidad {u.Numero} ya está adherida al débito automático" : null;
-            if (error != null) return Falla(error);
+            if (error != null) return Falla(error, false);
             solicitud.UsuarioId = c.UsuarioId;
             solicitud.Unidad = u.Numero;
             solicitud.Fecha = DateTime.Now;
