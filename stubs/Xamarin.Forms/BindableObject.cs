@@ -69,13 +69,6 @@ namespace Xamarin.Forms
             => new BindablePropertyKey(new BindableProperty(propertyName, returnType, declaringType, defaultValue, defaultBindingMode,
                 validateValue, propertyChanged, propertyChanging, coerceValue, defaultValueCreator, true, false));
 
-        public static BindablePropertyKey CreateAttachedReadOnly(string propertyName, Type returnType, Type declaringType, object defaultValue,
-            BindingMode defaultBindingMode = BindingMode.OneWayToSource, ValidateValueDelegate validateValue = null,
-            BindingPropertyChangedDelegate propertyChanged = null, BindingPropertyChangingDelegate propertyChanging = null,
-            CoerceValueDelegate coerceValue = null, CreateDefaultValueDelegate defaultValueCreator = null)
-            => new BindablePropertyKey(new BindableProperty(propertyName, returnType, declaringType, defaultValue, defaultBindingMode,
-                validateValue, propertyChanged, propertyChanging, coerceValue, defaultValueCreator, true, true));
-
         /// <summary>Loader hook: the BindableProperty stored in the public static field "{name}Property" of
         /// <paramref name="type"/> or one of its base types (attached properties are found the same way on their owner type).</summary>
         public static BindableProperty Find(Type type, string name)
@@ -164,18 +157,6 @@ namespace Xamarin.Forms
             if (propertyKey == null) throw new ArgumentNullException(nameof(propertyKey));
             SetValueCore(propertyKey.BindableProperty, value, fromBinding: false);
         }
-
-        public void ClearValue(BindableProperty property)
-        {
-            if (!_slots.TryGetValue(property, out var s)) return;
-            var old = s.Value;
-            _slots.Remove(property);
-            if (property == BindingContextProperty) { _contextSetExplicitly = false; if (!Equals(old, _inheritedContext)) BindingContextPropertyChanged(); return; }
-            var now = GetValue(property);
-            if (!Equals(old, now)) Changed(property, old, now);
-        }
-
-        public void ClearValue(BindablePropertyKey propertyKey) => ClearValue(propertyKey.BindableProperty);
 
         /// <summary>Sets the value; a value coming from a binding does not flow back to the source.</summary>
         internal void SetValueCore(BindableProperty property, object value, bool fromBinding)
@@ -271,47 +252,11 @@ namespace Xamarin.Forms
         /// <summary>Loader/test hook: the binding set on a property, if any.</summary>
         public BindingBase GetBinding(BindableProperty property) => _slots.TryGetValue(property, out var s) ? s.Binding : null;
 
-        /// <summary>Re-reads every binding of this object (used when a RelativeSource/x:Reference source becomes reachable).</summary>
-        public void ApplyBindings()
-        {
-            foreach (var kv in _slots.ToList())
-                if (kv.Value.Binding != null) kv.Value.Binding.Apply(this, kv.Key);
-        }
-
         internal void ReapplyBindings(Func<BindingBase, bool> which)
         {
             foreach (var kv in _slots.ToList())
                 if (kv.Value.Binding != null && which(kv.Value.Binding)) kv.Value.Binding.Apply(this, kv.Key);
         }
 
-        public void UnapplyBindings()
-        {
-            foreach (var s in _slots.Values) s.Binding?.Unapply(this);
-        }
-
-        public void CoerceValue(BindableProperty property)
-        {
-            if (property.CoerceValue == null) return;
-            var v = property.CoerceValue(this, GetValue(property));
-            SetValueCore(property, v, true);
-        }
-
-        public Dispatching.IDispatcher Dispatcher => Dispatching.Dispatcher.Instance;
-    }
-}
-
-namespace Xamarin.Forms.Dispatching
-{
-    public interface IDispatcher
-    {
-        bool IsInvokeRequired { get; }
-        void BeginInvokeOnMainThread(System.Action action);
-    }
-
-    internal sealed class Dispatcher : IDispatcher
-    {
-        public static readonly Dispatcher Instance = new Dispatcher();
-        public bool IsInvokeRequired => false;
-        public void BeginInvokeOnMainThread(System.Action action) => action();
     }
 }

@@ -8,30 +8,13 @@ using Xamarin.Forms.Internals;
 
 namespace Xamarin.Forms
 {
-    public class ElementEventArgs : EventArgs
-    {
-        public ElementEventArgs(Element element) { Element = element; }
-        public Element Element { get; }
-    }
-
     public abstract class Element : BindableObject
     {
-        public static readonly BindableProperty AutomationIdProperty = BindableProperty.Create(nameof(AutomationId), typeof(string), typeof(Element), null);
-        public static readonly BindableProperty ClassIdProperty = BindableProperty.Create(nameof(ClassId), typeof(string), typeof(Element), null);
-
         readonly List<Element> _logicalChildren = new List<Element>();
         Element _parent;
 
         public Guid Id { get; } = Guid.NewGuid();
-        public string AutomationId { get => (string)GetValue(AutomationIdProperty); set => SetValue(AutomationIdProperty, value); }
-        public string ClassId { get => (string)GetValue(ClassIdProperty); set => SetValue(ClassIdProperty, value); }
         public string StyleId { get; set; }
-        public IList<Effect> Effects { get; } = new List<Effect>();
-
-        public event EventHandler<ElementEventArgs> ChildAdded;
-        public event EventHandler<ElementEventArgs> ChildRemoved;
-        public event EventHandler<ElementEventArgs> DescendantAdded;
-        public event EventHandler<ElementEventArgs> DescendantRemoved;
 
         public Element Parent
         {
@@ -72,7 +55,6 @@ namespace Xamarin.Forms
             if (child == null || _logicalChildren.Contains(child)) return;
             _logicalChildren.Add(child);
             child.Parent = this;
-            OnChildAdded(child);
         }
 
         protected internal void InsertLogicalChild(int index, Element child)
@@ -80,26 +62,12 @@ namespace Xamarin.Forms
             if (child == null || _logicalChildren.Contains(child)) return;
             _logicalChildren.Insert(Math.Min(index, _logicalChildren.Count), child);
             child.Parent = this;
-            OnChildAdded(child);
         }
 
         protected internal void RemoveLogicalChild(Element child)
         {
             if (child == null || !_logicalChildren.Remove(child)) return;
             if (ReferenceEquals(child.Parent, this)) child.Parent = null;
-            OnChildRemoved(child, _logicalChildren.Count);
-        }
-
-        protected virtual void OnChildAdded(Element child)
-        {
-            ChildAdded?.Invoke(this, new ElementEventArgs(child));
-            for (var e = this; e != null; e = e.Parent) e.DescendantAdded?.Invoke(this, new ElementEventArgs(child));
-        }
-
-        protected virtual void OnChildRemoved(Element child, int oldLogicalIndex)
-        {
-            ChildRemoved?.Invoke(this, new ElementEventArgs(child));
-            for (var e = this; e != null; e = e.Parent) e.DescendantRemoved?.Invoke(this, new ElementEventArgs(child));
         }
 
         protected virtual void OnParentSet() { }
@@ -172,29 +140,6 @@ namespace Xamarin.Forms
 
         bool IsInTree(Element e) { for (Element x = this; x != null; x = x.Parent) if (ReferenceEquals(x, e)) return true; return false; }
 
-        public void SetDynamicResource(BindableProperty property, string key)
-        {
-            if (TryGetResource(key, out var v)) SetValue(property, v is Color c && property.ReturnType == typeof(Color) ? c : v);
-        }
-    }
-
-    public class Effect
-    {
-        public string ResolveId { get; protected set; }
-        public Element Element { get; internal set; }
-        public static Effect Resolve(string name) => new Effect { ResolveId = name };
-    }
-
-    public class RoutingEffect : Effect
-    {
-        protected RoutingEffect(string effectId) { ResolveId = effectId; }
-    }
-
-    public sealed class FocusEventArgs : EventArgs
-    {
-        public FocusEventArgs(VisualElement visualElement, bool isFocused) { VisualElement = visualElement; IsFocused = isFocused; }
-        public VisualElement VisualElement { get; }
-        public bool IsFocused { get; }
     }
 
     public enum FlowDirection { MatchParent, LeftToRight, RightToLeft }
@@ -205,20 +150,13 @@ namespace Xamarin.Forms
         public static readonly BindableProperty IsEnabledProperty = BindableProperty.Create(nameof(IsEnabled), typeof(bool), typeof(VisualElement), true);
         public static readonly BindableProperty OpacityProperty = BindableProperty.Create(nameof(Opacity), typeof(double), typeof(VisualElement), 1d);
         public static readonly BindableProperty BackgroundColorProperty = BindableProperty.Create(nameof(BackgroundColor), typeof(Color), typeof(VisualElement), Color.Default);
-        public static readonly BindableProperty BackgroundProperty = BindableProperty.Create(nameof(Background), typeof(Brush), typeof(VisualElement), null);
         public static readonly BindableProperty WidthRequestProperty = BindableProperty.Create(nameof(WidthRequest), typeof(double), typeof(VisualElement), -1d);
         public static readonly BindableProperty HeightRequestProperty = BindableProperty.Create(nameof(HeightRequest), typeof(double), typeof(VisualElement), -1d);
-        public static readonly BindableProperty MinimumWidthRequestProperty = BindableProperty.Create(nameof(MinimumWidthRequest), typeof(double), typeof(VisualElement), -1d);
-        public static readonly BindableProperty MinimumHeightRequestProperty = BindableProperty.Create(nameof(MinimumHeightRequest), typeof(double), typeof(VisualElement), -1d);
-        public static readonly BindableProperty InputTransparentProperty = BindableProperty.Create(nameof(InputTransparent), typeof(bool), typeof(VisualElement), false);
         public static readonly BindableProperty ScaleProperty = BindableProperty.Create(nameof(Scale), typeof(double), typeof(VisualElement), 1d);
-        public static readonly BindableProperty RotationProperty = BindableProperty.Create(nameof(Rotation), typeof(double), typeof(VisualElement), 0d);
         public static readonly BindableProperty TranslationXProperty = BindableProperty.Create(nameof(TranslationX), typeof(double), typeof(VisualElement), 0d);
         public static readonly BindableProperty TranslationYProperty = BindableProperty.Create(nameof(TranslationY), typeof(double), typeof(VisualElement), 0d);
         public static readonly BindableProperty StyleProperty = BindableProperty.Create(nameof(Style), typeof(Style), typeof(VisualElement), null);
         public static readonly BindableProperty FlowDirectionProperty = BindableProperty.Create(nameof(FlowDirection), typeof(FlowDirection), typeof(VisualElement), FlowDirection.MatchParent);
-        public static readonly BindableProperty IsFocusedProperty = BindableProperty.Create(nameof(IsFocused), typeof(bool), typeof(VisualElement), false);
-        public static readonly BindableProperty ClipProperty = BindableProperty.Create(nameof(Clip), typeof(object), typeof(VisualElement), null);
 
         ResourceDictionary _resources;
 
@@ -226,29 +164,19 @@ namespace Xamarin.Forms
         public bool IsEnabled { get => (bool)GetValue(IsEnabledProperty); set => SetValue(IsEnabledProperty, value); }
         public double Opacity { get => (double)GetValue(OpacityProperty); set => SetValue(OpacityProperty, value); }
         public Color BackgroundColor { get => (Color)GetValue(BackgroundColorProperty); set => SetValue(BackgroundColorProperty, value); }
-        public Brush Background { get => (Brush)GetValue(BackgroundProperty); set => SetValue(BackgroundProperty, value); }
         public double WidthRequest { get => (double)GetValue(WidthRequestProperty); set => SetValue(WidthRequestProperty, value); }
         public double HeightRequest { get => (double)GetValue(HeightRequestProperty); set => SetValue(HeightRequestProperty, value); }
-        public double MinimumWidthRequest { get => (double)GetValue(MinimumWidthRequestProperty); set => SetValue(MinimumWidthRequestProperty, value); }
-        public double MinimumHeightRequest { get => (double)GetValue(MinimumHeightRequestProperty); set => SetValue(MinimumHeightRequestProperty, value); }
-        public bool InputTransparent { get => (bool)GetValue(InputTransparentProperty); set => SetValue(InputTransparentProperty, value); }
         public double Scale { get => (double)GetValue(ScaleProperty); set => SetValue(ScaleProperty, value); }
-        public double Rotation { get => (double)GetValue(RotationProperty); set => SetValue(RotationProperty, value); }
         public double TranslationX { get => (double)GetValue(TranslationXProperty); set => SetValue(TranslationXProperty, value); }
         public double TranslationY { get => (double)GetValue(TranslationYProperty); set => SetValue(TranslationYProperty, value); }
         public Style Style { get => (Style)GetValue(StyleProperty); set => SetValue(StyleProperty, value); }
         public FlowDirection FlowDirection { get => (FlowDirection)GetValue(FlowDirectionProperty); set => SetValue(FlowDirectionProperty, value); }
-        public object Clip { get => GetValue(ClipProperty); set => SetValue(ClipProperty, value); }
         public IList<string> StyleClass { get; set; } = new List<string>();
         public IVisual Visual { get; set; }
-        public bool IsFocused => (bool)GetValue(IsFocusedProperty);
 
         /// <summary>Nothing is laid out: Width and Height are the requested sizes (-1 when none).</summary>
         public double Width => WidthRequest;
         public double Height => HeightRequest;
-        public double X => 0;
-        public double Y => 0;
-        public Rectangle Bounds => new Rectangle(0, 0, Width, Height);
 
         public IList<Behavior> Behaviors => _behaviors ??= new AttachedCollection<Behavior>(this, (b, o) => b.AttachTo(o), (b, o) => b.DetachFrom(o));
         public IList<TriggerBase> Triggers => _triggers ??= new AttachedCollection<TriggerBase>(this, (t, o) => t.AttachTo(o), (t, o) => t.DetachFrom(o));
@@ -262,25 +190,6 @@ namespace Xamarin.Forms
         }
         internal ResourceDictionary ResourcesIfCreated => _resources;
 
-        public event EventHandler<FocusEventArgs> Focused;
-        public event EventHandler<FocusEventArgs> Unfocused;
-        public event EventHandler SizeChanged;
-
-        public bool Focus()
-        {
-            if (IsFocused) return true;
-            SetValueCore(IsFocusedProperty, true, true);
-            Focused?.Invoke(this, new FocusEventArgs(this, true));
-            return true;
-        }
-
-        public void Unfocus()
-        {
-            if (!IsFocused) return;
-            SetValueCore(IsFocusedProperty, false, true);
-            Unfocused?.Invoke(this, new FocusEventArgs(this, false));
-        }
-
         /// <summary>The navigation of the page this element is on (see <see cref="Page.Navigation"/>).</summary>
         public INavigation Navigation
         {
@@ -292,12 +201,6 @@ namespace Xamarin.Forms
             }
         }
 
-        protected virtual void OnSizeAllocated(double width, double height) => SizeChanged?.Invoke(this, EventArgs.Empty);
-        protected virtual SizeRequest OnMeasure(double widthConstraint, double heightConstraint) => new SizeRequest(new Size(Math.Max(0, WidthRequest), Math.Max(0, HeightRequest)));
-        public virtual SizeRequest Measure(double widthConstraint, double heightConstraint, MeasureFlags flags = MeasureFlags.None) => OnMeasure(widthConstraint, heightConstraint);
-        protected void InvalidateMeasure() { }
-        public void BatchBegin() { }
-        public void BatchCommit() { }
     }
 
     [TypeConverter(typeof(VisualTypeConverter))]
@@ -309,8 +212,6 @@ namespace Xamarin.Forms
         public static IVisual Material { get; } = new Marker();
         sealed class Marker : IVisual { }
     }
-
-    [Flags] public enum MeasureFlags { None = 0, IncludeMargins = 1 }
 
     public class View : VisualElement
     {

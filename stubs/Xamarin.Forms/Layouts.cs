@@ -1,6 +1,8 @@
 // Stands in for Xamarin.Forms (no rendering): Layout, StackLayout, Grid, AbsoluteLayout, RelativeLayout, FlexLayout,
 // ScrollView and Frame. Children join the logical tree; positions are kept as attached values (nothing is measured).
 using System;
+using System.Collections;
+using System.Collections.Specialized;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -9,20 +11,12 @@ using Xamarin.Forms.Xaml;
 
 namespace Xamarin.Forms
 {
-    public abstract class Layout : View, ILayout
+    public abstract class Layout : View
     {
         public static readonly BindableProperty PaddingProperty = BindableProperty.Create(nameof(Padding), typeof(Thickness), typeof(Layout), default(Thickness));
         public static readonly BindableProperty IsClippedToBoundsProperty = BindableProperty.Create(nameof(IsClippedToBounds), typeof(bool), typeof(Layout), false);
-        public static readonly BindableProperty CascadeInputTransparentProperty = BindableProperty.Create(nameof(CascadeInputTransparent), typeof(bool), typeof(Layout), true);
         public Thickness Padding { get => (Thickness)GetValue(PaddingProperty); set => SetValue(PaddingProperty, value); }
         public bool IsClippedToBounds { get => (bool)GetValue(IsClippedToBoundsProperty); set => SetValue(IsClippedToBoundsProperty, value); }
-        public bool CascadeInputTransparent { get => (bool)GetValue(CascadeInputTransparentProperty); set => SetValue(CascadeInputTransparentProperty, value); }
-        public event EventHandler LayoutChanged;
-        public void ForceLayout() => LayoutChanged?.Invoke(this, EventArgs.Empty);
-        protected virtual void LayoutChildren(double x, double y, double width, double height) { }
-        protected void UpdateChildrenLayout() { }
-        public void RaiseChild(View view) { }
-        public void LowerChild(View view) { }
     }
 
     /// <summary>Children of a layout: adding one makes it a logical child of the layout.</summary>
@@ -75,9 +69,9 @@ namespace Xamarin.Forms
     }
 
     [TypeConverter(typeof(RowDefinitionCollectionTypeConverter))]
-    public sealed class RowDefinitionCollection : List<RowDefinition> { }
+    public sealed class RowDefinitionCollection : ObservableCollection<RowDefinition> { }
     [TypeConverter(typeof(ColumnDefinitionCollectionTypeConverter))]
-    public sealed class ColumnDefinitionCollection : List<ColumnDefinition> { }
+    public sealed class ColumnDefinitionCollection : ObservableCollection<ColumnDefinition> { }
 
     public sealed class RowDefinitionCollectionTypeConverter : TypeConverter
     {
@@ -107,16 +101,31 @@ namespace Xamarin.Forms
         public static readonly BindableProperty ColumnSpanProperty = BindableProperty.CreateAttached("ColumnSpan", typeof(int), typeof(Grid), 1);
         public static readonly BindableProperty RowSpacingProperty = BindableProperty.Create(nameof(RowSpacing), typeof(double), typeof(Grid), 6d);
         public static readonly BindableProperty ColumnSpacingProperty = BindableProperty.Create(nameof(ColumnSpacing), typeof(double), typeof(Grid), 6d);
-        public static readonly BindableProperty RowDefinitionsProperty = BindableProperty.Create(nameof(RowDefinitions), typeof(RowDefinitionCollection), typeof(Grid), null, defaultValueCreator: b => new RowDefinitionCollection());
-        public static readonly BindableProperty ColumnDefinitionsProperty = BindableProperty.Create(nameof(ColumnDefinitions), typeof(ColumnDefinitionCollection), typeof(Grid), null, defaultValueCreator: b => new ColumnDefinitionCollection());
+        public static readonly BindableProperty RowDefinitionsProperty = BindableProperty.Create(nameof(RowDefinitions), typeof(RowDefinitionCollection), typeof(Grid), null,
+            propertyChanged: (b, o, n) => ((Grid)b).Follow((IList)n), defaultValueCreator: b => ((Grid)b).Follow(new RowDefinitionCollection()));
+        public static readonly BindableProperty ColumnDefinitionsProperty = BindableProperty.Create(nameof(ColumnDefinitions), typeof(ColumnDefinitionCollection), typeof(Grid), null,
+            propertyChanged: (b, o, n) => ((Grid)b).Follow((IList)n), defaultValueCreator: b => ((Grid)b).Follow(new ColumnDefinitionCollection()));
 
-        public Grid() { Children = new GridChildren(this); }
-
-        public new IGridList<View> Children { get; }
         public RowDefinitionCollection RowDefinitions { get => (RowDefinitionCollection)GetValue(RowDefinitionsProperty); set => SetValue(RowDefinitionsProperty, value); }
         public ColumnDefinitionCollection ColumnDefinitions { get => (ColumnDefinitionCollection)GetValue(ColumnDefinitionsProperty); set => SetValue(ColumnDefinitionsProperty, value); }
         public double RowSpacing { get => (double)GetValue(RowSpacingProperty); set => SetValue(RowSpacingProperty, value); }
         public double ColumnSpacing { get => (double)GetValue(ColumnSpacingProperty); set => SetValue(ColumnSpacingProperty, value); }
+
+        /// <summary>Row and column definitions share the grid's BindingContext (their sizes can be bound).</summary>
+        T Follow<T>(T definitions) where T : IList
+        {
+            if (definitions is INotifyCollectionChanged ncc)
+                ncc.CollectionChanged += (s, e) => { if (e.NewItems != null) foreach (BindableObject d in e.NewItems) SetInheritedBindingContext(d, BindingContext); };
+            if (definitions != null) foreach (BindableObject d in definitions) SetInheritedBindingContext(d, BindingContext);
+            return definitions;
+        }
+
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+            foreach (BindableObject d in RowDefinitions) SetInheritedBindingContext(d, BindingContext);
+            foreach (BindableObject d in ColumnDefinitions) SetInheritedBindingContext(d, BindingContext);
+        }
 
         public static int GetRow(BindableObject bindable) => (int)bindable.GetValue(RowProperty);
         public static void SetRow(BindableObject bindable, int value) => bindable.SetValue(RowProperty, value);
@@ -126,25 +135,8 @@ namespace Xamarin.Forms
         public static void SetRowSpan(BindableObject bindable, int value) => bindable.SetValue(RowSpanProperty, value);
         public static int GetColumnSpan(BindableObject bindable) => (int)bindable.GetValue(ColumnSpanProperty);
         public static void SetColumnSpan(BindableObject bindable, int value) => bindable.SetValue(ColumnSpanProperty, value);
-
-        public interface IGridList<TView> : IList<TView> where TView : View
-        {
-            void Add(TView view, int left, int top);
-            void Add(TView view, int left, int right, int top, int bottom);
-            void AddHorizontal(TView view);
-            void AddVertical(TView view);
-        }
-
-        sealed class GridChildren : ElementCollection<View>, IGridList<View>
-        {
-            public GridChildren(Grid owner) : base(owner) { }
-            public void Add(View view, int left, int top) { SetColumn(view, left); SetRow(view, top); Add(view); }
-            public void Add(View view, int left, int right, int top, int bottom)
-            { SetColumn(view, left); SetRow(view, top); SetColumnSpan(view, right - left); SetRowSpan(view, bottom - top); Add(view); }
-            public void AddHorizontal(View view) { SetColumn(view, Count == 0 ? 0 : this.Max(v => GetColumn(v) + GetColumnSpan(v))); Add(view); }
-            public void AddVertical(View view) { SetRow(view, Count == 0 ? 0 : this.Max(v => GetRow(v) + GetRowSpan(v))); Add(view); }
-        }
     }
+
 
     [Flags]
     public enum AbsoluteLayoutFlags { None = 0, XProportional = 1, YProportional = 2, WidthProportional = 4, HeightProportional = 8, PositionProportional = 3, SizeProportional = 12, All = -1 }
@@ -166,8 +158,6 @@ namespace Xamarin.Forms
         Constraint(Func<RelativeLayout, double> measure) { _measure = measure; }
         public static Constraint Constant(double size) => new Constraint(_ => size);
         public static Constraint RelativeToParent(Func<RelativeLayout, double> measure) => new Constraint(measure);
-        public static Constraint RelativeToView(View view, Func<RelativeLayout, View, double> measure) => new Constraint(l => measure(l, view));
-        public static Constraint FromExpression(System.Linq.Expressions.Expression<Func<double>> expression) { var f = expression.Compile(); return new Constraint(_ => f()); }
         internal double Compute(RelativeLayout parent) => _measure(parent);
     }
 
@@ -209,10 +199,6 @@ namespace Xamarin.Forms
         public static readonly BindableProperty YConstraintProperty = BindableProperty.CreateAttached("YConstraint", typeof(Constraint), typeof(RelativeLayout), null);
         public static readonly BindableProperty WidthConstraintProperty = BindableProperty.CreateAttached("WidthConstraint", typeof(Constraint), typeof(RelativeLayout), null);
         public static readonly BindableProperty HeightConstraintProperty = BindableProperty.CreateAttached("HeightConstraint", typeof(Constraint), typeof(RelativeLayout), null);
-        public static Constraint GetXConstraint(BindableObject bindable) => (Constraint)bindable.GetValue(XConstraintProperty);
-        public static void SetXConstraint(BindableObject bindable, Constraint value) => bindable.SetValue(XConstraintProperty, value);
-        public static Constraint GetYConstraint(BindableObject bindable) => (Constraint)bindable.GetValue(YConstraintProperty);
-        public static void SetYConstraint(BindableObject bindable, Constraint value) => bindable.SetValue(YConstraintProperty, value);
         public static Constraint GetWidthConstraint(BindableObject bindable) => (Constraint)bindable.GetValue(WidthConstraintProperty);
         public static void SetWidthConstraint(BindableObject bindable, Constraint value) => bindable.SetValue(WidthConstraintProperty, value);
         public static Constraint GetHeightConstraint(BindableObject bindable) => (Constraint)bindable.GetValue(HeightConstraintProperty);
@@ -220,30 +206,10 @@ namespace Xamarin.Forms
     }
 
     public enum FlexDirection { Row, RowReverse, Column, ColumnReverse }
-    public enum FlexWrap { NoWrap, Wrap, Reverse }
-    public enum FlexJustify { Start = 1, Center = 2, End = 3, SpaceBetween = 4, SpaceAround = 5, SpaceEvenly = 6 }
-    public enum FlexAlignItems { Stretch, Center, Start, End }
-    public enum FlexAlignContent { Stretch, Center, Start, End, SpaceBetween, SpaceAround, SpaceEvenly }
-
     public class FlexLayout : Layout<View>
     {
         public static readonly BindableProperty DirectionProperty = BindableProperty.Create(nameof(Direction), typeof(FlexDirection), typeof(FlexLayout), FlexDirection.Row);
-        public static readonly BindableProperty WrapProperty = BindableProperty.Create(nameof(Wrap), typeof(FlexWrap), typeof(FlexLayout), FlexWrap.NoWrap);
-        public static readonly BindableProperty JustifyContentProperty = BindableProperty.Create(nameof(JustifyContent), typeof(FlexJustify), typeof(FlexLayout), FlexJustify.Start);
-        public static readonly BindableProperty AlignItemsProperty = BindableProperty.Create(nameof(AlignItems), typeof(FlexAlignItems), typeof(FlexLayout), FlexAlignItems.Stretch);
-        public static readonly BindableProperty AlignContentProperty = BindableProperty.Create(nameof(AlignContent), typeof(FlexAlignContent), typeof(FlexLayout), FlexAlignContent.Stretch);
         public FlexDirection Direction { get => (FlexDirection)GetValue(DirectionProperty); set => SetValue(DirectionProperty, value); }
-        public FlexWrap Wrap { get => (FlexWrap)GetValue(WrapProperty); set => SetValue(WrapProperty, value); }
-        public FlexJustify JustifyContent { get => (FlexJustify)GetValue(JustifyContentProperty); set => SetValue(JustifyContentProperty, value); }
-        public FlexAlignItems AlignItems { get => (FlexAlignItems)GetValue(AlignItemsProperty); set => SetValue(AlignItemsProperty, value); }
-        public FlexAlignContent AlignContent { get => (FlexAlignContent)GetValue(AlignContentProperty); set => SetValue(AlignContentProperty, value); }
-    }
-
-    public class ScrolledEventArgs : EventArgs
-    {
-        public ScrolledEventArgs(double x, double y) { ScrollX = x; ScrollY = y; }
-        public double ScrollX { get; }
-        public double ScrollY { get; }
     }
 
     [ContentProperty(nameof(Content))]
@@ -251,18 +217,9 @@ namespace Xamarin.Forms
     {
         public static readonly BindableProperty ContentProperty = BindableProperty.Create(nameof(Content), typeof(View), typeof(ScrollView), null,
             propertyChanged: (b, o, n) => { var s = (ScrollView)b; if (o != null) s.RemoveLogicalChild((View)o); if (n != null) { ((View)n).Parent?.RemoveLogicalChild((View)n); s.AddLogicalChild((View)n); } });
-        public static readonly BindableProperty OrientationProperty = BindableProperty.Create(nameof(Orientation), typeof(ScrollOrientation), typeof(ScrollView), ScrollOrientation.Vertical);
         public static readonly BindableProperty VerticalScrollBarVisibilityProperty = BindableProperty.Create(nameof(VerticalScrollBarVisibility), typeof(ScrollBarVisibility), typeof(ScrollView), ScrollBarVisibility.Default);
-        public static readonly BindableProperty HorizontalScrollBarVisibilityProperty = BindableProperty.Create(nameof(HorizontalScrollBarVisibility), typeof(ScrollBarVisibility), typeof(ScrollView), ScrollBarVisibility.Default);
         public View Content { get => (View)GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
-        public ScrollOrientation Orientation { get => (ScrollOrientation)GetValue(OrientationProperty); set => SetValue(OrientationProperty, value); }
         public ScrollBarVisibility VerticalScrollBarVisibility { get => (ScrollBarVisibility)GetValue(VerticalScrollBarVisibilityProperty); set => SetValue(VerticalScrollBarVisibilityProperty, value); }
-        public ScrollBarVisibility HorizontalScrollBarVisibility { get => (ScrollBarVisibility)GetValue(HorizontalScrollBarVisibilityProperty); set => SetValue(HorizontalScrollBarVisibilityProperty, value); }
-        public double ScrollX { get; private set; }
-        public double ScrollY { get; private set; }
-        public event EventHandler<ScrolledEventArgs> Scrolled;
-        public Task ScrollToAsync(double x, double y, bool animated) { ScrollX = x; ScrollY = y; Scrolled?.Invoke(this, new ScrolledEventArgs(x, y)); return Task.CompletedTask; }
-        public Task ScrollToAsync(Element element, ScrollToPosition position, bool animated) { Scrolled?.Invoke(this, new ScrolledEventArgs(ScrollX, ScrollY)); return Task.CompletedTask; }
     }
 
     public class Frame : ContentView
@@ -274,7 +231,6 @@ namespace Xamarin.Forms
         public Color BorderColor { get => (Color)GetValue(BorderColorProperty); set => SetValue(BorderColorProperty, value); }
         public bool HasShadow { get => (bool)GetValue(HasShadowProperty); set => SetValue(HasShadowProperty, value); }
         public float CornerRadius { get => (float)GetValue(CornerRadiusProperty); set => SetValue(CornerRadiusProperty, value); }
-        [Obsolete] public Color OutlineColor { get => BorderColor; set => BorderColor = value; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]

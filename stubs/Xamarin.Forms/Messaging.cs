@@ -2,119 +2,88 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Threading.Tasks;
 
 namespace Xamarin.Forms
 {
-    public interface IMessagingCenter
-    {
-        void Send<TSender, TArgs>(TSender sender, string message, TArgs args) where TSender : class;
-        void Send<TSender>(TSender sender, string message) where TSender : class;
-        void Subscribe<TSender, TArgs>(object subscriber, string message, Action<TSender, TArgs> callback, TSender source = null) where TSender : class;
-        void Subscribe<TSender>(object subscriber, string message, Action<TSender> callback, TSender source = null) where TSender : class;
-        void Unsubscribe<TSender, TArgs>(object subscriber, string message) where TSender : class;
-        void Unsubscribe<TSender>(object subscriber, string message) where TSender : class;
-    }
-
     /// <summary>Delivers messages to subscribers keyed by message, sender type and argument type (as Xamarin.Forms does:
     /// a message sent with an argument of one type does not reach a subscriber of another type).</summary>
-    public class MessagingCenter : IMessagingCenter
+    public static class MessagingCenter
     {
-        public static IMessagingCenter Instance { get; } = new MessagingCenter();
-
-        class Subscription
+        sealed class Subscription
         {
             public WeakReference Subscriber;
             public object Source;
             public Action<object, object> Callback;
         }
 
-        readonly Dictionary<(string, Type, Type), List<Subscription>> _subs = new Dictionary<(string, Type, Type), List<Subscription>>();
+        static readonly Dictionary<(string, Type, Type), List<Subscription>> s_subs = new Dictionary<(string, Type, Type), List<Subscription>>();
 
         public static void Send<TSender, TArgs>(TSender sender, string message, TArgs args) where TSender : class
-            => Instance.Send(sender, message, args);
+            => Deliver(message, typeof(TSender), typeof(TArgs), sender, args);
         public static void Send<TSender>(TSender sender, string message) where TSender : class
-            => Instance.Send(sender, message);
+            => Deliver(message, typeof(TSender), null, sender, null);
         public static void Subscribe<TSender, TArgs>(object subscriber, string message, Action<TSender, TArgs> callback, TSender source = null) where TSender : class
-            => Instance.Subscribe(subscriber, message, callback, source);
+            => Add(subscriber, message, typeof(TSender), typeof(TArgs), source, callback == null ? null : (s, a) => callback((TSender)s, (TArgs)a));
         public static void Subscribe<TSender>(object subscriber, string message, Action<TSender> callback, TSender source = null) where TSender : class
-            => Instance.Subscribe(subscriber, message, callback, source);
+            => Add(subscriber, message, typeof(TSender), null, source, callback == null ? null : (s, a) => callback((TSender)s));
         public static void Unsubscribe<TSender, TArgs>(object subscriber, string message) where TSender : class
-            => Instance.Unsubscribe<TSender, TArgs>(subscriber, message);
+            => Remove(subscriber, message, typeof(TSender), typeof(TArgs));
         public static void Unsubscribe<TSender>(object subscriber, string message) where TSender : class
-            => Instance.Unsubscribe<TSender>(subscriber, message);
+            => Remove(subscriber, message, typeof(TSender), null);
 
-        void IMessagingCenter.Send<TSender, TArgs>(TSender sender, string message, TArgs args) => Deliver(message, typeof(TSender), typeof(TArgs), sender, args);
-        void IMessagingCenter.Send<TSender>(TSender sender, string message) => Deliver(message, typeof(TSender), null, sender, null);
-
-        void IMessagingCenter.Subscribe<TSender, TArgs>(object subscriber, string message, Action<TSender, TArgs> callback, TSender source)
-            => Add(subscriber, message, typeof(TSender), typeof(TArgs), source, (s, a) => callback((TSender)s, (TArgs)a));
-        void IMessagingCenter.Subscribe<TSender>(object subscriber, string message, Action<TSender> callback, TSender source)
-            => Add(subscriber, message, typeof(TSender), null, source, (s, a) => callback((TSender)s));
-
-        void IMessagingCenter.Unsubscribe<TSender, TArgs>(object subscriber, string message) => Remove(subscriber, message, typeof(TSender), typeof(TArgs));
-        void IMessagingCenter.Unsubscribe<TSender>(object subscriber, string message) => Remove(subscriber, message, typeof(TSender), null);
-
-        void Add(object subscriber, string message, Type sender, Type args, object source, Action<object, object> callback)
+        static void Add(object subscriber, string message, Type sender, Type args, object source, Action<object, object> callback)
         {
             if (subscriber == null) throw new ArgumentNullException(nameof(subscriber));
-            if (callback == null) throw new ArgumentNullException("callback");
-            lock (_subs)
+            if (callback == null) throw new ArgumentNullException(nameof(callback));
+            lock (s_subs)
             {
-                var key = (message, sender, args);
-                if (!_subs.TryGetValue(key, out var list)) _subs[key] = list = new List<Subscription>();
+                if (!s_subs.TryGetValue((message, sender, args), out var list)) s_subs[(message, sender, args)] = list = new List<Subscription>();
                 list.Add(new Subscription { Subscriber = new WeakReference(subscriber), Source = source, Callback = callback });
             }
         }
 
-        void Remove(object subscriber, string message, Type sender, Type args)
+        static void Remove(object subscriber, string message, Type sender, Type args)
         {
-            lock (_subs)
-                if (_subs.TryGetValue((message, sender, args), out var list))
+            lock (s_subs)
+                if (s_subs.TryGetValue((message, sender, args), out var list))
                     list.RemoveAll(s => !s.Subscriber.IsAlive || ReferenceEquals(s.Subscriber.Target, subscriber));
         }
 
-        void Deliver(string message, Type senderType, Type argType, object sender, object args)
+        static void Deliver(string message, Type senderType, Type argType, object sender, object args)
         {
             if (sender == null) throw new ArgumentNullException(nameof(sender));
+            var key = (message, senderType, argType);
             List<Subscription> copy;
-            lock (_subs)
+            lock (s_subs)
             {
-                if (!_subs.TryGetValue((message, senderType, argType), out var list)) return;
+                if (!s_subs.TryGetValue(key, out var list)) return;
                 list.RemoveAll(s => !s.Subscriber.IsAlive);
                 copy = list.ToList();
             }
             foreach (var s in copy)
             {
-                // a subscriber removed by an earlier callback of this same send is not called
-                lock (_subs) if (!_subs.TryGetValue((message, senderType, argType), out var now) || !now.Contains(s)) continue;
-                if (s.Source == null || ReferenceEquals(s.Source, sender))
-                    s.Callback(sender, args);
+                // a subscription an earlier callback of this same send removed is not called
+                lock (s_subs) if (!s_subs[key].Contains(s)) continue;
+                if (s.Source == null || ReferenceEquals(s.Source, sender)) s.Callback(sender, args);
             }
         }
 
         /// <summary>Drops every subscription (for tests that start the app again in one process).</summary>
-        public static void ClearSubscribers() { lock (((MessagingCenter)Instance)._subs) ((MessagingCenter)Instance)._subs.Clear(); }
+        public static void ClearSubscribers() { lock (s_subs) s_subs.Clear(); }
     }
 
     public enum NamedSize { Default, Micro, Small, Medium, Large, Body, Header, Title, Subtitle, Caption }
-
-    public enum TargetIdiom { Unsupported, Phone, Tablet, Desktop, TV, Watch }
 
     /// <summary>The device is an Android phone; work meant for the main thread runs at once on the caller's thread.</summary>
     public static class Device
     {
         public const string iOS = "iOS";
         public const string Android = "Android";
-        public const string UWP = "UWP";
 
         public static string RuntimePlatform { get; set; } = Android;
-        public static TargetIdiom Idiom { get; set; } = TargetIdiom.Phone;
-        public static bool IsInvokeRequired => false;
 
         public static void BeginInvokeOnMainThread(Action action) => action();
-
         public static Task InvokeOnMainThreadAsync(Action action) { action(); return Task.CompletedTask; }
         public static Task<T> InvokeOnMainThreadAsync<T>(Func<T> func) => Task.FromResult(func());
         public static Task InvokeOnMainThreadAsync(Func<Task> funcTask) => funcTask();
@@ -134,63 +103,30 @@ namespace Xamarin.Forms
             NamedSize.Caption => 12,
             _ => 14,
         };
-        public static double GetNamedSize(NamedSize size, Element targetElement) => GetNamedSize(size, targetElement?.GetType());
-
-        public static void StartTimer(TimeSpan interval, Func<bool> callback)
-        {
-            Task.Run(async () => { do await Task.Delay(interval); while (callback()); });
-        }
     }
 
-    public enum DependencyFetchTarget { GlobalInstance, NewInstance }
-
-    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
-    public class DependencyAttribute : Attribute
-    {
-        public DependencyAttribute(Type implementorType) { Implementor = implementorType; }
-        public Type Implementor { get; }
-    }
-
-    /// <summary>Resolves registered implementations (Register, RegisterSingleton, or [assembly: Dependency]).</summary>
+    /// <summary>Resolves the implementations the platform registered (Register or RegisterSingleton); one instance each.</summary>
     public static class DependencyService
     {
-        static readonly Dictionary<Type, Type> _types = new Dictionary<Type, Type>();
-        static readonly Dictionary<Type, object> _instances = new Dictionary<Type, object>();
-        static bool _scanned;
+        static readonly Dictionary<Type, Func<object>> s_types = new Dictionary<Type, Func<object>>();
+        static readonly Dictionary<Type, object> s_instances = new Dictionary<Type, object>();
 
         public static void Register<T>() where T : class => Register<T, T>();
         public static void Register<T, TImpl>() where T : class where TImpl : class, T
-        { lock (_types) { _types[typeof(T)] = typeof(TImpl); _instances.Remove(typeof(T)); } }
+        { lock (s_types) { s_types[typeof(T)] = () => Activator.CreateInstance<TImpl>(); s_instances.Remove(typeof(T)); } }
         public static void RegisterSingleton<T>(T instance) where T : class
-        { lock (_types) { _types[typeof(T)] = instance.GetType(); _instances[typeof(T)] = instance; } }
+        { lock (s_types) { s_types[typeof(T)] = () => instance; s_instances[typeof(T)] = instance; } }
 
-        public static T Resolve<T>(DependencyFetchTarget fallbackFetchTarget = DependencyFetchTarget.GlobalInstance) where T : class
-            => Get<T>(fallbackFetchTarget);
+        public static T Resolve<T>() where T : class => Get<T>();
 
-        public static T Get<T>(DependencyFetchTarget fetchTarget = DependencyFetchTarget.GlobalInstance) where T : class
+        /// <summary>The registered implementation of <typeparamref name="T"/>, or null when none is registered.</summary>
+        public static T Get<T>() where T : class
         {
-            lock (_types)
+            lock (s_types)
             {
-                Scan();
-                var impl = _types.TryGetValue(typeof(T), out var t) ? t
-                         : _types.Values.FirstOrDefault(x => typeof(T).IsAssignableFrom(x));
-                if (impl == null) return null;
-                if (fetchTarget == DependencyFetchTarget.NewInstance) return (T)Activator.CreateInstance(impl);
-                if (!_instances.TryGetValue(typeof(T), out var o)) _instances[typeof(T)] = o = Activator.CreateInstance(impl);
-                return (T)o;
-            }
-        }
-
-        static void Scan()
-        {
-            if (_scanned) return;
-            _scanned = true;
-            foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                if (a.IsDynamic) continue;
-                foreach (var d in a.GetCustomAttributes<DependencyAttribute>())
-                    foreach (var i in d.Implementor.GetInterfaces().Append(d.Implementor))
-                        if (!_types.ContainsKey(i)) _types[i] = d.Implementor;
+                if (s_instances.TryGetValue(typeof(T), out var o)) return (T)o;
+                if (!s_types.TryGetValue(typeof(T), out var make)) return null;
+                return (T)(s_instances[typeof(T)] = make());
             }
         }
     }

@@ -12,12 +12,6 @@ namespace Xamarin.Forms
 {
     public enum OSAppTheme { Unspecified, Light, Dark }
 
-    public class AppThemeChangedEventArgs : EventArgs
-    {
-        public AppThemeChangedEventArgs(OSAppTheme appTheme) { RequestedTheme = appTheme; }
-        public OSAppTheme RequestedTheme { get; }
-    }
-
     public class Application : Element
     {
         static Application _current;
@@ -59,22 +53,11 @@ namespace Xamarin.Forms
         }
         internal ResourceDictionary ResourcesIfCreated => _resources;
 
-        public IDictionary<string, object> Properties { get; } = new Dictionary<string, object>();
-
         public OSAppTheme UserAppTheme
         {
             get => _userAppTheme;
-            set { if (_userAppTheme == value) return; _userAppTheme = value; OnPropertyChanged(); RequestedThemeChanged?.Invoke(this, new AppThemeChangedEventArgs(RequestedTheme)); }
+            set { if (_userAppTheme == value) return; _userAppTheme = value; OnPropertyChanged(); }
         }
-        public OSAppTheme RequestedTheme => _userAppTheme == OSAppTheme.Unspecified ? OSAppTheme.Light : _userAppTheme;
-        public event EventHandler<AppThemeChangedEventArgs> RequestedThemeChanged;
-
-        public event EventHandler<ModalPushedEventArgs> ModalPushed;
-        public event EventHandler<ModalPoppedEventArgs> ModalPopped;
-        public event EventHandler<Page> PageAppearing;
-        public event EventHandler<Page> PageDisappearing;
-
-        public AppLinkEntry AppLinks => null;
 
         // ---- the global modal stack ----
         internal readonly List<Page> ModalStackInternal = new List<Page>();
@@ -101,7 +84,6 @@ namespace Xamarin.Forms
             page.Parent = this;
             ModalStackInternal.Add(page);
             if (IsStarted) { top?.SendDisappearing(); page.SendAppearing(); }
-            ModalPushed?.Invoke(this, new ModalPushedEventArgs(page));
             await Task.CompletedTask;
         }
 
@@ -112,12 +94,8 @@ namespace Xamarin.Forms
             ModalStackInternal.RemoveAt(ModalStackInternal.Count - 1);
             if (IsStarted) { page.SendDisappearing(); TopPage?.SendAppearing(); }
             page.Parent = null;
-            ModalPopped?.Invoke(this, new ModalPoppedEventArgs(page));
             return await Task.FromResult(page);
         }
-
-        internal void OnPageAppearing(Page page) => PageAppearing?.Invoke(this, page);
-        internal void OnPageDisappearing(Page page) => PageDisappearing?.Invoke(this, page);
 
         // ---- life cycle, as the platform drives it ----
         protected virtual void OnStart() { }
@@ -146,15 +124,7 @@ namespace Xamarin.Forms
             if (ModalStackInternal.Count > 0) { PopModal().GetAwaiter().GetResult(); return true; }
             return false;
         }
-
-        public Task SavePropertiesAsync() => Task.CompletedTask;
-        public void Quit() { }
     }
-
-    public class AppLinkEntry { }
-
-    public class ModalPushedEventArgs : EventArgs { public ModalPushedEventArgs(Page modal) { Modal = modal; } public Page Modal { get; } }
-    public class ModalPoppedEventArgs : EventArgs { public ModalPoppedEventArgs(Page modal) { Modal = modal; } public Page Modal { get; } }
 
     public interface IPageContainer<out T> where T : Page
     {
@@ -210,11 +180,10 @@ namespace Xamarin.Forms
         protected virtual void OnRemovePage(Page page) => throw new InvalidOperationException("RemovePage is not supported globally on Android, please use a NavigationPage.");
     }
 
-    public partial class Page : VisualElement, ILayout
+    public partial class Page : VisualElement
     {
         public static readonly BindableProperty TitleProperty = BindableProperty.Create(nameof(Title), typeof(string), typeof(Page), null);
         public static readonly BindableProperty IconImageSourceProperty = BindableProperty.Create(nameof(IconImageSource), typeof(ImageSource), typeof(Page), null);
-        public static readonly BindableProperty BackgroundImageSourceProperty = BindableProperty.Create(nameof(BackgroundImageSource), typeof(ImageSource), typeof(Page), null);
         public static readonly BindableProperty IsBusyProperty = BindableProperty.Create(nameof(IsBusy), typeof(bool), typeof(Page), false);
         public static readonly BindableProperty PaddingProperty = BindableProperty.Create(nameof(Padding), typeof(Thickness), typeof(Page), default(Thickness));
 
@@ -222,17 +191,14 @@ namespace Xamarin.Forms
 
         public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
         public ImageSource IconImageSource { get => (ImageSource)GetValue(IconImageSourceProperty); set => SetValue(IconImageSourceProperty, value); }
-        public ImageSource BackgroundImageSource { get => (ImageSource)GetValue(BackgroundImageSourceProperty); set => SetValue(BackgroundImageSourceProperty, value); }
         public bool IsBusy { get => (bool)GetValue(IsBusyProperty); set => SetValue(IsBusyProperty, value); }
         public Thickness Padding { get => (Thickness)GetValue(PaddingProperty); set => SetValue(PaddingProperty, value); }
-        public IList<ToolbarItem> ToolbarItems { get; } = new ObservableCollection<ToolbarItem>();
 
         /// <summary>True while the page is the one shown (between its Appearing and Disappearing).</summary>
         public bool HasAppeared => _hasAppeared;
 
         public event EventHandler Appearing;
         public event EventHandler Disappearing;
-        public event EventHandler LayoutChanged;
 
         /// <summary>The navigation this page uses: its NavigationPage's, its Shell's, or the global one (modal only).</summary>
         internal INavigation PageNavigation
@@ -250,11 +216,7 @@ namespace Xamarin.Forms
 
         protected virtual void OnAppearing() { }
         protected virtual void OnDisappearing() { }
-        protected virtual bool OnBackButtonPressed()
-        {
-            if (Parent is NavigationPage np && np.StackDepth > 1 && ReferenceEquals(np.CurrentPage, this)) return false;
-            return false;
-        }
+        protected virtual bool OnBackButtonPressed() => false;
 
         /// <summary>The page becomes the one shown: OnAppearing runs, then the page it shows inside (if any) appears.</summary>
         public void SendAppearing()
@@ -264,7 +226,6 @@ namespace Xamarin.Forms
             AttachRenderers(this);
             OnAppearing();
             Appearing?.Invoke(this, EventArgs.Empty);
-            Application.Current?.OnPageAppearing(this);
             (this as IPageContainer<Page>)?.CurrentPage?.SendAppearing();
         }
 
@@ -275,7 +236,6 @@ namespace Xamarin.Forms
             _hasAppeared = false;
             OnDisappearing();
             Disappearing?.Invoke(this, EventArgs.Empty);
-            Application.Current?.OnPageDisappearing(this);
         }
 
         /// <summary>The hardware back button: the page may handle it (OnBackButtonPressed returns true); otherwise the
@@ -287,55 +247,7 @@ namespace Xamarin.Forms
             if (inner != null && !ReferenceEquals(inner, this) && inner.SendBackButtonPressed()) return true;
             return OnBackButtonPressed();
         }
-
-        // ---- dialogs: recorded, answered from a queue a test fills (accept by default) ----
-
-        /// <summary>Every alert and action sheet a page displayed, in order (title, message).</summary>
-        public static readonly List<(string Title, string Message)> DisplayedAlerts = new List<(string, string)>();
-        /// <summary>Answers for the next DisplayAlert(accept, cancel) calls; empty means accept.</summary>
-        public static readonly Queue<bool> AlertAnswers = new Queue<bool>();
-        /// <summary>Answers for the next DisplayActionSheet / DisplayPromptAsync calls; empty means cancel (null).</summary>
-        public static readonly Queue<string> ActionSheetAnswers = new Queue<string>();
-
-        public Task DisplayAlert(string title, string message, string cancel) { DisplayedAlerts.Add((title, message)); return Task.CompletedTask; }
-        public Task<bool> DisplayAlert(string title, string message, string accept, string cancel)
-        { DisplayedAlerts.Add((title, message)); return Task.FromResult(AlertAnswers.Count == 0 || AlertAnswers.Dequeue()); }
-        public Task<string> DisplayActionSheet(string title, string cancel, string destruction, params string[] buttons)
-        { DisplayedAlerts.Add((title, string.Join("|", buttons ?? Array.Empty<string>()))); return Task.FromResult(ActionSheetAnswers.Count > 0 ? ActionSheetAnswers.Dequeue() : cancel); }
-        public Task<string> DisplayPromptAsync(string title, string message, string accept = "OK", string cancel = "Cancel", string placeholder = null, int maxLength = -1, Keyboard keyboard = null, string initialValue = "")
-        { DisplayedAlerts.Add((title, message)); return Task.FromResult(ActionSheetAnswers.Count > 0 ? ActionSheetAnswers.Dequeue() : null); }
-
-        public void ForceLayout() { }
-        protected virtual void LayoutChildren(double x, double y, double width, double height) { }
-        protected override void OnParentSet() { base.OnParentSet(); }
     }
-
-    public interface ILayout { event EventHandler LayoutChanged; }
-
-    public class ToolbarItem : MenuItem
-    {
-        public ToolbarItemOrder Order { get; set; }
-        public int Priority { get; set; }
-    }
-
-    public enum ToolbarItemOrder { Default, Primary, Secondary }
-
-    public class MenuItem : BaseMenuItem
-    {
-        public static readonly BindableProperty TextProperty = BindableProperty.Create(nameof(Text), typeof(string), typeof(MenuItem), null);
-        public static readonly BindableProperty CommandProperty = BindableProperty.Create(nameof(Command), typeof(System.Windows.Input.ICommand), typeof(MenuItem), null);
-        public static readonly BindableProperty CommandParameterProperty = BindableProperty.Create(nameof(CommandParameter), typeof(object), typeof(MenuItem), null);
-        public static readonly BindableProperty IconImageSourceProperty = BindableProperty.Create(nameof(IconImageSource), typeof(ImageSource), typeof(MenuItem), null);
-        public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
-        public System.Windows.Input.ICommand Command { get => (System.Windows.Input.ICommand)GetValue(CommandProperty); set => SetValue(CommandProperty, value); }
-        public object CommandParameter { get => GetValue(CommandParameterProperty); set => SetValue(CommandParameterProperty, value); }
-        public ImageSource IconImageSource { get => (ImageSource)GetValue(IconImageSourceProperty); set => SetValue(IconImageSourceProperty, value); }
-        public event EventHandler Clicked;
-        /// <summary>The user taps the item: Clicked, then the Command.</summary>
-        public void Activate() { Clicked?.Invoke(this, EventArgs.Empty); if (Command?.CanExecute(CommandParameter) ?? false) Command.Execute(CommandParameter); }
-    }
-
-    public abstract class BaseMenuItem : Element { }
 
     [ContentProperty(nameof(Content))]
     public class ContentPage : TemplatedPage
@@ -373,19 +285,9 @@ namespace Xamarin.Forms
         protected internal object GetTemplateChild(string name) => (_templateRoot as Element)?.FindByName(name);
     }
 
-    public class NavigationEventArgs : EventArgs
-    {
-        public NavigationEventArgs(Page page) { Page = page; }
-        public Page Page { get; }
-    }
-
     public class NavigationPage : Page, IPageContainer<Page>
     {
         public static readonly BindableProperty HasNavigationBarProperty = BindableProperty.CreateAttached("HasNavigationBar", typeof(bool), typeof(NavigationPage), true);
-        public static readonly BindableProperty HasBackButtonProperty = BindableProperty.CreateAttached("HasBackButton", typeof(bool), typeof(NavigationPage), true);
-        public static readonly BindableProperty BackButtonTitleProperty = BindableProperty.CreateAttached("BackButtonTitle", typeof(string), typeof(NavigationPage), null);
-        public static readonly BindableProperty TitleViewProperty = BindableProperty.CreateAttached("TitleView", typeof(View), typeof(NavigationPage), null);
-        public static readonly BindableProperty TitleIconImageSourceProperty = BindableProperty.CreateAttached("TitleIconImageSource", typeof(ImageSource), typeof(NavigationPage), null);
         public static readonly BindableProperty BarBackgroundColorProperty = BindableProperty.Create(nameof(BarBackgroundColor), typeof(Color), typeof(NavigationPage), Color.Default);
         public static readonly BindableProperty BarTextColorProperty = BindableProperty.Create(nameof(BarTextColor), typeof(Color), typeof(NavigationPage), Color.Default);
 
@@ -396,24 +298,12 @@ namespace Xamarin.Forms
 
         public static bool GetHasNavigationBar(BindableObject page) => (bool)page.GetValue(HasNavigationBarProperty);
         public static void SetHasNavigationBar(BindableObject page, bool value) => page.SetValue(HasNavigationBarProperty, value);
-        public static bool GetHasBackButton(Page page) => (bool)page.GetValue(HasBackButtonProperty);
-        public static void SetHasBackButton(Page page, bool value) => page.SetValue(HasBackButtonProperty, value);
-        public static string GetBackButtonTitle(BindableObject page) => (string)page.GetValue(BackButtonTitleProperty);
-        public static void SetBackButtonTitle(BindableObject page, string value) => page.SetValue(BackButtonTitleProperty, value);
-        public static View GetTitleView(BindableObject bindable) => (View)bindable.GetValue(TitleViewProperty);
-        public static void SetTitleView(BindableObject bindable, View value) => bindable.SetValue(TitleViewProperty, value);
 
         public Color BarBackgroundColor { get => (Color)GetValue(BarBackgroundColorProperty); set => SetValue(BarBackgroundColorProperty, value); }
         public Color BarTextColor { get => (Color)GetValue(BarTextColorProperty); set => SetValue(BarTextColorProperty, value); }
 
         public Page CurrentPage => _stack.Count > 0 ? _stack[_stack.Count - 1] : null;
-        public Page RootPage => _stack.Count > 0 ? _stack[0] : null;
-        internal int StackDepth => _stack.Count;
         internal INavigation NavigationImpl { get; }
-
-        public event EventHandler<NavigationEventArgs> Pushed;
-        public event EventHandler<NavigationEventArgs> Popped;
-        public event EventHandler<NavigationEventArgs> PoppedToRoot;
 
         void PushPage(Page page)
         {
@@ -425,7 +315,6 @@ namespace Xamarin.Forms
             AddLogicalChild(page);
             OnPropertyChanged(nameof(CurrentPage));
             if (shown) page.SendAppearing();
-            Pushed?.Invoke(this, new NavigationEventArgs(page));
         }
 
         Page PopPage()
@@ -438,7 +327,6 @@ namespace Xamarin.Forms
             RemoveLogicalChild(page);
             OnPropertyChanged(nameof(CurrentPage));
             if (shown) CurrentPage?.SendAppearing();
-            Popped?.Invoke(this, new NavigationEventArgs(page));
             return page;
         }
 
@@ -461,7 +349,6 @@ namespace Xamarin.Forms
             foreach (var p in _stack.Skip(1).ToList()) { _stack.Remove(p); RemoveLogicalChild(p); }
             OnPropertyChanged(nameof(CurrentPage));
             if (shown) CurrentPage.SendAppearing();
-            PoppedToRoot?.Invoke(this, new NavigationEventArgs(CurrentPage));
             return Task.CompletedTask;
         }
 
@@ -523,19 +410,14 @@ namespace Xamarin.Forms
             }
         }
 
-        public event EventHandler CurrentPageChanged;
-        protected virtual void OnCurrentPageChanged() => CurrentPageChanged?.Invoke(this, EventArgs.Empty);
+        protected virtual void OnCurrentPageChanged() { }
     }
 
     public partial class TabbedPage : MultiPage<Page>
     {
         public static readonly BindableProperty BarBackgroundColorProperty = BindableProperty.Create(nameof(BarBackgroundColor), typeof(Color), typeof(TabbedPage), Color.Default);
         public static readonly BindableProperty BarTextColorProperty = BindableProperty.Create(nameof(BarTextColor), typeof(Color), typeof(TabbedPage), Color.Default);
-        public static readonly BindableProperty SelectedTabColorProperty = BindableProperty.Create(nameof(SelectedTabColor), typeof(Color), typeof(TabbedPage), Color.Default);
-        public static readonly BindableProperty UnselectedTabColorProperty = BindableProperty.Create(nameof(UnselectedTabColor), typeof(Color), typeof(TabbedPage), Color.Default);
         public Color BarBackgroundColor { get => (Color)GetValue(BarBackgroundColorProperty); set => SetValue(BarBackgroundColorProperty, value); }
         public Color BarTextColor { get => (Color)GetValue(BarTextColorProperty); set => SetValue(BarTextColorProperty, value); }
-        public Color SelectedTabColor { get => (Color)GetValue(SelectedTabColorProperty); set => SetValue(SelectedTabColorProperty, value); }
-        public Color UnselectedTabColor { get => (Color)GetValue(UnselectedTabColorProperty); set => SetValue(UnselectedTabColorProperty, value); }
     }
 }

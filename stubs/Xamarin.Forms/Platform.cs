@@ -35,17 +35,6 @@ namespace Xamarin.Forms
         public override object ConvertFromInvariantString(string value) => value?.Split(',').Select(s => s.Trim()).ToList();
     }
 
-    public sealed class OnIdiom<T>
-    {
-        public T Phone { get; set; }
-        public T Tablet { get; set; }
-        public T Desktop { get; set; }
-        public T TV { get; set; }
-        public T Watch { get; set; }
-        public T Default { get; set; }
-        public static implicit operator T(OnIdiom<T> onIdiom) => Device.Idiom == TargetIdiom.Phone ? onIdiom.Phone : onIdiom.Default;
-    }
-
     public sealed class VisualTypeConverter : TypeConverter
     {
         public override object ConvertFromInvariantString(string value)
@@ -57,7 +46,6 @@ namespace Xamarin.Forms
     {
         public static bool IsInitialized { get; private set; }
         public static void Init() { IsInitialized = true; }
-        public static void SetFlags(params string[] flags) { }
 
         /// <summary>Starts <paramref name="application"/> as the platform does: OnStart, then its MainPage appears.</summary>
         public static void LoadApplication(Application application)
@@ -88,11 +76,6 @@ namespace Xamarin.Forms
     public partial class Page : IElementConfiguration<Page>
     {
         public IPlatformElementConfiguration<T, Page> On<T>() where T : IConfigPlatform => new PlatformElementConfiguration<T, Page>(this);
-    }
-
-    public partial class TabbedPage : IElementConfiguration<TabbedPage>
-    {
-        public new IPlatformElementConfiguration<T, TabbedPage> On<T>() where T : IConfigPlatform => new PlatformElementConfiguration<T, TabbedPage>(this);
     }
 
     sealed class PlatformElementConfiguration<TPlatform, TElement> : IPlatformElementConfiguration<TPlatform, TElement>
@@ -127,21 +110,6 @@ namespace Xamarin.Forms.PlatformConfiguration.AndroidSpecific
         public static readonly BindableProperty BarItemColorProperty = BindableProperty.CreateAttached("BarItemColor", typeof(Color), typeof(FormsElement), Color.Default);
         public static readonly BindableProperty BarSelectedItemColorProperty = BindableProperty.CreateAttached("BarSelectedItemColor", typeof(Color), typeof(FormsElement), Color.Default);
         public static readonly BindableProperty IsSwipePagingEnabledProperty = BindableProperty.CreateAttached("IsSwipePagingEnabled", typeof(bool), typeof(FormsElement), true);
-        public static readonly BindableProperty IsSmoothScrollEnabledProperty = BindableProperty.CreateAttached("IsSmoothScrollEnabled", typeof(bool), typeof(FormsElement), true);
-
-        public static ToolbarPlacement GetToolbarPlacement(BindableObject element) => (ToolbarPlacement)element.GetValue(ToolbarPlacementProperty);
-        public static void SetToolbarPlacement(BindableObject element, ToolbarPlacement value) => element.SetValue(ToolbarPlacementProperty, value);
-        public static Color GetBarItemColor(BindableObject element) => (Color)element.GetValue(BarItemColorProperty);
-        public static void SetBarItemColor(BindableObject element, Color value) => element.SetValue(BarItemColorProperty, value);
-        public static Color GetBarSelectedItemColor(BindableObject element) => (Color)element.GetValue(BarSelectedItemColorProperty);
-        public static void SetBarSelectedItemColor(BindableObject element, Color value) => element.SetValue(BarSelectedItemColorProperty, value);
-        public static bool GetIsSwipePagingEnabled(BindableObject element) => (bool)element.GetValue(IsSwipePagingEnabledProperty);
-        public static void SetIsSwipePagingEnabled(BindableObject element, bool value) => element.SetValue(IsSwipePagingEnabledProperty, value);
-
-        public static IPlatformElementConfiguration<Android, FormsElement> SetToolbarPlacement(this IPlatformElementConfiguration<Android, FormsElement> config, ToolbarPlacement value)
-        { SetToolbarPlacement(config.Element, value); return config; }
-        public static IPlatformElementConfiguration<Android, FormsElement> SetIsSwipePagingEnabled(this IPlatformElementConfiguration<Android, FormsElement> config, bool value)
-        { SetIsSwipePagingEnabled(config.Element, value); return config; }
     }
 }
 
@@ -156,17 +124,12 @@ namespace Xamarin.Forms.PlatformConfiguration.iOSSpecific
     public static class Page
     {
         public static readonly BindableProperty UseSafeAreaProperty = BindableProperty.CreateAttached("UseSafeArea", typeof(bool), typeof(FormsPage), false);
-        public static bool GetUseSafeArea(BindableObject element) => (bool)element.GetValue(UseSafeAreaProperty);
-        public static void SetUseSafeArea(BindableObject element, bool value) => element.SetValue(UseSafeAreaProperty, value);
         public static IPlatformElementConfiguration<iOS, FormsPage> SetUseSafeArea(this IPlatformElementConfiguration<iOS, FormsPage> config, bool value)
-        { SetUseSafeArea(config.Element, value); return config; }
-        public static bool UsingSafeArea(this IPlatformElementConfiguration<iOS, FormsPage> config) => GetUseSafeArea(config.Element);
+        { config.Element.SetValue(UseSafeAreaProperty, value); return config; }
     }
 
     public static class TabbedPage
     {
         public static readonly BindableProperty TranslucencyModeProperty = BindableProperty.CreateAttached("TranslucencyMode", typeof(TranslucencyMode), typeof(FormsTabbedPage), TranslucencyMode.Default);
-        public static TranslucencyMode GetTranslucencyMode(BindableObject element) => (TranslucencyMode)element.GetValue(TranslucencyModeProperty);
-        public static void SetTranslucencyMode(BindableObject element, TranslucencyMode value) => element.SetValue(TranslucencyModeProperty, value);
     }
 }

@@ -12,16 +12,8 @@ namespace Xamarin.Forms
     public class ResourceDictionary : IDictionary<string, object>
     {
         readonly Dictionary<string, object> _inner = new Dictionary<string, object>();
-        ResourceDictionary _merged;
 
         public ICollection<ResourceDictionary> MergedDictionaries { get; } = new List<ResourceDictionary>();
-
-        /// <summary>A dictionary whose keys are read (merged) before this one's.</summary>
-        public Type MergedWith
-        {
-            get => _merged?.GetType();
-            set => _merged = value == null ? null : (ResourceDictionary)Activator.CreateInstance(value);
-        }
 
         public Uri Source { get; set; }
 
@@ -38,7 +30,6 @@ namespace Xamarin.Forms
         {
             if (_inner.TryGetValue(key, out value)) return true;
             foreach (var m in MergedDictionaries.Reverse()) if (m.TryGetValue(key, out value)) return true;
-            if (_merged != null && _merged.TryGetValue(key, out value)) return true;
             value = null;
             return false;
         }
@@ -70,13 +61,10 @@ namespace Xamarin.Forms
         public Style(Type targetType) { TargetType = targetType; }
         public Type TargetType { get; }
         public Style BasedOn { get; set; }
-        public string BaseResourceKey { get; set; }
         public string Class { get; set; }
         public bool ApplyToDerivedTypes { get; set; }
-        public bool CanCascade { get; set; }
         public IList<Setter> Setters { get; } = new List<Setter>();
         public IList<TriggerBase> Triggers { get; } = new List<TriggerBase>();
-        public IList<Behavior> Behaviors { get; } = new List<Behavior>();
     }
 
     public class Setter
@@ -86,15 +74,6 @@ namespace Xamarin.Forms
         public string TargetName { get; set; }
     }
 
-    public sealed class Condition
-    {
-        public BindableProperty Property { get; set; }
-        public BindingBase Binding { get; set; }
-        public object Value { get; set; }
-    }
-    public sealed class PropertyCondition { public BindableProperty Property { get; set; } public object Value { get; set; } }
-    public sealed class BindingCondition { public BindingBase Binding { get; set; } public object Value { get; set; } }
-
     public abstract class TriggerBase : BindableObject
     {
         protected TriggerBase(Type targetType) { TargetType = targetType; }
@@ -102,7 +81,6 @@ namespace Xamarin.Forms
         public IList<TriggerAction> EnterActions { get; } = new List<TriggerAction>();
         public IList<TriggerAction> ExitActions { get; } = new List<TriggerAction>();
         public IList<Setter> Setters { get; } = new List<Setter>();
-        public bool IsSealed { get; set; }
         internal virtual void AttachTo(BindableObject bindable) { }
         internal virtual void DetachFrom(BindableObject bindable) { }
     }
@@ -184,13 +162,6 @@ namespace Xamarin.Forms
             : Binding;
     }
 
-    [ContentProperty(nameof(Setters))]
-    public sealed class MultiTrigger : TriggerBase
-    {
-        public MultiTrigger(Type targetType) : base(targetType) { }
-        public IList<Condition> Conditions { get; } = new List<Condition>();
-    }
-
     /// <summary>Runs its Actions when the named event of the element it is attached to fires.</summary>
     [ContentProperty(nameof(Actions))]
     public sealed class EventTrigger : TriggerBase
@@ -270,11 +241,6 @@ namespace Xamarin.Forms
         public static readonly BindableProperty VisualStateGroupsProperty = BindableProperty.CreateAttached("VisualStateGroups", typeof(VisualStateGroupList), typeof(VisualElement),
             null, defaultValueCreator: b => new VisualStateGroupList());
         public static IList<VisualStateGroup> GetVisualStateGroups(VisualElement visualElement) => (IList<VisualStateGroup>)visualElement.GetValue(VisualStateGroupsProperty);
-        public static void SetVisualStateGroups(VisualElement visualElement, VisualStateGroupList value) => visualElement.SetValue(VisualStateGroupsProperty, value);
-        /// <summary>Records the state asked for (look is not applied).</summary>
-        public static bool GoToState(VisualElement visualElement, string name) { visualElement.SetValue(CurrentStateProperty, name); return true; }
-        internal static readonly BindableProperty CurrentStateProperty = BindableProperty.CreateAttached("CurrentState", typeof(string), typeof(VisualElement), null);
-        public class CommonStates { public const string Normal = "Normal"; public const string Disabled = "Disabled"; public const string Focused = "Focused"; public const string Selected = "Selected"; }
     }
 
     public class VisualStateGroupList : List<VisualStateGroup> { }
@@ -293,8 +259,5 @@ namespace Xamarin.Forms
         public string Name { get; set; }
         public Type TargetType { get; set; }
         public IList<Setter> Setters { get; } = new List<Setter>();
-        public IList<StateTriggerBase> StateTriggers { get; } = new List<StateTriggerBase>();
     }
-
-    public abstract class StateTriggerBase : BindableObject { }
 }

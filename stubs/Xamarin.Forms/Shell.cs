@@ -1,5 +1,5 @@
 // Stands in for Xamarin.Forms (no rendering): Shell with its items, routes and GoToAsync (absolute //, ///, relative,
-// "..", query strings applied through [QueryProperty]/IQueryAttributable), the shell's navigation stack and its
+// "..", query strings applied through [QueryProperty]), the shell's navigation stack and its
 // attached properties (kept as plain values).
 using System;
 using System.Collections;
@@ -19,16 +19,6 @@ namespace Xamarin.Forms
         public string QueryId { get; }
     }
 
-    public interface IQueryAttributable
-    {
-        void ApplyQueryAttributes(IDictionary<string, string> query);
-    }
-
-    public abstract class RouteFactory
-    {
-        public abstract Element GetOrCreate();
-    }
-
     public static class Routing
     {
         public static readonly BindableProperty RouteProperty = BindableProperty.CreateAttached("Route", typeof(string), typeof(Routing), null);
@@ -40,9 +30,6 @@ namespace Xamarin.Forms
 
         public static string GetRoute(BindableObject obj) => (string)obj.GetValue(RouteProperty);
         public static void SetRoute(Element obj, string value) => obj.SetValue(RouteProperty, value);
-        public static string FormatRoute(string route) => route;
-        public static string FormatRoute(List<string> segments) => string.Join("/", segments);
-
         internal static string GenerateImplicitRoute(string source) => ImplicitPrefix + source;
         internal static string GenerateDefault(Element e) => DefaultPrefix + e.GetType().Name + (s_implicit++);
         internal static bool IsImplicit(string route) => route == null || route.StartsWith(ImplicitPrefix) || route.StartsWith(DefaultPrefix);
@@ -53,12 +40,6 @@ namespace Xamarin.Forms
             Register(route, () => (Element)Activator.CreateInstance(type));
         }
 
-        public static void RegisterRoute(string route, RouteFactory factory)
-        {
-            if (factory == null) throw new ArgumentNullException(nameof(factory));
-            Register(route, factory.GetOrCreate);
-        }
-
         static void Register(string route, Func<Element> create)
         {
             if (string.IsNullOrWhiteSpace(route)) throw new ArgumentNullException(nameof(route), "Route cannot be an empty string");
@@ -66,8 +47,6 @@ namespace Xamarin.Forms
             lock (s_routes) s_routes[route] = create;
         }
 
-        public static void UnRegisterRoute(string route) { lock (s_routes) s_routes.Remove(route); }
-        public static void Clear() { lock (s_routes) s_routes.Clear(); }
         internal static bool IsRegistered(string route) { lock (s_routes) return s_routes.ContainsKey(route); }
 
         public static Element GetOrCreateContent(string route)
@@ -82,107 +61,51 @@ namespace Xamarin.Forms
 
     public enum FlyoutBehavior { Disabled, Flyout, Locked }
     public enum FlyoutDisplayOptions { AsSingleItem, AsMultipleItems }
-    public enum FlyoutHeaderBehavior { Default, Fixed, Scroll, CollapseOnScroll }
     [Flags] public enum PresentationMode { NotAnimated = 1, Animated = 1 << 1, Modal = 1 << 2, ModalAnimated = Animated | Modal, ModalNotAnimated = NotAnimated | Modal }
-    public enum ShellNavigationSource { Unknown, Push, Pop, PopToRoot, Insert, Remove, ShellItemChanged, ShellSectionChanged, ShellContentChanged }
 
     public class ShellNavigationState
     {
+        readonly string _text;
         public ShellNavigationState() { }
-        public ShellNavigationState(string location) { Location = new Uri(location ?? "", UriKind.RelativeOrAbsolute); }
-        public ShellNavigationState(Uri location) { Location = location; }
-        public Uri Location { get; set; }
+        public ShellNavigationState(string location) { _text = location ?? ""; }
+        public ShellNavigationState(Uri location) { _text = location?.OriginalString ?? ""; }
+        public Uri Location => new Uri(_text, UriKind.RelativeOrAbsolute);
         public static implicit operator ShellNavigationState(string value) => new ShellNavigationState(value);
         public static implicit operator ShellNavigationState(Uri uri) => new ShellNavigationState(uri);
-        public override string ToString() => Location?.OriginalString ?? "";
-    }
-
-    public class ShellNavigatingEventArgs : EventArgs
-    {
-        public ShellNavigatingEventArgs(ShellNavigationState current, ShellNavigationState target, ShellNavigationSource source, bool canCancel)
-        { Current = current; Target = target; Source = source; CanCancel = canCancel; }
-        public ShellNavigationState Current { get; }
-        public ShellNavigationState Target { get; }
-        public ShellNavigationSource Source { get; }
-        public bool CanCancel { get; }
-        public bool Cancelled { get; private set; }
-        public bool Cancel() { if (!CanCancel) return false; Cancelled = true; return true; }
-    }
-
-    public class ShellNavigatedEventArgs : EventArgs
-    {
-        public ShellNavigatedEventArgs(ShellNavigationState previous, ShellNavigationState current, ShellNavigationSource source) { Previous = previous; Current = current; Source = source; }
-        public ShellNavigationState Previous { get; }
-        public ShellNavigationState Current { get; }
-        public ShellNavigationSource Source { get; }
-    }
-
-    public class BackButtonBehavior : BindableObject
-    {
-        public System.Windows.Input.ICommand Command { get; set; }
-        public object CommandParameter { get; set; }
-        public ImageSource IconOverride { get; set; }
-        public bool IsEnabled { get; set; } = true;
-        public string TextOverride { get; set; }
+        public override string ToString() => _text;
     }
 
     /// <summary>Items of a shell level. Adding a lower-level element (a ShellContent in a FlyoutItem, a page in a
     /// ShellContent's place...) wraps it the way Xamarin.Forms' implicit conversions do.</summary>
-    public sealed class ShellElementCollection<T> : IList<T>, IList where T : BaseShellItem
+    public sealed class ShellElementCollection<T> : Collection<T>, IList where T : BaseShellItem
     {
         readonly Element _owner;
         readonly Func<object, T> _wrap;
-        readonly List<T> _items = new List<T>();
         internal event Action<T> Added;
         public ShellElementCollection(Element owner, Func<object, T> wrap) { _owner = owner; _wrap = wrap; }
 
-        public T this[int index] { get => _items[index]; set => throw new NotSupportedException(); }
-        object IList.this[int index] { get => _items[index]; set => throw new NotSupportedException(); }
-        public int Count => _items.Count;
-        public bool IsReadOnly => false;
-        bool IList.IsFixedSize => false;
-        bool ICollection.IsSynchronized => false;
-        object ICollection.SyncRoot => this;
-
-        public void Add(T item) => Insert(_items.Count, item);
-        int IList.Add(object value) { Add(value as T ?? _wrap(value)); return _items.Count - 1; }
-        public void Insert(int index, T item)
+        int IList.Add(object value) { Add(value as T ?? _wrap(value)); return Count - 1; }
+        protected override void InsertItem(int index, T item)
         {
-            if (item == null) throw new ArgumentNullException(nameof(item));
-            _items.Insert(index, item);
+            base.InsertItem(index, item ?? throw new ArgumentNullException(nameof(item)));
             _owner.AddLogicalChild(item);
             Added?.Invoke(item);
         }
-        void IList.Insert(int index, object value) => Insert(index, value as T ?? _wrap(value));
-        public bool Remove(T item) { if (!_items.Remove(item)) return false; _owner.RemoveLogicalChild(item); return true; }
-        void IList.Remove(object value) { if (value is T t) Remove(t); }
-        public void RemoveAt(int index) => Remove(_items[index]);
-        public void Clear() { foreach (var i in _items.ToList()) Remove(i); }
-        public bool Contains(T item) => _items.Contains(item);
-        bool IList.Contains(object value) => value is T t && Contains(t);
-        public int IndexOf(T item) => _items.IndexOf(item);
-        int IList.IndexOf(object value) => value is T t ? IndexOf(t) : -1;
-        public void CopyTo(T[] array, int arrayIndex) => _items.CopyTo(array, arrayIndex);
-        void ICollection.CopyTo(Array array, int index) => ((ICollection)_items).CopyTo(array, index);
-        public IEnumerator<T> GetEnumerator() => _items.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+        protected override void RemoveItem(int index) { var item = this[index]; base.RemoveItem(index); _owner.RemoveLogicalChild(item); }
+        protected override void ClearItems() { foreach (var i in this.ToList()) _owner.RemoveLogicalChild(i); base.ClearItems(); }
     }
 
     public class BaseShellItem : Element
     {
         public static readonly BindableProperty TitleProperty = BindableProperty.Create(nameof(Title), typeof(string), typeof(BaseShellItem), null);
         public static readonly BindableProperty IconProperty = BindableProperty.Create(nameof(Icon), typeof(ImageSource), typeof(BaseShellItem), null);
-        public static readonly BindableProperty FlyoutIconProperty = BindableProperty.Create(nameof(FlyoutIcon), typeof(ImageSource), typeof(BaseShellItem), null);
         public static readonly BindableProperty IsEnabledProperty = BindableProperty.Create(nameof(IsEnabled), typeof(bool), typeof(BaseShellItem), true);
         public static readonly BindableProperty IsVisibleProperty = BindableProperty.Create(nameof(IsVisible), typeof(bool), typeof(BaseShellItem), true);
-        public static readonly BindableProperty IsCheckedProperty = BindableProperty.Create(nameof(IsChecked), typeof(bool), typeof(BaseShellItem), false);
 
         public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
         public ImageSource Icon { get => (ImageSource)GetValue(IconProperty); set => SetValue(IconProperty, value); }
-        public ImageSource FlyoutIcon { get => (ImageSource)GetValue(FlyoutIconProperty); set => SetValue(FlyoutIconProperty, value); }
         public bool IsEnabled { get => (bool)GetValue(IsEnabledProperty); set => SetValue(IsEnabledProperty, value); }
         public bool IsVisible { get => (bool)GetValue(IsVisibleProperty); set => SetValue(IsVisibleProperty, value); }
-        public bool IsChecked => (bool)GetValue(IsCheckedProperty);
 
         /// <summary>The route of this element (a generated implicit one when none was given).</summary>
         public string Route
@@ -190,9 +113,6 @@ namespace Xamarin.Forms
             get { var r = Routing.GetRoute(this); if (r == null) { r = Routing.GenerateDefault(this); Routing.SetRoute(this, r); } return r; }
             set => Routing.SetRoute(this, value);
         }
-        public IList<Style> StyleClass { get; set; }
-
-        internal Shell Shell { get { for (Element e = Parent; e != null; e = e.Parent) if (e is Shell s) return s; return null; } }
     }
 
     [ContentProperty(nameof(Content))]
@@ -206,7 +126,6 @@ namespace Xamarin.Forms
 
         public object Content { get => GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
         public DataTemplate ContentTemplate { get => (DataTemplate)GetValue(ContentTemplateProperty); set => SetValue(ContentTemplateProperty, value); }
-        public MenuItemCollection MenuItems { get; } = new MenuItemCollection();
 
         void ContentChanged(object old, object now)
         {
@@ -232,8 +151,6 @@ namespace Xamarin.Forms
             return c;
         }
     }
-
-    public class MenuItemCollection : ObservableCollection<MenuItem> { }
 
     [ContentProperty(nameof(Items))]
     public class ShellSection : ShellGroupItem
@@ -340,15 +257,11 @@ namespace Xamarin.Forms
     {
         // attached properties (plain values: nothing is drawn)
         public static readonly BindableProperty NavBarIsVisibleProperty = BindableProperty.CreateAttached("NavBarIsVisible", typeof(bool), typeof(Shell), true);
-        public static readonly BindableProperty NavBarHasShadowProperty = BindableProperty.CreateAttached("NavBarHasShadow", typeof(bool), typeof(Shell), true);
         public static readonly BindableProperty TabBarIsVisibleProperty = BindableProperty.CreateAttached("TabBarIsVisible", typeof(bool), typeof(Shell), true);
         public static readonly BindableProperty TitleViewProperty = BindableProperty.CreateAttached("TitleView", typeof(View), typeof(Shell), null,
             propertyChanged: (b, o, n) => { if (b is Element owner) { if (o is View ov && ReferenceEquals(ov.Parent, owner)) owner.RemoveLogicalChild(ov); if (n is View nv) { nv.Parent?.RemoveLogicalChild(nv); owner.AddLogicalChild(nv); } } });
         public static readonly BindableProperty FlyoutBehaviorProperty = BindableProperty.CreateAttached("FlyoutBehavior", typeof(FlyoutBehavior), typeof(Shell), FlyoutBehavior.Flyout);
         public static readonly BindableProperty PresentationModeProperty = BindableProperty.CreateAttached("PresentationMode", typeof(PresentationMode), typeof(Shell), PresentationMode.Animated);
-        public static readonly BindableProperty BackButtonBehaviorProperty = BindableProperty.CreateAttached("BackButtonBehavior", typeof(BackButtonBehavior), typeof(Shell), null);
-        public static readonly BindableProperty FlyoutItemIsVisibleProperty = BindableProperty.CreateAttached("FlyoutItemIsVisible", typeof(bool), typeof(Shell), true);
-        public static readonly BindableProperty SetPaddingInsetsProperty = BindableProperty.CreateAttached("SetPaddingInsets", typeof(bool), typeof(Shell), false);
         public static readonly new BindableProperty BackgroundColorProperty = BindableProperty.CreateAttached("BackgroundColor", typeof(Color), typeof(Shell), Color.Default);
         public static readonly BindableProperty ForegroundColorProperty = BindableProperty.CreateAttached("ForegroundColor", typeof(Color), typeof(Shell), Color.Default);
         public static readonly BindableProperty TitleColorProperty = BindableProperty.CreateAttached("TitleColor", typeof(Color), typeof(Shell), Color.Default);
@@ -356,14 +269,11 @@ namespace Xamarin.Forms
         public static readonly BindableProperty UnselectedColorProperty = BindableProperty.CreateAttached("UnselectedColor", typeof(Color), typeof(Shell), Color.Default);
         public static readonly BindableProperty TabBarBackgroundColorProperty = BindableProperty.CreateAttached("TabBarBackgroundColor", typeof(Color), typeof(Shell), Color.Default);
         public static readonly BindableProperty TabBarForegroundColorProperty = BindableProperty.CreateAttached("TabBarForegroundColor", typeof(Color), typeof(Shell), Color.Default);
-        public static readonly BindableProperty TabBarDisabledColorProperty = BindableProperty.CreateAttached("TabBarDisabledColor", typeof(Color), typeof(Shell), Color.Default);
         public static readonly BindableProperty TabBarTitleColorProperty = BindableProperty.CreateAttached("TabBarTitleColor", typeof(Color), typeof(Shell), Color.Default);
         public static readonly BindableProperty TabBarUnselectedColorProperty = BindableProperty.CreateAttached("TabBarUnselectedColor", typeof(Color), typeof(Shell), Color.Default);
 
         public static bool GetNavBarIsVisible(BindableObject obj) => (bool)obj.GetValue(NavBarIsVisibleProperty);
         public static void SetNavBarIsVisible(BindableObject obj, bool value) => obj.SetValue(NavBarIsVisibleProperty, value);
-        public static bool GetNavBarHasShadow(BindableObject obj) => (bool)obj.GetValue(NavBarHasShadowProperty);
-        public static void SetNavBarHasShadow(BindableObject obj, bool value) => obj.SetValue(NavBarHasShadowProperty, value);
         public static bool GetTabBarIsVisible(BindableObject obj) => (bool)obj.GetValue(TabBarIsVisibleProperty);
         public static void SetTabBarIsVisible(BindableObject obj, bool value) => obj.SetValue(TabBarIsVisibleProperty, value);
         public static View GetTitleView(BindableObject obj) => (View)obj.GetValue(TitleViewProperty);
@@ -372,28 +282,8 @@ namespace Xamarin.Forms
         public static void SetFlyoutBehavior(BindableObject obj, FlyoutBehavior value) => obj.SetValue(FlyoutBehaviorProperty, value);
         public static PresentationMode GetPresentationMode(BindableObject obj) => (PresentationMode)obj.GetValue(PresentationModeProperty);
         public static void SetPresentationMode(BindableObject obj, PresentationMode value) => obj.SetValue(PresentationModeProperty, value);
-        public static BackButtonBehavior GetBackButtonBehavior(BindableObject obj) => (BackButtonBehavior)obj.GetValue(BackButtonBehaviorProperty);
-        public static void SetBackButtonBehavior(BindableObject obj, BackButtonBehavior value) => obj.SetValue(BackButtonBehaviorProperty, value);
-        public static bool GetFlyoutItemIsVisible(BindableObject obj) => (bool)obj.GetValue(FlyoutItemIsVisibleProperty);
-        public static void SetFlyoutItemIsVisible(BindableObject obj, bool value) => obj.SetValue(FlyoutItemIsVisibleProperty, value);
         public static Color GetBackgroundColor(BindableObject obj) => (Color)obj.GetValue(BackgroundColorProperty);
         public static void SetBackgroundColor(BindableObject obj, Color value) => obj.SetValue(BackgroundColorProperty, value);
-        public static Color GetForegroundColor(BindableObject obj) => (Color)obj.GetValue(ForegroundColorProperty);
-        public static void SetForegroundColor(BindableObject obj, Color value) => obj.SetValue(ForegroundColorProperty, value);
-        public static Color GetTitleColor(BindableObject obj) => (Color)obj.GetValue(TitleColorProperty);
-        public static void SetTitleColor(BindableObject obj, Color value) => obj.SetValue(TitleColorProperty, value);
-        public static Color GetDisabledColor(BindableObject obj) => (Color)obj.GetValue(DisabledColorProperty);
-        public static void SetDisabledColor(BindableObject obj, Color value) => obj.SetValue(DisabledColorProperty, value);
-        public static Color GetUnselectedColor(BindableObject obj) => (Color)obj.GetValue(UnselectedColorProperty);
-        public static void SetUnselectedColor(BindableObject obj, Color value) => obj.SetValue(UnselectedColorProperty, value);
-        public static Color GetTabBarBackgroundColor(BindableObject obj) => (Color)obj.GetValue(TabBarBackgroundColorProperty);
-        public static void SetTabBarBackgroundColor(BindableObject obj, Color value) => obj.SetValue(TabBarBackgroundColorProperty, value);
-        public static Color GetTabBarForegroundColor(BindableObject obj) => (Color)obj.GetValue(TabBarForegroundColorProperty);
-        public static void SetTabBarForegroundColor(BindableObject obj, Color value) => obj.SetValue(TabBarForegroundColorProperty, value);
-        public static Color GetTabBarTitleColor(BindableObject obj) => (Color)obj.GetValue(TabBarTitleColorProperty);
-        public static void SetTabBarTitleColor(BindableObject obj, Color value) => obj.SetValue(TabBarTitleColorProperty, value);
-        public static Color GetTabBarUnselectedColor(BindableObject obj) => (Color)obj.GetValue(TabBarUnselectedColorProperty);
-        public static void SetTabBarUnselectedColor(BindableObject obj, Color value) => obj.SetValue(TabBarUnselectedColorProperty, value);
 
         // own properties
         public static readonly BindableProperty CurrentItemProperty = BindableProperty.Create(nameof(CurrentItem), typeof(ShellItem), typeof(Shell), null, BindingMode.TwoWay);
@@ -401,15 +291,8 @@ namespace Xamarin.Forms
             propertyChanged: (b, o, n) => ((Shell)b).Attach(o, n));
         public static readonly BindableProperty FlyoutFooterProperty = BindableProperty.Create(nameof(FlyoutFooter), typeof(object), typeof(Shell), null,
             propertyChanged: (b, o, n) => ((Shell)b).Attach(o, n));
-        public static readonly BindableProperty FlyoutHeaderTemplateProperty = BindableProperty.Create(nameof(FlyoutHeaderTemplate), typeof(DataTemplate), typeof(Shell), null);
-        public static readonly BindableProperty FlyoutFooterTemplateProperty = BindableProperty.Create(nameof(FlyoutFooterTemplate), typeof(DataTemplate), typeof(Shell), null);
-        public static readonly BindableProperty FlyoutHeaderBehaviorProperty = BindableProperty.Create(nameof(FlyoutHeaderBehavior), typeof(FlyoutHeaderBehavior), typeof(Shell), FlyoutHeaderBehavior.Default);
         public static readonly BindableProperty FlyoutBackgroundColorProperty = BindableProperty.Create(nameof(FlyoutBackgroundColor), typeof(Color), typeof(Shell), Color.Default);
-        public static readonly BindableProperty FlyoutBackgroundImageProperty = BindableProperty.Create(nameof(FlyoutBackgroundImage), typeof(ImageSource), typeof(Shell), null);
-        public static readonly BindableProperty FlyoutIsPresentedProperty = BindableProperty.Create(nameof(FlyoutIsPresented), typeof(bool), typeof(Shell), false, BindingMode.TwoWay);
-        public static readonly BindableProperty FlyoutIconProperty = BindableProperty.Create(nameof(FlyoutIcon), typeof(ImageSource), typeof(Shell), null);
         public static readonly BindableProperty ItemTemplateProperty = BindableProperty.Create(nameof(ItemTemplate), typeof(DataTemplate), typeof(Shell), null);
-        public static readonly BindableProperty MenuItemTemplateProperty = BindableProperty.Create(nameof(MenuItemTemplate), typeof(DataTemplate), typeof(Shell), null);
 
         readonly ShellNavigation _navigation;
         readonly HashSet<Page> _routeModals = new HashSet<Page>();
@@ -431,19 +314,12 @@ namespace Xamarin.Forms
         public static Shell Current => Application.Current?.MainPage as Shell;
 
         public IList<ShellItem> Items { get; }
-        public ShellItem CurrentItem { get => (ShellItem)GetValue(CurrentItemProperty); set => Switch(() => SetValue(CurrentItemProperty, value), ShellNavigationSource.ShellItemChanged); }
+        public ShellItem CurrentItem { get => (ShellItem)GetValue(CurrentItemProperty); set => Switch(() => SetValue(CurrentItemProperty, value)); }
         public object FlyoutHeader { get => GetValue(FlyoutHeaderProperty); set => SetValue(FlyoutHeaderProperty, value); }
         public object FlyoutFooter { get => GetValue(FlyoutFooterProperty); set => SetValue(FlyoutFooterProperty, value); }
-        public DataTemplate FlyoutHeaderTemplate { get => (DataTemplate)GetValue(FlyoutHeaderTemplateProperty); set => SetValue(FlyoutHeaderTemplateProperty, value); }
-        public DataTemplate FlyoutFooterTemplate { get => (DataTemplate)GetValue(FlyoutFooterTemplateProperty); set => SetValue(FlyoutFooterTemplateProperty, value); }
-        public FlyoutHeaderBehavior FlyoutHeaderBehavior { get => (FlyoutHeaderBehavior)GetValue(FlyoutHeaderBehaviorProperty); set => SetValue(FlyoutHeaderBehaviorProperty, value); }
         public Color FlyoutBackgroundColor { get => (Color)GetValue(FlyoutBackgroundColorProperty); set => SetValue(FlyoutBackgroundColorProperty, value); }
-        public ImageSource FlyoutBackgroundImage { get => (ImageSource)GetValue(FlyoutBackgroundImageProperty); set => SetValue(FlyoutBackgroundImageProperty, value); }
-        public bool FlyoutIsPresented { get => (bool)GetValue(FlyoutIsPresentedProperty); set => SetValue(FlyoutIsPresentedProperty, value); }
-        public ImageSource FlyoutIcon { get => (ImageSource)GetValue(FlyoutIconProperty); set => SetValue(FlyoutIconProperty, value); }
         public FlyoutBehavior FlyoutBehavior { get => GetFlyoutBehavior(this); set => SetFlyoutBehavior(this, value); }
         public DataTemplate ItemTemplate { get => (DataTemplate)GetValue(ItemTemplateProperty); set => SetValue(ItemTemplateProperty, value); }
-        public DataTemplate MenuItemTemplate { get => (DataTemplate)GetValue(MenuItemTemplateProperty); set => SetValue(MenuItemTemplateProperty, value); }
         public new Color BackgroundColor { get => GetBackgroundColor(this); set => SetBackgroundColor(this, value); }
 
         /// <summary>The page shown inside the shell: the current section's top page.</summary>
@@ -453,11 +329,6 @@ namespace Xamarin.Forms
 
         public new INavigation Navigation => _navigation;
         internal INavigation ShellNavigationImpl => _navigation;
-
-        public event EventHandler<ShellNavigatingEventArgs> Navigating;
-        public event EventHandler<ShellNavigatedEventArgs> Navigated;
-        protected virtual void OnNavigating(ShellNavigatingEventArgs args) { }
-        protected virtual void OnNavigated(ShellNavigatedEventArgs args) { }
 
         void Attach(object old, object now)
         {
@@ -476,31 +347,19 @@ namespace Xamarin.Forms
         }
 
         /// <summary>Runs a change of what the shell shows and fires Disappearing/Appearing on the pages that stop/start being shown.</summary>
-        void Switch(Action change, ShellNavigationSource source)
+        void Switch(Action change)
         {
             var before = HasAppeared ? CurrentPage : null;
-            var from = CurrentState;
             change();
             var after = CurrentPage;
             if (HasAppeared && !ReferenceEquals(before, after)) { before?.SendDisappearing(); after?.SendAppearing(); }
-            var args = new ShellNavigatedEventArgs(from, CurrentState, source);
-            OnNavigated(args);
-            Navigated?.Invoke(this, args);
-        }
-
-        bool RaiseNavigating(ShellNavigationState target, ShellNavigationSource source)
-        {
-            var args = new ShellNavigatingEventArgs(CurrentState, target, source, true);
-            OnNavigating(args);
-            Navigating?.Invoke(this, args);
-            return !args.Cancelled;
         }
 
         public Task GoToAsync(ShellNavigationState state) => GoToAsync(state, true);
 
         public async Task GoToAsync(ShellNavigationState state, bool animate)
         {
-            var text = state?.Location?.OriginalString ?? throw new ArgumentNullException(nameof(state));
+            var text = state?.ToString() ?? throw new ArgumentNullException(nameof(state));
             var query = new Dictionary<string, string>();
             int q = text.IndexOf('?');
             if (q >= 0)
@@ -516,11 +375,10 @@ namespace Xamarin.Forms
             if (text.StartsWith("app://", StringComparison.OrdinalIgnoreCase)) text = "//" + text.Substring(6).Split(new[] { '/' }, 2).ElementAtOrDefault(1);
             bool absolute = text.StartsWith("//");
             var segments = text.Split('/', StringSplitOptions.RemoveEmptyEntries).ToList();
-            if (!RaiseNavigating(state, absolute ? ShellNavigationSource.ShellItemChanged : ShellNavigationSource.Push)) return;
 
             if (absolute)
             {
-                var (item, section, content, used) = Resolve(segments) ?? throw new ArgumentException($"unable to figure out route for: {state.Location.OriginalString}", nameof(state));
+                var (item, section, content, used) = Resolve(segments) ?? throw new ArgumentException($"unable to figure out route for: {state}", nameof(state));
                 var rest = segments.Skip(used).Select(CreateRoutePage).ToList();
                 var app = Application.Current;
                 // an absolute route replaces what was pushed, modals included
@@ -534,7 +392,7 @@ namespace Xamarin.Forms
                     if (rest.Count == 0) ApplyQuery(content.GetOrCreateContent(), query);
                     foreach (var p in rest.Where(p => !IsModal(p))) section.Push(p);
                     if (rest.Count > 0 && !IsModal(rest[rest.Count - 1])) ApplyQuery(rest[rest.Count - 1], query);
-                }, ShellNavigationSource.ShellItemChanged);
+                });
                 await PushModals(rest, query);
                 return;
             }
@@ -550,7 +408,7 @@ namespace Xamarin.Forms
                 {
                     if (Resolve(new List<string> { seg }) != null)
                         throw new ArgumentException($"Relative routing to shell elements is currently not supported. Try prefixing your uri with ///: ///{text}");
-                    throw new ArgumentException($"unable to figure out route for: {state.Location.OriginalString}", nameof(state));
+                    throw new ArgumentException($"unable to figure out route for: {state}", nameof(state));
                 }
                 pages.Add(CreateRoutePage(seg));
             }
@@ -559,12 +417,12 @@ namespace Xamarin.Forms
                 var app = Application.Current;
                 var top = app?.ModalStackInternal.LastOrDefault();
                 if (top != null && _routeModals.Remove(top)) { await app.PopModal(); continue; }
-                Switch(() => sec.Pop(), ShellNavigationSource.Pop);
+                Switch(() => sec.Pop());
             }
             var last = pages.LastOrDefault();
             if (last != null && !IsModal(last)) ApplyQuery(last, query);
             var stackPages = pages.Where(p => !IsModal(p)).ToList();
-            if (stackPages.Count > 0) Switch(() => { foreach (var p in stackPages) sec.Push(p); }, ShellNavigationSource.Push);
+            if (stackPages.Count > 0) Switch(() => { foreach (var p in stackPages) sec.Push(p); });
             else if (pages.Count == 0 && pops > 0) ApplyQuery(CurrentPage, query);
             await PushModals(pages, query);
         }
@@ -610,13 +468,12 @@ namespace Xamarin.Forms
             return (best.Value.Item1, best.Value.Item2, best.Value.Item3, best.Value.Item4);
         }
 
-        /// <summary>Hands the query's values to the page and to its BindingContext: [QueryProperty] properties, or IQueryAttributable.</summary>
+        /// <summary>Hands the query's values to the [QueryProperty] properties of the page and of its BindingContext.</summary>
         internal static void ApplyQuery(Page page, IDictionary<string, string> query)
         {
             if (page == null || query.Count == 0) return;
             foreach (var target in new object[] { page, page.BindingContext }.Where(t => t != null).Distinct())
             {
-                if (target is IQueryAttributable qa) qa.ApplyQueryAttributes(query.ToDictionary(k => k.Key, v => Uri.UnescapeDataString(v.Value)));
                 foreach (var attr in target.GetType().GetCustomAttributes<QueryPropertyAttribute>(true))
                 {
                     if (!query.TryGetValue(attr.QueryId, out var raw)) continue;
@@ -634,7 +491,7 @@ namespace Xamarin.Forms
             var page = CurrentPage;
             if (page != null && page.SendBackButtonPressed()) return true;
             var sec = CurrentItem?.CurrentItem;
-            if (sec != null && sec.PushedStack.Count > 0) { Switch(() => sec.Pop(), ShellNavigationSource.Pop); return true; }
+            if (sec != null && sec.PushedStack.Count > 0) { Switch(() => sec.Pop()); return true; }
             return false;
         }
 
@@ -647,16 +504,16 @@ namespace Xamarin.Forms
             protected override Task OnPushAsync(Page page, bool animated)
             {
                 if (page == null) throw new ArgumentNullException(nameof(page));
-                _shell.Switch(() => Section.Push(page), ShellNavigationSource.Push);
+                _shell.Switch(() => Section.Push(page));
                 return Task.CompletedTask;
             }
             protected override Task<Page> OnPopAsync(bool animated)
             {
                 Page popped = null;
-                _shell.Switch(() => popped = Section.Pop(), ShellNavigationSource.Pop);
+                _shell.Switch(() => popped = Section.Pop());
                 return Task.FromResult(popped);
             }
-            protected override Task OnPopToRootAsync(bool animated) { _shell.Switch(() => Section.PopToRoot(), ShellNavigationSource.PopToRoot); return Task.CompletedTask; }
+            protected override Task OnPopToRootAsync(bool animated) { _shell.Switch(() => Section.PopToRoot()); return Task.CompletedTask; }
             protected override void OnInsertPageBefore(Page page, Page before)
             {
                 var s = Section; int i = s.PushedStack.IndexOf(before);
@@ -666,7 +523,7 @@ namespace Xamarin.Forms
             protected override void OnRemovePage(Page page)
             {
                 var s = Section;
-                if (ReferenceEquals(s.PushedStack.LastOrDefault(), page)) { _shell.Switch(() => s.Pop(), ShellNavigationSource.Remove); return; }
+                if (ReferenceEquals(s.PushedStack.LastOrDefault(), page)) { _shell.Switch(() => s.Pop()); return; }
                 if (s.PushedStack.Remove(page)) s.RemoveLogicalChild(page);
             }
         }

@@ -1,4 +1,4 @@
-// Stands in for Xamarin.Forms (no rendering): DataTemplate, DataTemplateSelector, ControlTemplate, ContentPresenter,
+// Stands in for Xamarin.Forms (no rendering): DataTemplate, ControlTemplate, ContentPresenter,
 // TemplatedView and ContentView. A ControlTemplate's content is built for real and the owner's content is placed in
 // its ContentPresenter; {TemplateBinding} reads the templated parent.
 using System;
@@ -29,35 +29,14 @@ namespace Xamarin.Forms
         public DataTemplate() { }
         public DataTemplate(Type type) : base(type) { }
         public DataTemplate(Func<object> loadTemplate) : base(loadTemplate) { }
-        public System.Collections.Generic.IDictionary<BindableProperty, BindingBase> Bindings { get; } = new System.Collections.Generic.Dictionary<BindableProperty, BindingBase>();
-        public System.Collections.Generic.IDictionary<BindableProperty, object> Values { get; } = new System.Collections.Generic.Dictionary<BindableProperty, object>();
-        public void SetBinding(BindableProperty property, BindingBase binding) => Bindings[property] = binding;
-        public void SetValue(BindableProperty property, object value) => Values[property] = value;
 
-        /// <summary>Builds the content for one item: a selector picks the template; the item becomes the BindingContext.</summary>
+        /// <summary>Builds the content for one item; the item becomes its BindingContext.</summary>
         public object CreateContent(object item, BindableObject container)
         {
-            var t = this is DataTemplateSelector sel ? sel.SelectTemplate(item, container) : this;
-            var content = t.CreateContent();
-            if (content is BindableObject b)
-            {
-                foreach (var kv in t.Values) b.SetValue(kv.Key, kv.Value);
-                foreach (var kv in t.Bindings) b.SetBinding(kv.Key, kv.Value);
-                if (item != null) b.BindingContext = item;
-            }
+            var content = CreateContent();
+            if (content is BindableObject b && item != null) b.BindingContext = item;
             return content;
         }
-    }
-
-    public abstract class DataTemplateSelector : DataTemplate
-    {
-        public DataTemplate SelectTemplate(object item, BindableObject container)
-        {
-            var t = OnSelectTemplate(item, container);
-            if (t is DataTemplateSelector) throw new NotSupportedException("DataTemplateSelector.OnSelectTemplate must not return another DataTemplateSelector");
-            return t;
-        }
-        protected abstract DataTemplate OnSelectTemplate(object item, BindableObject container);
     }
 
     public class ControlTemplate : ElementTemplate

@@ -9,9 +9,7 @@ namespace Xamarin.Forms
     /// <summary>Converts a XAML attribute string to a value (Xamarin.Forms' own TypeConverter).</summary>
     public abstract class TypeConverter
     {
-        public virtual bool CanConvertFrom(Type sourceType) => sourceType == typeof(string);
         public abstract object ConvertFromInvariantString(string value);
-        public virtual string ConvertToInvariantString(object value) => value?.ToString();
     }
 
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct | AttributeTargets.Property | AttributeTargets.Interface | AttributeTargets.Enum, AllowMultiple = false)]
@@ -45,24 +43,11 @@ namespace Xamarin.Forms
 
         public bool IsDefault => _isDefault;
         public static Color Default { get; } = new Color(true);
-        public static Color Accent { get; set; } = FromHex("#FF3498DB");
 
         public static Color FromRgb(int r, int g, int b) => new Color(r / 255d, g / 255d, b / 255d);
         public static Color FromRgb(double r, double g, double b) => new Color(r, g, b);
         public static Color FromRgba(int r, int g, int b, int a) => new Color(r / 255d, g / 255d, b / 255d, a / 255d);
         public static Color FromRgba(double r, double g, double b, double a) => new Color(r, g, b, a);
-        public static Color FromHsla(double h, double s, double l, double a = 1)
-        {
-            double r = l, g = l, b = l;
-            if (s != 0)
-            {
-                double q = l < .5 ? l * (1 + s) : l + s - l * s, p = 2 * l - q;
-                double H(double t) { if (t < 0) t += 1; if (t > 1) t -= 1; return t < 1 / 6d ? p + (q - p) * 6 * t : t < .5 ? q : t < 2 / 3d ? p + (q - p) * (2 / 3d - t) * 6 : p; }
-                r = H(h + 1 / 3d); g = H(h); b = H(h - 1 / 3d);
-            }
-            return new Color(r, g, b, a);
-        }
-
         /// <summary>#RGB, #ARGB, #RRGGBB or #AARRGGBB (alpha first, as in Xamarin.Forms).</summary>
         public static Color FromHex(string hex)
         {
@@ -80,8 +65,6 @@ namespace Xamarin.Forms
             }
         }
 
-        public Color MultiplyAlpha(double alpha) => new Color(R, G, B, A * alpha);
-        public Color WithAlpha(double alpha) => new Color(R, G, B, alpha);
         public string ToHex() => IsDefault ? "" : $"#{(int)(A * 255):X2}{(int)(R * 255):X2}{(int)(G * 255):X2}{(int)(B * 255):X2}";
 
         public bool Equals(Color o) => (_isDefault && o._isDefault) || (!_isDefault && !o._isDefault && R == o.R && G == o.G && B == o.B && A == o.A);
@@ -102,28 +85,7 @@ namespace Xamarin.Forms
         public static readonly Color Blue = FromRgb(0, 0, 255);
         public static readonly Color Yellow = FromRgb(255, 255, 0);
         public static readonly Color Orange = FromRgb(255, 165, 0);
-        public static readonly Color Silver = FromRgb(192, 192, 192);
-        public static readonly Color WhiteSmoke = FromRgb(245, 245, 245);
-        public static readonly Color Gainsboro = FromRgb(220, 220, 220);
-        public static readonly Color LightBlue = FromRgb(173, 216, 230);
-        public static readonly Color DarkBlue = FromRgb(0, 0, 139);
-        public static readonly Color Navy = FromRgb(0, 0, 128);
-        public static readonly Color Purple = FromRgb(128, 0, 128);
-        public static readonly Color Pink = FromRgb(255, 192, 203);
-        public static readonly Color LightGreen = FromRgb(144, 238, 144);
-        public static readonly Color DarkGreen = FromRgb(0, 100, 0);
-        public static readonly Color Brown = FromRgb(165, 42, 42);
-        public static readonly Color Aqua = FromRgb(0, 255, 255);
-        public static readonly Color Cyan = Aqua;
-        public static readonly Color Lime = FromRgb(0, 255, 0);
-        public static readonly Color Maroon = FromRgb(128, 0, 0);
-        public static readonly Color Olive = FromRgb(128, 128, 0);
-        public static readonly Color Teal = FromRgb(0, 128, 128);
-        public static readonly Color Fuchsia = FromRgb(255, 0, 255);
-        public static readonly Color Magenta = Fuchsia;
         public static readonly Color DimGray = FromRgb(105, 105, 105);
-        public static readonly Color SkyBlue = FromRgb(135, 206, 235);
-        public static readonly Color AliceBlue = FromRgb(240, 248, 255);
     }
 
     public sealed class ColorTypeConverter : TypeConverter
@@ -157,9 +119,6 @@ namespace Xamarin.Forms
         public double Top { get; }
         public double Right { get; }
         public double Bottom { get; }
-        public double HorizontalThickness => Left + Right;
-        public double VerticalThickness => Top + Bottom;
-        public bool IsDefault => Left == 0 && Top == 0 && Right == 0 && Bottom == 0;
         public static implicit operator Thickness(double uniformSize) => new Thickness(uniformSize);
         public bool Equals(Thickness o) => Left == o.Left && Top == o.Top && Right == o.Right && Bottom == o.Bottom;
         public override bool Equals(object obj) => obj is Thickness t && Equals(t);
@@ -226,9 +185,6 @@ namespace Xamarin.Forms
         public GridLength(double value, GridUnitType type) { Value = value; GridUnitType = type; }
         public double Value { get; }
         public GridUnitType GridUnitType { get; }
-        public bool IsAbsolute => GridUnitType == GridUnitType.Absolute;
-        public bool IsAuto => GridUnitType == GridUnitType.Auto;
-        public bool IsStar => GridUnitType == GridUnitType.Star;
         public static implicit operator GridLength(double absoluteValue) => new GridLength(absoluteValue);
         public bool Equals(GridLength o) => Value == o.Value && GridUnitType == o.GridUnitType;
         public override bool Equals(object obj) => obj is GridLength g && Equals(g);
@@ -301,22 +257,6 @@ namespace Xamarin.Forms
         public static Point Zero => new Point();
     }
 
-    public struct Size
-    {
-        public Size(double width, double height) { Width = width; Height = height; }
-        public double Width { get; set; }
-        public double Height { get; set; }
-        public static readonly Size Zero = new Size();
-    }
-
-    public struct SizeRequest
-    {
-        public SizeRequest(Size request, Size minimum) { Request = request; Minimum = minimum; }
-        public SizeRequest(Size request) : this(request, request) { }
-        public Size Request { get; set; }
-        public Size Minimum { get; set; }
-    }
-
     [TypeConverter(typeof(RectangleTypeConverter))]
     public struct Rectangle
     {
@@ -338,27 +278,6 @@ namespace Xamarin.Forms
         }
     }
 
-    public abstract class Brush : BindableObject
-    {
-        public static implicit operator Brush(Color color) => new SolidColorBrush(color);
-        public static Brush Default => new SolidColorBrush(Color.Default);
-        public virtual bool IsEmpty => false;
-    }
-
-    [TypeConverter(typeof(BrushTypeConverter))]
-    public class SolidColorBrush : Brush
-    {
-        public static readonly BindableProperty ColorProperty = BindableProperty.Create(nameof(Color), typeof(Color), typeof(SolidColorBrush), Color.Default);
-        public SolidColorBrush() { }
-        public SolidColorBrush(Color color) { Color = color; }
-        public Color Color { get => (Color)GetValue(ColorProperty); set => SetValue(ColorProperty, value); }
-    }
-
-    public sealed class BrushTypeConverter : TypeConverter
-    {
-        public override object ConvertFromInvariantString(string value) => new SolidColorBrush((Color)new ColorTypeConverter().ConvertFromInvariantString(value));
-    }
-
     [Flags]
     public enum KeyboardFlags { None = 0, CapitalizeSentence = 1, Spellcheck = 2, Suggestions = 4, CapitalizeWord = 8, CapitalizeCharacter = 16, CapitalizeNone = 32, All = -1 }
 
@@ -369,8 +288,6 @@ namespace Xamarin.Forms
         Keyboard(string name, KeyboardFlags flags = KeyboardFlags.None) { _name = name; Flags = flags; }
         public KeyboardFlags Flags { get; }
         public static Keyboard Default { get; } = new Keyboard("Default");
-        public static Keyboard Plain { get; } = new Keyboard("Plain");
-        public static Keyboard Chat { get; } = new Keyboard("Chat");
         public static Keyboard Email { get; } = new Keyboard("Email");
         public static Keyboard Numeric { get; } = new Keyboard("Numeric");
         public static Keyboard Telephone { get; } = new Keyboard("Telephone");
@@ -396,14 +313,9 @@ namespace Xamarin.Forms
     public enum TextAlignment { Start, Center, End }
     public enum LineBreakMode { NoWrap, WordWrap, CharacterWrap, HeadTruncation, TailTruncation, MiddleTruncation }
     public enum TextType { Text, Html }
-    public enum TextTransform { None, Default, Lowercase, Uppercase }
     public enum Aspect { AspectFit, AspectFill, Fill }
     public enum ScrollBarVisibility { Default, Always, Never }
-    public enum ScrollOrientation { Vertical, Horizontal, Both, Neither }
-    public enum ScrollToPosition { MakeVisible, Start, Center, End }
     public enum StackOrientation { Vertical, Horizontal }
-    public enum ClearButtonVisibility { Never, WhileEditing }
-    public enum ReturnType { Default, Done, Go, Next, Search, Send }
 }
 
 namespace Xamarin.Forms
@@ -415,19 +327,11 @@ namespace Xamarin.Forms
         readonly Func<double, double> _f;
         public Easing(Func<double, double> easingFunc) { _f = easingFunc ?? throw new ArgumentNullException(nameof(easingFunc)); }
         public double Ease(double v) => _f(v);
-        public static implicit operator Easing(Func<double, double> func) => new Easing(func);
 
         public static readonly Easing Linear = new Easing(x => x);
         public static readonly Easing SinOut = new Easing(x => Math.Sin(x * Math.PI * 0.5));
         public static readonly Easing SinIn = new Easing(x => 1.0 - Math.Cos(x * Math.PI * 0.5));
         public static readonly Easing SinInOut = new Easing(x => -Math.Cos(Math.PI * x) / 2.0 + 0.5);
-        public static readonly Easing CubicIn = new Easing(x => x * x * x);
-        public static readonly Easing CubicOut = new Easing(x => Math.Pow(x - 1.0, 3.0) + 1.0);
-        public static readonly Easing CubicInOut = new Easing(x => x < 0.5f ? Math.Pow(x * 2.0, 3.0) / 2.0 : (Math.Pow((x - 1) * 2.0, 3.0) + 2.0) / 2.0);
-        public static readonly Easing BounceOut = new Easing(p => p < 1 / 2.75 ? 7.5625 * p * p : p < 2 / 2.75 ? 7.5625 * (p -= 1.5 / 2.75) * p + .75 : p < 2.5 / 2.75 ? 7.5625 * (p -= 2.25 / 2.75) * p + .9375 : 7.5625 * (p -= 2.625 / 2.75) * p + .984375);
-        public static readonly Easing BounceIn = new Easing(p => 1.0 - BounceOut.Ease(1 - p));
-        public static readonly Easing SpringIn = new Easing(x => x * x * ((1.70158 + 1) * x - 1.70158));
-        public static readonly Easing SpringOut = new Easing(x => (x - 1) * (x - 1) * ((1.70158 + 1) * (x - 1) + 1.70158) + 1);
     }
 
     public sealed class EasingTypeConverter : TypeConverter
