@@ -46,7 +46,7 @@ namespace RennoVik.Api
         /// <summary>Inicia la api en url (p. ej. "http://127.0.0.1:0" para un puerto libre) con el archivo de datos dado</summary>
         public static ApiServer Start(string url, string dataFile = null)
         {
-            var app = Create(new[] { "--urls", url }, dataFile, LogLevel.Warning);
+            var app = Create(new[] { "--urls", url, "--hostBuilder:reloadConfigOnChange=false" }, dataFile, LogLevel.Warning);
             app.StartAsync().GetAwaiter().GetResult();
             return new ApiServer(app);
         }
@@ -106,13 +106,14 @@ namespace RennoVik.Api
             public override string ConvertName(string name) => char.ToLowerInvariant(name[0]) + name.Substring(1);
         }
 
-        // Toda llamada a /api (salvo las instalaciones push, que la app hace sin token) lleva un token vigente de esta api
+        // Toda llamada a /api (salvo las instalaciones push, que la app hace sin token, y las versiones de /api/status,
+        // que la app consulta al iniciar antes de pedir token) lleva un token vigente de esta api
         private static async Task Autenticar(HttpContext ctx, Func<Task> siguiente)
         {
             // Un valor de ruta vacío llega como "//" (api/claim//claims)
             if (ctx.Request.Path.Value.Contains("//")) ctx.Request.Path = ctx.Request.Path.Value.Replace("//", "/");
             var ruta = ctx.Request.Path;
-            if (ruta.StartsWithSegments("/api") && !ruta.StartsWithSegments("/api/notifications"))
+            if (ruta.StartsWithSegments("/api") && !ruta.StartsWithSegments("/api/notifications") && !ruta.StartsWithSegments("/api/status"))
             {
                 var cabecera = ctx.Request.Headers.Authorization.ToString();
                 var sesion = cabecera.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase)
