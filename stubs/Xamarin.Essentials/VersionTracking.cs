@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.Essentials VersionTracking: the installed app is version 1.0.0; the versions seen are kept in memory.
+// Stand-in for Xamarin.Essentials VersionTracking: the installed app is the version AppInfo gives; the versions seen are kept in memory.
 using System.Collections.Generic;
 
 namespace Xamarin.Essentials
