@@ -24,7 +24,7 @@ namespace Xamarin.Forms
                 if (ReferenceEquals(_parent, value)) return;
                 OnPropertyChanging();
                 _parent = value;
-                SetInheritedBindingContext(this, value?.BindingContext);
+                if (value != null) SetInheritedBindingContext(this, value.BindingContext);
                 OnParentSet();
                 ReapplyAncestorBindings(this);
                 OnPropertyChanged();
