@@ -310,7 +310,7 @@ namespace RennoVik.App.UI.Login.ViewModels
 
                 if (actualUser != null)
                 {
-                    await _getNotifications.Invoke(new CancellationTokenSource().Token, actualUser);
+                    await App.ServiceProvider.GetService<GetNotifications>().Invoke(new CancellationTokenSource().Token, actualUser);
 
                     _updateActualUser.Invoke(actualUser);
                 }

@@ -192,7 +192,7 @@ namespace RennoVik.App.UI.Login.Views
                 var actualUser = _getActualUser.Invoke();
                 if (actualUser != null)
                 {
-                    await _getNotifications.Invoke(newCancelationTokenSource.Token, actualUser);
+                    await App.ServiceProvider.GetService<GetNotifications>().Invoke(newCancelationTokenSource.Token, actualUser);
                     _updateActualUser.Invoke(actualUser);
                 }
             }

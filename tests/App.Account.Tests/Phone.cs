@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Acr.UserDialogs;
+using RennoVik.Api;
+using RennoVik.App.Host;
+using RennoVik.App.UI.Home.Views;
+using RennoVik.App.UI.Login.Views;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace RennoVik.App.Account.Tests
+{
+    /// <summary>The phone: the host's start, then typing, taps and reads on the pages shown.</summary>
+    public static class Phone
+    {
+        public static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
+
+        /// <summary>Starts the app on the API stand-in as a new install (no stored user, token, settings or popups).</summary>
+        public static async Task<Page> StartNewAsync(ApiServer api)
+        {
+            while (PopupNavigation.Instance.PopupStack.Count > 0) await PopupNavigation.Instance.PopAsync();
+            foreach (var key in new[] { "user", "socialuser", "userconfig", "apiversion" }) Plugin.Settings.CrossSettings.Current.Remove(key);
+            Xamarin.Essentials.SecureStorage.RemoveAll();
+            return await StartAsync(api);
+        }
+
+        /// <summary>Starts the app again (what is stored on the phone stays).</summary>
+        public static async Task<Page> StartAsync(ApiServer api)
+        {
+            AppHost.Start(api.Url);
+            return await AppHost.WaitForStartAsync(Wait);
+        }
+
+        /// <summary>A new install, logged in on LoginPage; returns on the home page.</summary>
+        public static async Task<UserHomePage> LogInAsync(ApiServer api, string email, string password)
+        {
+            var login = Assert.IsType<LoginPage>(await StartNewAsync(api));
+            Type(login, "Correo electrónico", email);
+            Type(login, "Contraseña", password);
+            Tap(login, "Ingresar");
+            return await Until(() => Application.Current.ShownPage as UserHomePage);
+        }
+
+        public static Page Shown => Application.Current.ShownPage;
+
+        public static async Task<T> Until<T>(Func<T> probe) where T : class
+        {
+            var until = DateTime.UtcNow + Wait;
+            for (T found = probe(); ; found = probe())
+            {
+                if (found != null) return found;
+                if (DateTime.UtcNow > until) throw new TimeoutException("Not seen: " + typeof(T).Name + " (shown: " + Shown?.GetType().Name + ")");
+                await Task.Delay(50);
+            }
+        }
+
+        public static Task Until(Func<bool> probe) => Until(() => probe() ? "" : null);
+
+        public static Entry Entry(Element root, string placeholder) =>
+            root.Descendants().OfType<Entry>().First(e => e.Placeholder == placeholder);
+
+        public static void Type(Element root, string placeholder, string text) => Entry(root, placeholder).Text = text;
+
+        /// <summary>Taps the button, or the element carrying a tap gesture at or above the label, with this text.</summary>
+        public static void Tap(Element root, string text)
+        {
+            if (root.Descendants().OfType<Button>().FirstOrDefault(b => b.Text == text) is Button b) { b.SendClicked(); return; }
+            Element e = root.Descendants().OfType<Label>().First(l => l.Text == text);
+            for (; e != null; e = e.Parent)
+                if (e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault() is TapGestureRecognizer t) { t.SendTapped(v); return; }
+            throw new InvalidOperationException("Nothing to tap at " + text);
+        }
+
+        public static IEnumerable<string> Texts(Element root) =>
+            root.Descendants().OfType<Label>().Where(l => l.IsVisible).Select(l => l.Text).Where(t => t != null);
+
+        public static Rg.Plugins.Popup.Pages.PopupPage Popup => PopupNavigation.Instance.PopupStack.LastOrDefault();
+
+        public static UserDialogs Dialogs => (UserDialogs)UserDialogs.Instance;
+    }
+}
