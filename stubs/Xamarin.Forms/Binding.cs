@@ -269,13 +269,6 @@ namespace Xamarin.Forms
             return null;
         }
 
-        object Holder(object holder)
-        {
-            if (Name == null) return holder;
-            var p = Prop(holder.GetType(), Name);
-            return p?.GetValue(holder);
-        }
-
         public bool TryGet(object holder, out object value)
         {
             value = null;
@@ -347,9 +340,7 @@ namespace Xamarin.Forms.Internals
                     var conv = (member?.GetCustomAttribute<TypeConverterAttribute>() ?? t.GetCustomAttribute<TypeConverterAttribute>())?.ConverterType;
                     if (conv != null) { result = ((TypeConverter)Activator.CreateInstance(conv)).ConvertFromInvariantString(s); return true; }
                     if (t.IsEnum) { result = Enum.Parse(t, s, true); return true; }
-                    if (t == typeof(TimeSpan)) { result = TimeSpan.Parse(s, CultureInfo.InvariantCulture); return true; }
                     if (t == typeof(Uri)) { result = new Uri(s, UriKind.RelativeOrAbsolute); return true; }
-                    if (t == typeof(Type)) { result = Type.GetType(s); return result != null; }
                 }
                 if (t == typeof(string)) { result = value is IFormattable f ? f.ToString(null, CultureInfo.CurrentUICulture) : value.ToString(); return true; }
                 if (t.IsEnum) { result = Enum.ToObject(t, value); return true; }

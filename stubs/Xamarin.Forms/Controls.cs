@@ -138,9 +138,11 @@ namespace Xamarin.Forms
         public object CommandParameter { get => GetValue(CommandParameterProperty); set => SetValue(CommandParameterProperty, value); }
         public event EventHandler Tapped;
 
-        /// <summary>The user taps the element this recognizer is on: the Command (if it can execute), then Tapped.</summary>
+        /// <summary>The user taps the element this recognizer is on: the Command (if it can execute), then Tapped
+        /// (nothing happens while the element or a container of it is disabled).</summary>
         public void SendTapped(Element sender)
         {
+            if (sender is VisualElement v && !v.IsEnabledInTree) return;
             var cmd = Command;
             if (cmd != null && cmd.CanExecute(CommandParameter)) cmd.Execute(CommandParameter);
             Tapped?.Invoke(sender, new TappedEventArgs(CommandParameter));
@@ -195,11 +197,12 @@ namespace Xamarin.Forms
         public Thickness Padding { get => (Thickness)GetValue(PaddingProperty); set => SetValue(PaddingProperty, value); }
         public event EventHandler Clicked;
 
-        /// <summary>The user taps the button (nothing happens while it is disabled or its command cannot execute).</summary>
+        /// <summary>The user taps the button (nothing happens while it, or a container of it, is disabled, or while its
+        /// command cannot execute).</summary>
         public void SendClicked()
         {
             var cmd = Command;
-            if (!IsEnabled || (cmd != null && !cmd.CanExecute(CommandParameter))) return;
+            if (!IsEnabledInTree || (cmd != null && !cmd.CanExecute(CommandParameter))) return;
             Clicked?.Invoke(this, EventArgs.Empty);
             cmd?.Execute(CommandParameter);
         }
@@ -413,6 +416,8 @@ namespace Xamarin.Forms
         public static readonly BindableProperty ItemTemplateProperty = Bp.Of<ItemsView, DataTemplate>(nameof(ItemTemplate), null, BindingMode.OneWay, (b, o, n) => ((ItemsView)b).Realize());
         public static readonly BindableProperty EmptyViewProperty = Bp.Of<ItemsView, object>(nameof(EmptyView), null, BindingMode.OneWay, (b, o, n) => ((ItemsView)b).Realize());
         public static readonly BindableProperty ItemsLayoutProperty = Bp.Of<ItemsView, IItemsLayout>(nameof(ItemsLayout), LinearItemsLayout.Vertical);
+        public static readonly BindableProperty RemainingItemsThresholdProperty = Bp.Of<ItemsView, int>(nameof(RemainingItemsThreshold), -1);
+        public static readonly BindableProperty RemainingItemsThresholdReachedCommandProperty = Bp.Of<ItemsView, ICommand>(nameof(RemainingItemsThresholdReachedCommand));
 
         readonly List<Element> _realized = new List<Element>();
 
@@ -420,6 +425,8 @@ namespace Xamarin.Forms
         public DataTemplate ItemTemplate { get => (DataTemplate)GetValue(ItemTemplateProperty); set => SetValue(ItemTemplateProperty, value); }
         public object EmptyView { get => GetValue(EmptyViewProperty); set => SetValue(EmptyViewProperty, value); }
         [TypeConverter(typeof(ItemsLayoutTypeConverter))] public IItemsLayout ItemsLayout { get => (IItemsLayout)GetValue(ItemsLayoutProperty); set => SetValue(ItemsLayoutProperty, value); }
+        public int RemainingItemsThreshold { get => (int)GetValue(RemainingItemsThresholdProperty); set => SetValue(RemainingItemsThresholdProperty, value); }
+        public ICommand RemainingItemsThresholdReachedCommand { get => (ICommand)GetValue(RemainingItemsThresholdReachedCommandProperty); set => SetValue(RemainingItemsThresholdReachedCommandProperty, value); }
 
         /// <summary>The views built for the items (or the empty view), in order.</summary>
         public IReadOnlyList<Element> ItemViews => _realized.AsReadOnly();

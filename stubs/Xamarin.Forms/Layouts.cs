@@ -68,30 +68,8 @@ namespace Xamarin.Forms
         public GridLength Width { get => (GridLength)GetValue(WidthProperty); set => SetValue(WidthProperty, value); }
     }
 
-    [TypeConverter(typeof(RowDefinitionCollectionTypeConverter))]
     public sealed class RowDefinitionCollection : ObservableCollection<RowDefinition> { }
-    [TypeConverter(typeof(ColumnDefinitionCollectionTypeConverter))]
     public sealed class ColumnDefinitionCollection : ObservableCollection<ColumnDefinition> { }
-
-    public sealed class RowDefinitionCollectionTypeConverter : TypeConverter
-    {
-        public override object ConvertFromInvariantString(string value)
-        {
-            var c = new RowDefinitionCollection();
-            foreach (var p in value.Split(',')) c.Add(new RowDefinition((GridLength)new GridLengthTypeConverter().ConvertFromInvariantString(p)));
-            return c;
-        }
-    }
-
-    public sealed class ColumnDefinitionCollectionTypeConverter : TypeConverter
-    {
-        public override object ConvertFromInvariantString(string value)
-        {
-            var c = new ColumnDefinitionCollection();
-            foreach (var p in value.Split(',')) c.Add(new ColumnDefinition((GridLength)new GridLengthTypeConverter().ConvertFromInvariantString(p)));
-            return c;
-        }
-    }
 
     public class Grid : Layout<View>
     {
@@ -195,8 +173,6 @@ namespace Xamarin.Forms
 
     public class RelativeLayout : Layout<View>
     {
-        public static readonly BindableProperty XConstraintProperty = BindableProperty.CreateAttached("XConstraint", typeof(Constraint), typeof(RelativeLayout), null);
-        public static readonly BindableProperty YConstraintProperty = BindableProperty.CreateAttached("YConstraint", typeof(Constraint), typeof(RelativeLayout), null);
         public static readonly BindableProperty WidthConstraintProperty = BindableProperty.CreateAttached("WidthConstraint", typeof(Constraint), typeof(RelativeLayout), null);
         public static readonly BindableProperty HeightConstraintProperty = BindableProperty.CreateAttached("HeightConstraint", typeof(Constraint), typeof(RelativeLayout), null);
         public static Constraint GetWidthConstraint(BindableObject bindable) => (Constraint)bindable.GetValue(WidthConstraintProperty);

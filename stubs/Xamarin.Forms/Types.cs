@@ -331,7 +331,6 @@ namespace Xamarin.Forms
         public static readonly Easing Linear = new Easing(x => x);
         public static readonly Easing SinOut = new Easing(x => Math.Sin(x * Math.PI * 0.5));
         public static readonly Easing SinIn = new Easing(x => 1.0 - Math.Cos(x * Math.PI * 0.5));
-        public static readonly Easing SinInOut = new Easing(x => -Math.Cos(Math.PI * x) / 2.0 + 0.5);
     }
 
     public sealed class EasingTypeConverter : TypeConverter
