@@ -1,5 +1,6 @@
-// Stands in for Xamarin.Forms (no rendering): ResourceDictionary, and Style/Setter/triggers/visual states kept as inert
-// holders (look is not applied). Behaviors attach for real; an EventTrigger runs its actions when its event fires.
+// Stands in for Xamarin.Forms (no rendering): ResourceDictionary; Style and visual states kept as inert holders (look
+// is not applied). Behaviors attach for real; triggers on an element apply their setters while their condition holds,
+// and an EventTrigger runs its actions when its event fires.
 using System;
 using System.Collections;
 using System.Collections.Generic;
