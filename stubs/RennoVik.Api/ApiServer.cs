@@ -28,6 +28,8 @@ namespace RennoVik.Api
         public string JwtKey { get; set; } = "rennovik-api-stand-in-signing-key-0123456789";
         public int TokenSeconds { get; set; } = 86400;
         public string DataFile { get; set; } = "data/seed.json";
+        /// <summary>La web de la empresa: los enlaces de los correos van a ella (la app los abre)</summary>
+        public string Web { get; set; } = "https://www.utility.example";
     }
 
     public sealed class ApiServer : IAsyncDisposable

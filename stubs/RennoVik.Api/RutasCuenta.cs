@@ -1,9 +1,11 @@
 // Stand-in for the utility's RennoVik API: accounts (api/account/*, api/client/*). Registering creates a
-// client, updating changes it, a password reset mails a one-use token, removing deletes the client.
+// client (and mails the link to choose its password), updating changes it, a password reset mails a one-use
+// link to the web's /account/resetpassword/{token}, removing deletes the client.
 using BRILATIA.Framework.Libreria.Comun;
 using BRILATIA.Framework.Membresia.Entidades.ViewModels;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.DependencyInjection;
 using RennoVik.Core.Entities;
 using RennoVik.Core.Entities.Filters;
 using RennoVik.Core.Entities.Usuario;
@@ -21,18 +23,22 @@ namespace RennoVik.Api
             app.MapPost("/api/client/register", (ClientModel m, HttpContext ctx) => ConEstado(ctx, e =>
             {
                 var usuario = string.IsNullOrWhiteSpace(m.UserName) ? m.Email : m.UserName.Trim();
+                // La app (RegistrationPage) registra con el correo como usuario y sin clave: la clave se elige con el enlace del correo
+                var email = string.IsNullOrWhiteSpace(m.Email) ? usuario : m.Email.Trim();
                 var error = !m.IsTermsAccepted ? "Debe aceptar los términos y condiciones"
-                    : Vacio(usuario, m.Name, m.SurName, m.Email, m.Password) ? "Complete todos los datos obligatorios"
-                    : ValidarClave(m.Password) ?? ValidarEmail(m.Email)
-                    ?? (e.ClientePorUsuario(usuario) != null || e.ClientePorUsuario(m.Email) != null ? $"El usuario {usuario} ya se encuentra registrado" : null);
+                    : Vacio(usuario, m.Name, m.SurName, email) ? "Complete todos los datos obligatorios"
+                    : (m.Password == null ? null : ValidarClave(m.Password)) ?? ValidarEmail(email)
+                    ?? (e.ClientePorUsuario(usuario) != null || e.ClientePorUsuario(email) != null ? $"El usuario {usuario} ya se encuentra registrado" : null);
                 if (error != null) return Respuesta(false, error);
 
                 var id = e.NuevoId();
-                e.Clientes.Add(new Cliente
+                var cliente = new Cliente
                 {
                     ClienteId = id, UsuarioId = id, UserName = usuario, Password = m.Password, Nombre = m.Name.Trim(), Apellido = m.SurName.Trim(),
-                    Email = m.Email.Trim(), MovilCodigoArea = m.AreaCode, MovilNumero = m.Cellphone, FechaCreacion = DateTime.Now
-                });
+                    Email = email, MovilCodigoArea = m.AreaCode, MovilNumero = m.Cellphone, FechaCreacion = DateTime.Now
+                };
+                e.Clientes.Add(cliente);
+                if (m.Password == null) EnviarEnlace(ctx, e, cliente, "Elija su contraseña", "Para elegir su contraseña ingrese a");
                 e.Notificar(id, "¡Bienvenido!", $"Hola {m.Name}, ya puede asociar sus unidades y gestionar sus facturas.");
                 return Respuesta(true, $"El usuario {usuario} se registró correctamente", id);
             }));
@@ -67,13 +73,7 @@ namespace RennoVik.Api
             {
                 var c = e.ClientePorUsuario(userEmail);
                 if (c == null) return Falla($"No existe un usuario registrado con el correo {userEmail}");
-                var token = new TokenReseteo { Token = Guid.NewGuid(), UsuarioId = c.UsuarioId, Vence = DateTime.Now.AddHours(24) };
-                e.TokensReseteo.Add(token);
-                e.Correos.Add(new Correo
-                {
-                    Para = c.Email, Asunto = "Cambio de contraseña",
-                    Texto = $"Para cambiar su contraseña ingrese a rennovik://changepassword?urltoken={token.Token}"
-                });
+                EnviarEnlace(ctx, e, c, "Cambio de contraseña", "Para cambiar su contraseña ingrese a");
                 return Ok(new ResponseGeneric { IsSuccess = true });
             }));
 
@@ -152,6 +152,15 @@ namespace RennoVik.Api
             if (c == null || (sesion.UsuarioId.HasValue && sesion.UsuarioId != c.UsuarioId)) return Falla("No se encontró el cliente");
             c.UnidadesCantidad = c.Unidades.Count;
             return Ok<Client>(c);
+        }
+
+        // Correo con el enlace de un solo uso a la web, que la app abre (App.OnAppLinkRequestReceived): {Web}/account/resetpassword/{token}
+        private static void EnviarEnlace(HttpContext ctx, Estado e, Cliente c, string asunto, string texto)
+        {
+            var token = new TokenReseteo { Token = Guid.NewGuid(), UsuarioId = c.UsuarioId, Vence = DateTime.Now.AddHours(24) };
+            e.TokensReseteo.Add(token);
+            var web = ctx.RequestServices.GetRequiredService<OpcionesApi>().Web.TrimEnd('/');
+            e.Correos.Add(new Correo { Para = c.Email, Asunto = asunto, Texto = $"{texto} {web}/account/resetpassword/{token.Token}" });
         }
 
         private static (TokenReseteo, string) TokenVigente(Estado e, string guid)

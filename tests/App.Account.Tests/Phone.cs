@@ -7,6 +7,7 @@ using RennoVik.Api;
 using RennoVik.App.Host;
 using RennoVik.App.UI.Home.Views;
 using RennoVik.App.UI.Login.Views;
+using RennoVik.App.UI.Registration.Views;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xunit;
@@ -39,11 +40,40 @@ namespace RennoVik.App.Account.Tests
         /// <summary>A new install, logged in on LoginPage; returns on the home page.</summary>
         public static async Task<UserHomePage> LogInAsync(ApiServer api, string email, string password)
         {
-            var login = Assert.IsType<LoginPage>(await StartNewAsync(api));
+            return await LogInOnAsync(Assert.IsType<LoginPage>(await StartNewAsync(api)), email, password);
+        }
+
+        public static async Task<UserHomePage> LogInOnAsync(LoginPage login, string email, string password)
+        {
             Type(login, "Correo electrónico", email);
             Type(login, "Contraseña", password);
             Tap(login, "Ingresar");
             return await Until(() => Application.Current.ShownPage as UserHomePage);
+        }
+
+        /// <summary>The link of the last mail the API sent to this address.</summary>
+        public static string MailedLink(ApiServer api, string email)
+        {
+            lock (api.Estado.Cerrojo) return api.Estado.Correos.Last(c => c.Para == email).Texto.Split(' ').Last();
+        }
+
+        /// <summary>The phone opens the link (Android hands it to App.OnAppLinkRequestReceived).</summary>
+        public static async Task<ChangePasswordPage> OpenLinkAsync(string link)
+        {
+            Application.Current.SendOnAppLinkRequestReceived(new Uri(link));
+            var page = await Until(() => Shown as ChangePasswordPage);
+            await Until(() => page.Descendants().OfType<Label>().Any(l => l.IsVisible && !string.IsNullOrEmpty(l.Text)));
+            return page;
+        }
+
+        /// <summary>Types the new password twice on ChangePasswordPage and confirms; returns on LoginPage.</summary>
+        public static async Task<LoginPage> ChoosePasswordAsync(ChangePasswordPage page, string password)
+        {
+            var entries = page.Descendants().OfType<Entry>().ToList();
+            Type(entries[0], password);
+            Type(entries[1], password);
+            Tap(page, "CONFIRMAR");
+            return await Until(() => Shown as LoginPage);
         }
 
         public static Page Shown => Application.Current.ShownPage;
@@ -64,7 +94,13 @@ namespace RennoVik.App.Account.Tests
         public static Entry Entry(Element root, string placeholder) =>
             root.Descendants().OfType<Entry>().First(e => e.Placeholder == placeholder);
 
-        public static void Type(Element root, string placeholder, string text) => Entry(root, placeholder).Text = text;
+        /// <summary>Types into the entry key by key, as on the phone (each key raises TextChanged).</summary>
+        public static void Type(Element root, string placeholder, string text) => Type(Entry(root, placeholder), text);
+
+        public static void Type(Entry entry, string text)
+        {
+            for (var i = entry.Text == null ? 1 : 0; i <= text.Length; i++) entry.Text = text.Substring(0, i);
+        }
 
         /// <summary>Taps the button, or the element carrying a tap gesture at or above the label, with this text.</summary>
         public static void Tap(Element root, string text)
