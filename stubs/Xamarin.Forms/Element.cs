@@ -191,9 +191,15 @@ namespace Xamarin.Forms
         internal ResourceDictionary ResourcesIfCreated => _resources;
 
         /// <summary>False when this element or one of its ancestors is disabled: taps and clicks are then ignored.</summary>
-        internal bool IsEnabledInTree
+        public bool IsEnabledInTree
         {
             get { for (Element e = this; e != null; e = e.Parent) if (e is VisualElement v && !v.IsEnabled) return false; return true; }
+        }
+
+        /// <summary>False when this element or one of its ancestors is hidden (what the user would not see).</summary>
+        public bool IsVisibleInTree
+        {
+            get { for (Element e = this; e != null; e = e.Parent) if (e is VisualElement v && !v.IsVisible) return false; return true; }
         }
 
         /// <summary>The navigation of the page this element is on (see <see cref="Page.Navigation"/>).</summary>
