@@ -187,9 +187,10 @@ namespace Xamarin.Forms
                 property.PropertyChanging?.Invoke(this, old, value);
                 OnPropertyChanging(property.PropertyName);
                 slot.Value = value;
-                Changed(property, old, value);
             }
+            // as Xamarin.Forms does, a two-way binding updates its source before the change is announced
             if (!fromBinding && slot.Binding != null) slot.Binding.TargetChanged(this, property, value);
+            if (!same) Changed(property, old, value);
         }
 
         void Changed(BindableProperty property, object old, object value)
