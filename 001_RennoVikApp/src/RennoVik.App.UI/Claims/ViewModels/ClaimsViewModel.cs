@@ -135,6 +135,7 @@ namespace RennoVik.App.UI.Units.ViewModels
                 OperationResult<ClaimContainerModel> response = await _getClaims.Invoke(CancellationTokenSource.Token, Convert.ToString(SelectedUnit.Numero));
                 if (response != null && response.IsSuccess && response.Data != null)
                 {
+                    Items = null;
                     if (response.Data.UnitClaims != null && response.Data.UnitClaims.Any())
                     {
                         Items = new ObservableCollection<ClaimModel>(response.Data.UnitClaims);
