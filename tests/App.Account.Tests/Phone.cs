@@ -48,7 +48,8 @@ namespace RennoVik.App.Account.Tests
             Type(login, "Correo electrónico", email);
             Type(login, "Contraseña", password);
             Tap(login, "Ingresar");
-            return await Until(() => Application.Current.ShownPage as UserHomePage);
+            var form = (RennoVik.App.UI.Base.ViewModels.BaseViewModel)login.BindingContext;
+            return await Until(() => form.IsBusy ? null : Shown as UserHomePage);
         }
 
         /// <summary>The link of the last mail the API sent to this address.</summary>
@@ -90,6 +91,13 @@ namespace RennoVik.App.Account.Tests
         }
 
         public static Task Until(Func<bool> probe) => Until(() => probe() ? "" : null);
+
+        /// <summary>Waits until the page has loaded (its view model is no longer busy) and is shown.</summary>
+        public static async Task<T> Loaded<T>(T page) where T : Page
+        {
+            await Until(() => Shown == page && !((RennoVik.App.UI.Base.ViewModels.BaseViewModel)page.BindingContext).IsBusy);
+            return page;
+        }
 
         public static Entry Entry(Element root, string placeholder) =>
             root.Descendants().OfType<Entry>().First(e => e.Placeholder == placeholder);
