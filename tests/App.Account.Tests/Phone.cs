@@ -114,10 +114,15 @@ namespace RennoVik.App.Account.Tests
         public static void Tap(Element root, string text)
         {
             if (root.Descendants().OfType<Button>().FirstOrDefault(b => b.Text == text) is Button b) { b.SendClicked(); return; }
-            Element e = root.Descendants().OfType<Label>().First(l => l.Text == text);
+            Tap(root.Descendants().OfType<Label>().First(l => l.Text == text));
+        }
+
+        /// <summary>Taps the element, or the first one above it that carries a tap gesture.</summary>
+        public static void Tap(Element e)
+        {
             for (; e != null; e = e.Parent)
                 if (e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault() is TapGestureRecognizer t) { t.SendTapped(v); return; }
-            throw new InvalidOperationException("Nothing to tap at " + text);
+            throw new InvalidOperationException("Nothing to tap");
         }
 
         public static IEnumerable<string> Texts(Element root) =>
