@@ -1,7 +1,8 @@
 // Stand-in for the sign-in providers that 010 (BRILATIA.Framework.Social) calls through IHttpClientFactory:
 // Google (oauth2/v3 tokeninfo and userinfo), Facebook Graph (debug_token, me) and Microsoft Graph (v1.0/me).
 // It is the primary HttpMessageHandler of the caller's factory: it answers for the tokens it issued itself
-// and refuses any other, each provider in its own way. It also issues Apple's identity tokens (signed JWTs).
+// and refuses any other, each provider in its own way. It also issues Apple's identity tokens (signed JWTs), and plays
+// the providers' sign-in pages that an app opens in the browser (OAuth implicit flow: the redirect carries the token).
 using Microsoft.IdentityModel.Tokens;
 using System;
 using System.Collections.Concurrent;
@@ -64,6 +65,44 @@ namespace Social.Providers
                 Expires = expires,
                 SigningCredentials = new SigningCredentials(_appleKey, SecurityAlgorithms.RsaSha256)
             }));
+        }
+
+        /// <summary>The provider's sign-in page for an app (Google's o/oauth2/v2/auth, Facebook's dialog/oauth, response_type=token):
+        /// the user signs in and the page redirects to the app's redirect_uri with an access token in the fragment. The token is
+        /// a JWT (sub, email, given_name, family_name) signed by this stand-in, and userinfo, debug_token and me answer for it.</summary>
+        public string SignIn(string authorizationUrl, SocialProviderUser user)
+        {
+            var uri = new Uri(authorizationUrl);
+            var query = HttpUtility.ParseQueryString(uri.Query);
+            string provider = (uri.Host, uri.AbsolutePath) switch
+            {
+                ("accounts.google.com", "/o/oauth2/v2/auth") => "google",
+                ("www.facebook.com", "/dialog/oauth") => "facebook",
+                _ => null
+            };
+            string redirect = query["redirect_uri"];
+            if (provider == null || string.IsNullOrEmpty(redirect))
+                throw new ArgumentException($"{uri.Host}{uri.AbsolutePath} is not a sign-in page of the stand-in", nameof(authorizationUrl));
+            if (query["response_type"] != "token" || string.IsNullOrEmpty(query["client_id"]))
+                return redirect + "#error=invalid_request";
+
+            var now = DateTime.UtcNow;
+            var handler = new JwtSecurityTokenHandler();
+            string token = handler.WriteToken(handler.CreateJwtSecurityToken(new SecurityTokenDescriptor
+            {
+                Issuer = provider,
+                Audience = query["client_id"],
+                Subject = new ClaimsIdentity(new[]
+                {
+                    new Claim("sub", user.Id), new Claim("email", user.Email), new Claim("given_name", user.FirstName), new Claim("family_name", user.LastName)
+                }),
+                IssuedAt = now,
+                NotBefore = now,
+                Expires = now.AddHours(1),
+                SigningCredentials = new SigningCredentials(_appleKey, SecurityAlgorithms.RsaSha256)
+            }));
+            _tokens[token] = new Issued(provider, user, now, now.AddHours(1));
+            return $"{redirect}#access_token={token}&token_type=Bearer&expires_in=3600";
         }
 
         protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)

@@ -147,6 +147,7 @@ namespace RennoVik.App.UI.Registration.ViewModels
                         await Application.Current.MainPage.Navigation.PushAsync(new RegistrationResultPage());
                     else
                     {
+                        await _getClientByUserName.Invoke(CancellationTokenSource.Token, ClientModel.UserName);
                         Application.Current.MainPage = new AppShell();
                         await Shell.Current.GoToAsync("///main/userhome");
                     }
