@@ -21,19 +21,22 @@ namespace RennoVik.App.Claims.Tests
     {
         static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
 
+        /// <summary>The app started as the phone starts it, on the API stand-in, shown on LoginPage.</summary>
+        public static async Task<LoginPage> StartAsync(ApiServer api)
+        {
+            while (PopupNavigation.Instance.PopupStack.Count > 0) await PopupNavigation.Instance.PopAsync();
+            AppHost.Start(api.Url);
+            if (await AppHost.WaitForStartAsync(Wait) is LoginPage login) return login;
+            // the last test's user is remembered: log out through the flyout
+            await Tap((Element)Shell.Current.FlyoutFooter, "Cerrar Sesión");
+            return await Shown<LoginPage>();
+        }
+
         /// <summary>A fresh API stand-in and the app started on it, logged in as the user on LoginPage (home shown).</summary>
         public static async Task<ApiServer> LogInAsync(string email = "juan.perez@example.com", string password = "Clave123")
         {
             var api = ApiServer.Start("http://127.0.0.1:0");
-            while (PopupNavigation.Instance.PopupStack.Count > 0) await PopupNavigation.Instance.PopAsync();
-            AppHost.Start(api.Url);
-            var page = await AppHost.WaitForStartAsync(Wait);
-            if (!(page is LoginPage login))
-            {
-                // the last test's user is remembered: log out to the LoginPage
-                Application.Current.MainPage = new NavigationPage(new LoginPage());
-                login = (LoginPage)Application.Current.ShownPage;
-            }
+            var login = await StartAsync(api);
             var entries = login.Descendants().OfType<Entry>().ToList();
             entries[0].Text = email;
             entries[1].Text = password;
@@ -47,6 +50,15 @@ namespace RennoVik.App.Claims.Tests
         public static async Task<T> Shown<T>() where T : Page => await Until(() => Application.Current.ShownPage as T);
 
         public static async Task<T> Popup<T>() where T : PopupPage => await Until(() => PopupNavigation.Instance.PopupStack.LastOrDefault() as T);
+
+        /// <summary>The user opens the flyout and taps the item with this title.</summary>
+        public static async Task Flyout(string title)
+        {
+            var shell = Shell.Current;
+            var (item, content) = shell.Items.Where(i => i.IsVisible)
+                .SelectMany(i => i.Items.SelectMany(s => s.Items).Where(c => c.IsVisible && (c.Title ?? i.Title) == title).Select(c => (i, c))).Single();
+            await shell.GoToAsync($"//{item.Route}/{content.Route}");
+        }
 
         /// <summary>The top popup once it shows the text.</summary>
         public static Task<PopupPage> PopupWith(string text) =>
@@ -65,9 +77,9 @@ namespace RennoVik.App.Claims.Tests
 
         public static Task Until(Func<bool> condition) => Until(() => condition() ? "" : null);
 
-        /// <summary>The texts of the visible labels below root.</summary>
+        /// <summary>The texts of the visible labels and buttons below root.</summary>
         public static List<string> Texts(Element root) => root == null ? new List<string>() :
-            root.Descendants().Where(Visible).OfType<Label>().Select(l => l.Text).Where(t => !string.IsNullOrEmpty(t)).ToList();
+            root.Descendants().Where(Visible).Select(e => (e as Label)?.Text ?? (e as Button)?.Text).Where(t => !string.IsNullOrEmpty(t)).ToList();
 
         static bool Visible(Element e)
         {

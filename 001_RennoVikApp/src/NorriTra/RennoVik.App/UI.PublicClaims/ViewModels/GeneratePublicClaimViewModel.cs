@@ -631,6 +631,7 @@ namespace RennoVik.App.UI.PublicClaims.ViewModels
                 MotiveChecked = true;
                 MotiveLabel.Text = args.Description;
                 MotiveLabel.TextColor = Color.Black;
+                CheckValidSteps();
 
             });
 
