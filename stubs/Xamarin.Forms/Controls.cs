@@ -365,12 +365,24 @@ namespace Xamarin.Forms
         public override string ToString() => Url;
     }
 
-    /// <summary>Nothing is loaded: setting Source raises Navigating (which may cancel it), then Navigated (Success), as the
-    /// page would see them; <see cref="NavigateTo"/> is the user following a link in the page.</summary>
+    /// <summary>Nothing is loaded: once the view is on screen, its Source raises Navigating (which may cancel it), then
+    /// Navigated (Success), as the page would see them, a moment later (a phone's web view loads while the page
+    /// appears); <see cref="NavigateTo"/> is the user following a link in the page.</summary>
     public class WebView : View
     {
         public static readonly BindableProperty SourceProperty = Bp.Of<WebView, WebViewSource>(nameof(Source), null, BindingMode.OneWay,
-            (b, o, n) => { if (n is WebViewSource s) ((WebView)b).Load(s, s.ToString()); });
+            (b, o, n) => ((WebView)b).LoadSource());
+
+        void LoadSource()
+        {
+            if (HasRenderer && Source is WebViewSource s) System.Threading.Tasks.Task.Delay(100).ContinueWith(_ => Load(s, s.ToString()));
+        }
+
+        protected override void OnPropertyChanged(string propertyName = null)
+        {
+            base.OnPropertyChanged(propertyName);
+            if (propertyName == "Renderer") LoadSource();
+        }
         public WebViewSource Source { get => (WebViewSource)GetValue(SourceProperty); set => SetValue(SourceProperty, value); }
         public event EventHandler<WebNavigatingEventArgs> Navigating;
         public event EventHandler<WebNavigatedEventArgs> Navigated;
