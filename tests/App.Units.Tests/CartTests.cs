@@ -77,6 +77,7 @@ namespace RennoVik.App.Units.Tests
             Assert.Equal(status, transaction.Estado);
             Assert.Equal("0", Named<Label>(TitleBar(confirm), "NotificationCountShoppingCart").Text);
             Assert.Equal(0, App.ActualUser.NotificationItems);
+            if (status != "PagoRechazado") Assert.Empty(api.Estado.CarritoDe(api.Estado.Clientes[0]).Items);
         }
     }
 }

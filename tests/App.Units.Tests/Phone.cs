@@ -24,7 +24,9 @@ namespace RennoVik.App.Units.Tests
         /// <summary>Starts the app on the API stand-in and logs in as a new install would; returns on the home page.</summary>
         public static async Task LogInAsync(ApiServer api, string email, string password)
         {
+            // the previous app leaves the screen (its pages unsubscribe from the messages), popups included
             while (PopupNavigation.Instance.PopupStack.Count > 0) await PopupNavigation.Instance.PopAsync();
+            if (Application.Current?.MainPage != null) Application.Current.MainPage = new ContentPage();
             // a new install: no stored user, token or cache
             foreach (var key in new[] { "user", "socialuser", "userconfig" }) Plugin.Settings.CrossSettings.Current.Remove(key);
             Xamarin.Essentials.SecureStorage.RemoveAll();
