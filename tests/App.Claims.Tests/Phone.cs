@@ -93,14 +93,29 @@ namespace RennoVik.App.Claims.Tests
         {
             await Until(() => !(root.BindingContext is BaseViewModel vm && vm.IsBusy));
             var hit = await Until(() => root.Descendants().Where(Visible).Where(e => (e as Label)?.Text == text || (e as Button)?.Text == text).ElementAtOrDefault(index));
+            Tap(hit);
+        }
+
+        /// <summary>The user taps the element: a button, or the nearest tap gesture around it.</summary>
+        public static void Tap(Element hit)
+        {
             if (hit is Button b) { b.SendClicked(); return; }
             for (Element e = hit; e != null; e = e.Parent)
             {
                 var tap = (e as View)?.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
                 if (tap != null) { tap.SendTapped(e); return; }
             }
-            throw new InvalidOperationException("Nothing to tap at " + text);
+            throw new InvalidOperationException("Nothing to tap at " + hit);
         }
+
+        /// <summary>The bell of the page's title bar: its count when shown, else null.</summary>
+        public static string Bell(Page page)
+        {
+            var count = BellCount(page);
+            return Visible(count) ? count.Text : null;
+        }
+
+        public static Label BellCount(Page page) => (Label)Shell.GetTitleView(page).FindByName("NotificationCountBell");
 
         public static UserDialogs Dialogs => (UserDialogs)UserDialogs.Instance;
     }
