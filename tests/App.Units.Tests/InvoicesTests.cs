@@ -47,7 +47,7 @@ namespace RennoVik.App.Units.Tests
             Assert.Equal("\x89PNG", Header(png, 4));
 
             var before = Opened;
-            Tap(page.Descendants().OfType<FFImageLoading.Forms.CachedImage>().Single(i => (i.Source as FileImageSource)?.File == "icon_invoice_download.png"));
+            Tap(Icon(page, "icon_invoice_download.png"));
             var pdf = await OpenedAfter(before);
             Assert.EndsWith("factura_FC-0001-00012120.pdf", pdf);
             Assert.Equal("%PDF", Header(pdf, 4));
@@ -55,11 +55,10 @@ namespace RennoVik.App.Units.Tests
             lock (api.Estado.Cerrojo) api.Estado.Unidad(1002).Facturas.ForEach(f => f.Pagada = true);
             page = await TabAsync<MyInvoicePage>(await SelectUnitAsync("Local"), "Mi Factura");
             var alerts = Dialogs.Alerts.Count;
-            await Until(() => Named<FFImageLoading.Forms.CachedImage>(page, "image").BindingContext is RennoVik.App.UI.Units.ViewModels.MyInvoiceViewModel vm && !vm.IsBusy ? "" : null);
-            Tap(page.Descendants().OfType<FFImageLoading.Forms.CachedImage>().Single(i => (i.Source as FileImageSource)?.File == "icon_invoice_download.png"));
+            await Idle(page);
+            Tap(Icon(page, "icon_invoice_download.png"));
             await Until(() => Dialogs.Alerts.Skip(alerts).Any(a => a.Message == "Su unidad está al día.") ? "" : null);
         }
-    
 
         static Element Icon(Element row, string source) =>
             row.Descendants().OfType<FFImageLoading.Forms.CachedImage>().Single(i => (i.Source as FileImageSource)?.File == source);
