@@ -7,7 +7,7 @@ using RennoVik.App.Services.Notifications.Interfaces;
 namespace RennoVik.App.Host
 {
     /// <summary>Stands in for 004's DeviceInstallationService: there is no Firebase here, so push notifications are
-    /// not supported and no FCM token ever arrives.</summary>
+    /// not supported and no FCM token arrives unless one is handed over as the head does (Token).</summary>
     public class HostDeviceInstallationService : IDeviceInstallationService
     {
         private readonly string _deviceId = Guid.NewGuid().ToString("N");
@@ -20,7 +20,14 @@ namespace RennoVik.App.Host
 
         public DeviceInstallation GetDeviceInstallation(params string[] tags)
         {
-            throw new InvalidOperationException("Push notifications are not supported on this host");
+            if (string.IsNullOrWhiteSpace(Token))
+            {
+                throw new InvalidOperationException("Unable to resolve token for FCM");
+            }
+
+            var installation = new DeviceInstallation { InstallationId = GetDeviceId(), Platform = "fcm", PushChannel = Token };
+            installation.Tags.AddRange(tags);
+            return installation;
         }
     }
 
