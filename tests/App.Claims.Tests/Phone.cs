@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Acr.UserDialogs;
 using RennoVik.Api;
 using RennoVik.App.Host;
 using RennoVik.App.UI.Base.ViewModels;
@@ -116,7 +115,5 @@ namespace RennoVik.App.Claims.Tests
         }
 
         public static Label BellCount(Page page) => (Label)Shell.GetTitleView(page).FindByName("NotificationCountBell");
-
-        public static UserDialogs Dialogs => (UserDialogs)UserDialogs.Instance;
     }
 }

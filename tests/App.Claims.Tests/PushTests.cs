@@ -22,7 +22,8 @@ namespace RennoVik.App.Claims.Tests
         // What the Android head does around the logged-in app: FCM hands a token and MainActivity sends
         // "RegisterDeviceForNotifications" (home registers the installation with the user's tags); the periodic job calls
         // INotificationJob.RequestNotifications and its receiver sends "UpdateNotificationCountBell" (a new message: the bell
-        // goes 2 → 3); a tap on the tray notification calls App.HandleNotificationAction (its detail opens, read: bell back to 2).
+        // goes 2 → 3); a tap on the tray notification calls App.HandleNotificationAction (its detail opens, read: bell back to 2;
+        // one no longer there says so).
         [Fact]
         public async Task HeadRegistersThePhoneFollowsTheJobAndOpensATappedNotification()
         {
@@ -47,6 +48,10 @@ namespace RennoVik.App.Claims.Tests
             var detail = await Shown<NotificationDetailPage>();
             var mensaje = api.Estado.Notificaciones.Single(m => m.MensajeId == 20);
             await Until(() => Texts(detail).Contains(mensaje.FechaFormateada) && mensaje.Leido == true && Bell(detail) == "2");
+
+            App.HandleNotificationAction(new PushAction { NotificacionId = "99" });       // a notification no longer there
+            var missing = await Until(() => Application.Current.ShownPage is NotificationDetailPage p && p != detail ? p : null);
+            await Until(() => Texts(missing).Contains("La notificación no existe"));
         }
     }
 }
