@@ -134,7 +134,9 @@ namespace Xamarin.Forms
             if (_page != null) AddLogicalChild(_page);
         }
 
-        /// <summary>The page of this content, built from ContentTemplate the first time it is needed.</summary>
+        /// <summary>The page of this content, built from ContentTemplate the first time it is needed (once, also when a test
+        /// reads the shown page while the app is building it on another thread).</summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public Page GetOrCreateContent()
         {
             if (_page != null) return _page;

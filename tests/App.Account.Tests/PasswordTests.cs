@@ -41,6 +41,7 @@ namespace RennoVik.App.Account.Tests
             Phone.Tap(page, "Registrarme");
             await Phone.Until(() => Phone.Dialogs.Alerts.Count > alerts);
             Assert.Equal("El usuario juan.perez@example.com ya se encuentra registrado", Phone.Dialogs.Alerts.Last().Message);
+            await Phone.Loaded(page);
 
             Phone.Type(page, "Correo electrónico", "ana.sosa@example.com");
             Phone.Tap(page, "Registrarme");
@@ -70,7 +71,7 @@ namespace RennoVik.App.Account.Tests
             Assert.Contains("No existe un usuario registrado con el correo nadie@example.com", Phone.Texts(popup));
             Phone.Tap(popup, "ACEPTAR");
             await Phone.Until(() => Phone.Popup == null);
-            Assert.Same(page, Phone.Shown);
+            await Phone.Loaded(page);
 
             Phone.Type(page, "Correo electrónico", Juan);
             Phone.Tap(page, "CONFIRMAR");

@@ -34,7 +34,9 @@ namespace RennoVik.App.Account.Tests
         public static async Task<Page> StartAsync(ApiServer api)
         {
             AppHost.Start(api.Url);
-            return await AppHost.WaitForStartAsync(Wait);
+            var page = await AppHost.WaitForStartAsync(Wait);
+            await Settle();
+            return page;
         }
 
         /// <summary>A new install, logged in on LoginPage; returns on the home page.</summary>
@@ -49,8 +51,13 @@ namespace RennoVik.App.Account.Tests
             Type(login, "Contraseña", password);
             Tap(login, "Ingresar");
             var form = (RennoVik.App.UI.Base.ViewModels.BaseViewModel)login.BindingContext;
-            return await Until(() => form.IsBusy ? null : Shown as UserHomePage);
+            var home = await Until(() => form.IsBusy ? null : Shown as UserHomePage);
+            await Settle();
+            return home;
         }
+
+        /// <summary>The app ends the step it is in (e.g. the navigation that follows a new shell) before the next tap.</summary>
+        public static Task Settle() => Task.Delay(300);
 
         /// <summary>The link of the last mail the API sent to this address.</summary>
         public static string MailedLink(ApiServer api, string email)

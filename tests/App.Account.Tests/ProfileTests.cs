@@ -34,7 +34,8 @@ namespace RennoVik.App.Account.Tests
 
             Phone.Tap(profile, "EDITAR PERFIL");
             var edit = await Phone.Until(() => Phone.Shown as ProfileEditPage);
-            await Phone.Until(() => Phone.Entry(edit, "Nombre").Text == "Juan");
+            await Phone.Loaded(edit);
+            Assert.Equal("Juan", Phone.Entry(edit, "Nombre").Text);
             Phone.Type(edit, "Celular", "5559999");
             Phone.Tap(edit, "GUARDAR");
             var popup = await Phone.Until(() => Phone.Popup as ResultPopup);
@@ -62,7 +63,8 @@ namespace RennoVik.App.Account.Tests
 
             Phone.Tap(profile, "ELIMINAR CUENTA");
             var unsubscribe = await Phone.Until(() => Phone.Shown as UnsubscribePage);
-            await Phone.Until(() => Phone.Texts(unsubscribe).Contains("Juan"));
+            await Phone.Loaded(unsubscribe);
+            Assert.Contains("Juan", Phone.Texts(unsubscribe));
             Phone.Tap(unsubscribe, "ELIMINAR CUENTA");
             var confirm = await Phone.Until(() => Phone.Popup as ConfirmPopup);
             Assert.Contains("¿Está seguro de eliminar su cuenta?", Phone.Texts(confirm));

@@ -52,14 +52,13 @@ namespace RennoVik.App.Account.Tests
         {
             var page = await Phone.Until(() => Phone.Shown as ProviderLoginPage);
             var web = new OAuthWeb(page.ClientId, page.PackageName);
-            web.Completed += async (sender, token) =>
-            {
-                if (!string.IsNullOrEmpty(token)) await page.SuccessfulLoginAction(token);
-                else await page.FailedLoginAction("No se pudo autenticar");
-            };
-            web.Error += async (sender, error) => await page.FailedLoginAction("No se pudo autenticar");
+            Task done = null;
+            web.Completed += (sender, token) =>
+                done = !string.IsNullOrEmpty(token) ? page.SuccessfulLoginAction(token) : page.FailedLoginAction("No se pudo autenticar");
+            web.Error += (sender, error) => done = page.FailedLoginAction("No se pudo autenticar");
             await web.GetAuthorizationCodeAsync(page.Provider);
             web.GetAuthorizationToken(new Uri(providers.SignIn(Browser.OpenedUris.Last(), user)), page.Provider);
+            await done;
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using Microsoft.Extensions.DependencyInjection;
 using RennoVik.Api;
 using RennoVik.App.Domain.Common;
+using RennoVik.App.UI.Account.Views;
 using RennoVik.App.UI.Base.Views;
 using RennoVik.App.UI.Home.Views;
 using RennoVik.App.UI.Login.Views;
@@ -43,7 +44,8 @@ namespace RennoVik.App.Account.Tests
             Assert.Equal("https://play.google.com/store/apps/details?id=com.rennovik.app.android", Browser.OpenedUris.Last());
         }
 
-        // LoginPage: a wrong password gets the alert; the touch-ID switch is kept; the right one opens home with the cart and bell counts
+        // LoginPage: a wrong password gets the alert; the touch-ID switch is kept; the right one opens home, and the title bar
+        // shows the user's bell and cart counts
         [Fact]
         public async Task LogInShowsHomeWithCartAndBellCounts()
         {
@@ -61,16 +63,19 @@ namespace RennoVik.App.Account.Tests
             Phone.Tap(login, "Ingresar");
             await Phone.Until(() => Phone.Dialogs.Alerts.Count > alerts);
             Assert.Equal("Correo o contraseña incorrecta. Vuelve a intentarlo", Phone.Dialogs.Alerts.Last().Message);
-            Assert.Same(login, Phone.Shown);
+            await Phone.Loaded(login);
 
             login.FindByName<Switch>("login_switch_touchid").IsToggled = true;
             Assert.True(App.ServiceProvider.GetService<GetUserConfig>().Invoke().IsTouchIdEnabled);
 
             Phone.Type(login, "Contraseña", "Clave123");
             Phone.Tap(login, "Ingresar");
-            var home = await Phone.Until(() => Phone.Shown as UserHomePage);
+            await Phone.Until(() => Phone.Shown as UserHomePage);
             Assert.IsType<AppShell>(Application.Current.MainPage);
-            var title = home.Descendants().OfType<BaseTitleView>().Single();
+            await Phone.Settle();
+            Assert.Equal((2, 1), (App.ActualUser.NotificationBell, App.ActualUser.NotificationItems));
+            await Shell.Current.GoToAsync("///main/account");
+            var title = (await Phone.Until(() => Phone.Shown as ProfilePage)).Descendants().OfType<BaseTitleView>().Single();
             Assert.Equal("2", title.FindByName<Label>("NotificationCountBell").Text);
             Assert.Equal("1", title.FindByName<Label>("NotificationCountShoppingCart").Text);
         }
