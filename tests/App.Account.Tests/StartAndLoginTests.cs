@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Microsoft.Extensions.DependencyInjection;
 using RennoVik.Api;
 using RennoVik.App.Domain.Common;
-using RennoVik.App.UI.Account.Views;
 using RennoVik.App.UI.Base.Views;
 using RennoVik.App.UI.Home.Views;
 using RennoVik.App.UI.Login.Views;
@@ -70,12 +69,10 @@ namespace RennoVik.App.Account.Tests
 
             Phone.Type(login, "Contraseña", "Clave123");
             Phone.Tap(login, "Ingresar");
-            await Phone.Until(() => Phone.Shown as UserHomePage);
+            var home = await Phone.Until(() => Phone.Shown as UserHomePage);
             Assert.IsType<AppShell>(Application.Current.MainPage);
-            await Phone.Settle();
-            Assert.Equal((2, 1), (App.ActualUser.NotificationBell, App.ActualUser.NotificationItems));
-            await Shell.Current.GoToAsync("///main/account");
-            var title = (await Phone.Until(() => Phone.Shown as ProfilePage)).Descendants().OfType<BaseTitleView>().Single();
+            var title = home.Descendants().OfType<BaseTitleView>().Single();
+            Assert.False(title.FindByName<Frame>("btn_login").IsVisible);
             Assert.Equal("2", title.FindByName<Label>("NotificationCountBell").Text);
             Assert.Equal("1", title.FindByName<Label>("NotificationCountShoppingCart").Text);
         }

@@ -313,6 +313,7 @@ namespace RennoVik.App.UI.Login.ViewModels
                     await App.ServiceProvider.GetService<GetNotifications>().Invoke(new CancellationTokenSource().Token, actualUser);
 
                     _updateActualUser.Invoke(actualUser);
+                    App.ActualUser = actualUser;
                 }
 
             }

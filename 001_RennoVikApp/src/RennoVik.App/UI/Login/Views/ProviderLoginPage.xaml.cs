@@ -194,6 +194,7 @@ namespace RennoVik.App.UI.Login.Views
                 {
                     await App.ServiceProvider.GetService<GetNotifications>().Invoke(newCancelationTokenSource.Token, actualUser);
                     _updateActualUser.Invoke(actualUser);
+                    App.ActualUser = actualUser;
                 }
             }
             catch (System.Exception exception)
