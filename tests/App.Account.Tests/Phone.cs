@@ -24,6 +24,7 @@ namespace RennoVik.App.Account.Tests
         /// <summary>Starts the app on the API stand-in as a new install (no stored user, token, settings or popups).</summary>
         public static async Task<Page> StartNewAsync(ApiServer api)
         {
+            await Settle();
             while (PopupNavigation.Instance.PopupStack.Count > 0) await PopupNavigation.Instance.PopAsync();
             foreach (var key in new[] { "user", "socialuser", "userconfig", "apiversion" }) Plugin.Settings.CrossSettings.Current.Remove(key);
             Xamarin.Essentials.SecureStorage.RemoveAll();

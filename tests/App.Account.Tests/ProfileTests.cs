@@ -92,7 +92,7 @@ namespace RennoVik.App.Account.Tests
             await Phone.Until(() => Phone.Shown as LoginPage);
             Assert.Null(App.ActualUser);
             Assert.Null(App.ServiceProvider.GetService<GetActualUser>().Invoke());
-            Assert.Empty(Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack);
+            await Phone.Until(() => Phone.Popup == null);
         }
     }
 }
