@@ -15,10 +15,17 @@ namespace RennoVik.App.Host
     /// <summary>The Android head's part of the start (MainActivity.OnCreate), on the stand-ins.</summary>
     public static class AppHost
     {
-        /// <summary>Starts the app as a phone does. <paramref name="apiUrl"/>, when given, takes the place of the
+        /// <summary>Starts the app as a phone does, on its main thread (<see cref="MainThread"/>). <paramref name="apiUrl"/>, when given, takes the place of the
         /// ApiUrl setting of RennoVik.App.appsettings.json (e.g. an API stand-in on a free loopback port).</summary>
         public static App Start(string apiUrl = null)
         {
+            if (!MainThread.Instance.IsCurrent)
+            {
+                App started = null;
+                MainThread.Instance.Send(_ => started = Start(apiUrl), null);
+                return started;
+            }
+
             Forms.Init();
 
             var app = Startup.Init((ctx, services) => ConfigureServices(services, apiUrl));

@@ -375,7 +375,9 @@ namespace Xamarin.Forms
 
         void LoadSource()
         {
-            if (HasRenderer && Source is WebViewSource s) System.Threading.Tasks.Task.Delay(100).ContinueWith(_ => Load(s, s.ToString()));
+            // the page hears of the load on the thread that set the source (the app's main thread, when it has one)
+            var ui = System.Threading.SynchronizationContext.Current == null ? System.Threading.Tasks.TaskScheduler.Default : System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext();
+            if (HasRenderer && Source is WebViewSource s) System.Threading.Tasks.Task.Delay(100).ContinueWith(_ => Load(s, s.ToString()), ui);
         }
 
         protected override void OnPropertyChanged(string propertyName = null)

@@ -37,7 +37,9 @@ namespace RennoVik.App.Units.Tests
             entries[0].Text = email;
             entries[1].Text = password;
             login.Descendants().OfType<Button>().Single(b => b.Text == "Ingresar").SendClicked();
-            await Until(() => Application.Current.ShownPage as UserHomePage);
+            // the login ends by going to ///main/userhome in its new shell (whose first page shows before): wait for its end
+            var form = (RennoVik.App.UI.Base.ViewModels.BaseViewModel)login.BindingContext;
+            await Until(() => form.IsBusy ? null : Application.Current.ShownPage as UserHomePage);
         }
 
         /// <summary>The API stand-in on a free port, with no out-of-service window today unless a test sets one.</summary>
