@@ -26,6 +26,8 @@ namespace RennoVik.App.Account.Tests
         {
             await Settle();
             while (PopupNavigation.Instance.PopupStack.Count > 0) await PopupNavigation.Instance.PopAsync();
+            // on the phone a start is a new process: no view of the previous app still hears the new one's messages
+            MessagingCenter.ClearSubscribers();
             foreach (var key in new[] { "user", "socialuser", "userconfig", "apiversion" }) Plugin.Settings.CrossSettings.Current.Remove(key);
             Xamarin.Essentials.SecureStorage.RemoveAll();
             return await StartAsync(api);

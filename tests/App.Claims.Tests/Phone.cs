@@ -24,6 +24,8 @@ namespace RennoVik.App.Claims.Tests
         public static async Task<LoginPage> StartAsync(ApiServer api)
         {
             while (PopupNavigation.Instance.PopupStack.Count > 0) await PopupNavigation.Instance.PopAsync();
+            // on the phone a start is a new process: no view of the previous app still hears the new one's messages
+            MessagingCenter.ClearSubscribers();
             AppHost.Start(api.Url);
             if (await AppHost.WaitForStartAsync(Wait) is LoginPage login) return login;
             // the last test's user is remembered: log out through the flyout

@@ -19,6 +19,7 @@ namespace RennoVik.App.Units.Tests
             var myUnits = await SelectUnitAsync(unit);
             Tap(Label(myUnits, "Mis Pagos"));
             var payments = await Until(() => Application.Current.ShownPage as PaymentsPage);
+            await Idle(payments);
             Tap(await Until(() => Label(payments, "ADHERIRSE DÉBITO AUTOMÁTICO")));
             var menu = await Until(() => Application.Current.ShownPage as AdhereToAutomaticDebitPage);
             await Idle(menu);

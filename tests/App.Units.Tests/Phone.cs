@@ -27,6 +27,8 @@ namespace RennoVik.App.Units.Tests
             // the previous app leaves the screen (its pages unsubscribe from the messages), popups included
             while (PopupNavigation.Instance.PopupStack.Count > 0) await PopupNavigation.Instance.PopAsync();
             if (Application.Current?.MainPage != null) Application.Current.MainPage = new ContentPage();
+            // on the phone a start is a new process: no view of the previous app still hears the new one's messages
+            MessagingCenter.ClearSubscribers();
             // a new install: no stored user, token or cache
             foreach (var key in new[] { "user", "socialuser", "userconfig" }) Plugin.Settings.CrossSettings.Current.Remove(key);
             Xamarin.Essentials.SecureStorage.RemoveAll();
