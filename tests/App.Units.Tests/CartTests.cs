@@ -22,7 +22,7 @@ namespace RennoVik.App.Units.Tests
                 api.Estado.CarritoDe(api.Estado.Clientes[0]).Items.AddRange(Owed.Select(f => new ItemCarrito { Unidad = 1001, Factura = f }));
             await LogInAsync(api, "juan.perez@example.com", "Clave123");
             var myUnits = await SelectUnitAsync("Casa");
-            Tap(Named<Label>(TitleBar(myUnits), "NotificationCountShoppingCart"));
+            await Tap(Named<Label>(TitleBar(myUnits), "NotificationCountShoppingCart"));
             var page = await Until(() => Application.Current.ShownPage as ShoppingCartPage);
             await Until(() => Owed.All(f => Label(page, f) != null) ? "" : null);
             return page;
@@ -38,12 +38,12 @@ namespace RennoVik.App.Units.Tests
 
             Element row = Label(page, Owed[2]);
             while (!(row.Parent is CollectionView)) row = row.Parent;
-            Tap(row.Descendants().OfType<FFImageLoading.Forms.CachedImage>().Single());
+            await Tap(row.Descendants().OfType<FFImageLoading.Forms.CachedImage>().Single());
             await Until(() => Label(page, Owed[2]) == null && Label(page, "21.650,85") != null ? "" : null);
             Assert.Equal(2, api.Estado.CarritoDe(api.Estado.Clientes[0]).Items.Count);
 
-            Tap(page.Descendants().OfType<FFImageLoading.Forms.CachedImage>().First(Shown));
-            Tap(Label(await Until(() => Popup as ConfirmPopup), "CONFIRMAR"));
+            await Tap(page.Descendants().OfType<FFImageLoading.Forms.CachedImage>().First(Shown));
+            await Tap(Label(await Until(() => Popup as ConfirmPopup), "CONFIRMAR"));
             await Until(() => Label(page, "TU CARRITO ESTÁ VACÍO"));
             Assert.Null(Label(page, Owed[0]));
             Assert.Empty(api.Estado.CarritoDe(api.Estado.Clientes[0]).Items);
@@ -59,7 +59,7 @@ namespace RennoVik.App.Units.Tests
         {
             await using var api = StartApi();
             var cart = await OpenCartAsync(api);
-            Tap(Label(cart, "PAGAR"));
+            await Tap(Label(cart, "PAGAR"));
             var page = await Until(() => Application.Current.ShownPage as PayoutPage);
             var web = page.Descendants().OfType<WebView>().Single();
             var gateway = await Until(() => (web.Source as UrlWebViewSource)?.Url);

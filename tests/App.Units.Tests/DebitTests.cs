@@ -17,10 +17,10 @@ namespace RennoVik.App.Units.Tests
         static async Task<AdhereToAutomaticDebitPage> MenuAsync(string unit)
         {
             var myUnits = await SelectUnitAsync(unit);
-            Tap(Label(myUnits, "Mis Pagos"));
+            await Tap(Label(myUnits, "Mis Pagos"));
             var payments = await Until(() => Application.Current.ShownPage as PaymentsPage);
             await Idle(payments);
-            Tap(await Until(() => Label(payments, "ADHERIRSE DÉBITO AUTOMÁTICO")));
+            await Tap(await Until(() => Label(payments, "ADHERIRSE DÉBITO AUTOMÁTICO")));
             var menu = await Until(() => Application.Current.ShownPage as AdhereToAutomaticDebitPage);
             await Idle(menu);
             return menu;
@@ -28,7 +28,7 @@ namespace RennoVik.App.Units.Tests
 
         static async Task Pick(ContentPage form, string row, string item)
         {
-            Tap(Label(form, row));
+            await Tap(Label(form, row));
             var picker = await Until(() => Popup as PickerPopup);
             var list = picker.Descendants().OfType<CollectionView>().Single();
             list.SendItemTapped(list.ItemsSource.Cast<RennoVik.App.Domain.Common.GenericItem>().Single(i => i.Description == item));

@@ -20,7 +20,7 @@ namespace RennoVik.App.Units.Tests
     {
         static async Task<T> TabAsync<T>(MyUnitsPage myUnits, string menu) where T : Page
         {
-            Tap(Label(myUnits, menu));
+            await Tap(Label(myUnits, menu));
             return await Until(() => Application.Current.ShownPage as T);
         }
 
@@ -47,7 +47,7 @@ namespace RennoVik.App.Units.Tests
             Assert.Equal("\x89PNG", Header(png, 4));
 
             var before = Opened;
-            Tap(Icon(page, "icon_invoice_download.png"));
+            await Tap(Icon(page, "icon_invoice_download.png"));
             var pdf = await OpenedAfter(before);
             Assert.EndsWith("factura_FC-0001-00012120.pdf", pdf);
             Assert.Equal("%PDF", Header(pdf, 4));
@@ -56,7 +56,7 @@ namespace RennoVik.App.Units.Tests
             page = await TabAsync<MyInvoicePage>(await SelectUnitAsync("Local"), "Mi Factura");
             var alerts = Dialogs.Alerts.Count;
             await Idle(page);
-            Tap(Icon(page, "icon_invoice_download.png"));
+            await Tap(Icon(page, "icon_invoice_download.png"));
             await Until(() => Dialogs.Alerts.Skip(alerts).Any(a => a.Message == "Su unidad está al día.") ? "" : null);
         }
 
@@ -83,18 +83,18 @@ namespace RennoVik.App.Units.Tests
             Assert.NotNull(Label(page, "21.650,85"));
             Assert.Null(Label(page, "Su situación no permite generar"));
 
-            Tap(Label(page, "GENERAR RESUMEN DE DEUDA"));
-            Tap(Label(await Until(() => Popup as ConfirmPopup), "CONFIRMAR"));
+            await Tap(Label(page, "GENERAR RESUMEN DE DEUDA"));
+            await Tap(Label(await Until(() => Popup as ConfirmPopup), "CONFIRMAR"));
             var result = await Until(() => Popup as ResultPopup);
             Assert.NotNull(Label(result, "Su RESUMEN DE DEUDA ha sido generado correctamente."));
-            Tap(Label(result, "ACEPTAR"));
+            await Tap(Label(result, "ACEPTAR"));
             await Until(() => Label(page, "RD-0099-00000001"));
             Assert.Null(Label(page, "FC-0001-00011502"));
 
-            Tap(Icon(page, "icon_greennotificationshoppingcart.png"));
+            await Tap(Icon(page, "icon_greennotificationshoppingcart.png"));
             await Until(() => api.Estado.CarritoDe(api.Estado.Clientes[0]).Items.Any(i => i.Factura == "RD-0099-00000001") ? "" : null);
             var before = Opened;
-            Tap(Icon(page, "icon_invoice_download.png"));
+            await Tap(Icon(page, "icon_invoice_download.png"));
             Assert.EndsWith("factura_RD-0099-00000001.pdf", await OpenedAfter(before));
 
             // María's unit may not generate one
@@ -115,26 +115,26 @@ namespace RennoVik.App.Units.Tests
             await LogInAsync(api, "juan.perez@example.com", "Clave123");
             var myUnits = await SelectUnitAsync("Casa");
             await Until(() => Label(myUnits, "VENCE "));
-            Tap(Label(myUnits, "PAGA TU FACTURA"));
+            await Tap(Label(myUnits, "PAGA TU FACTURA"));
             var page = await Until(() => Application.Current.ShownPage as InvoicesPaymentPage);
             var row = await Until(() => Row(page, "FC-0001-00012120"));
             var count = Named<Label>(TitleBar(page), "NotificationCountShoppingCart");
             Assert.Equal("0", count.Text);
 
-            Tap(Icon(row, "icon_greennotificationshoppingcart.png"));
+            await Tap(Icon(row, "icon_greennotificationshoppingcart.png"));
             await Until(() => count.Text == "1" ? "" : null);
             Assert.Equal("FC-0001-00012120", api.Estado.CarritoDe(api.Estado.Clientes[0]).Items.Single().Factura);
 
             var before = Opened;
-            Tap(Icon(await Until(() => Row(page, "FC-0001-00012120")), "icon_invoice_download.png"));
+            await Tap(Icon(await Until(() => Row(page, "FC-0001-00012120")), "icon_invoice_download.png"));
             Assert.EndsWith("factura_FC-0001-00012120.pdf", await OpenedAfter(before));
 
-            Tap(Label(page, "ADHERIRSE FACTURA ELECTRÓNICA"));
-            Tap(Label(await Until(() => Popup as ConfirmPopup), "CONFIRMAR"));
+            await Tap(Label(page, "ADHERIRSE FACTURA ELECTRÓNICA"));
+            await Tap(Label(await Until(() => Popup as ConfirmPopup), "CONFIRMAR"));
             var result = await Until(() => Popup as ResultPopup);
             Assert.NotNull(Label(result, "Se adhirió a la factura electrónica. La recibirá en juan.perez@example.com"));
             Assert.True(api.Estado.Unidad(1001).FacturaEnLinea);
-            Tap(Label(result, "ACEPTAR"));
+            await Tap(Label(result, "ACEPTAR"));
             await Until(() => Label(page, "ADHERIDO A LA FACTURA ELECTRÓNICA"));
         }
 
@@ -148,10 +148,10 @@ namespace RennoVik.App.Units.Tests
             var page = await TabAsync<PaymentsPage>(myUnits, "Mis Pagos");
             var row = await Until(() => Row(page, "FC-0001-00010231"));
             var before = Opened;
-            Tap(row.Descendants().OfType<View>().First(v => v.GestureRecognizers.Any()));
+            await Tap(row.Descendants().OfType<View>().First(v => v.GestureRecognizers.Any()));
             Assert.EndsWith("factura_FC-0001-00010231.pdf", await OpenedAfter(before));
             Assert.True(Enabled(await Until(() => Label(page, "ADHERIRSE FACTURA ELECTRÓNICA"))));
-            Tap(Label(page, "ADHERIRSE DÉBITO AUTOMÁTICO"));
+            await Tap(Label(page, "ADHERIRSE DÉBITO AUTOMÁTICO"));
             await Until(() => Application.Current.ShownPage as AdhereToAutomaticDebitPage);
 
             lock (api.Estado.Cerrojo) api.Estado.Unidad(1002).DebitoAutomatico = true;

@@ -56,9 +56,9 @@ namespace RennoVik.App.Units.Tests
         public static async Task<MyUnitsPage> SelectUnitAsync(string text)
         {
             var page = await GoAsync<MyUnitsPage>("//main/myunits");
-            Tap(Label(page, "Mis Unidades"));
+            await Tap(Label(page, "Mis Unidades"));
             var popup = await Until(() => Popup as UnitSelectionPopup);
-            Tap(await Until(() => Label(popup, text)));
+            await Tap(await Until(() => Label(popup, text)));
             await Until(() => Popup == null);
             return page;
         }
@@ -87,10 +87,14 @@ namespace RennoVik.App.Units.Tests
 
         public static Task Until(Func<bool> probe) => Until(() => probe() ? "" : null);
 
-        /// <summary>Taps the element (or the first one above it) that carries a TapGestureRecognizer; a disabled
-        /// element takes no tap.</summary>
-        public static void Tap(Element e)
+        /// <summary>Taps the element (or the first one above it) that carries a TapGestureRecognizer, once the page it is
+        /// on has ended its step (a user waits for the spinner: a busy view model ignores the tap); a disabled element
+        /// takes no tap.</summary>
+        public static async Task Tap(Element e)
         {
+            var page = e;
+            while (page != null && !(page is Page)) page = page.Parent;
+            await Until(() => !(page?.BindingContext is RennoVik.App.UI.Base.ViewModels.BaseViewModel vm && vm.IsBusy));
             for (; e != null; e = e.Parent)
                 if (e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault() is TapGestureRecognizer t)
                 {

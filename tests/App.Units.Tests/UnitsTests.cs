@@ -24,7 +24,7 @@ namespace RennoVik.App.Units.Tests
             Assert.NotNull(Label(page, "Seleccionar Unidad/Alias"));
             Assert.Null(Label(page, "Mi Factura"));
 
-            Tap(Label(page, "Mis Unidades"));
+            await Tap(Label(page, "Mis Unidades"));
             var popup = await Until(() => Popup as UnitSelectionPopup);
             await Until(() => Label(popup, "Casa (1001)") != null && Label(popup, "Local (1002)") != null);
 
@@ -34,7 +34,7 @@ namespace RennoVik.App.Units.Tests
 
             popup.Descendants().OfType<Entry>().Single().Text = "Loc";
             Button(popup, "BUSCAR").SendClicked();
-            Tap(await Until(() => Label(popup, "Local (1002)")));
+            await Tap(await Until(() => Label(popup, "Local (1002)")));
             await Until(() => Popup == null);
 
             Assert.Equal(1002, App.ActualUser.SelectedUnit.Numero);
@@ -70,13 +70,13 @@ namespace RennoVik.App.Units.Tests
             Assert.Contains("VENCE " + DateTime.Today.AddDays(15).ToString("dd/MM"), text);
             Assert.Contains("11.890,00", text);
             Assert.DoesNotContain("Su unidad tiene deuda", text);
-            Tap(Label(page, "PAGA TU FACTURA"));
+            await Tap(Label(page, "PAGA TU FACTURA"));
             await Until(() => Application.Current.ShownPage as InvoicesPaymentPage);
 
             // debt only: the tap opens the debt tab
             text = await Banner(() => casa.Facturas.Single(f => f.InvoiceNumber == "00012120").Pagada = true);
             Assert.Contains("Su unidad tiene deuda", text);
-            Tap(Label(page, "Su unidad tiene deuda"));
+            await Tap(Label(page, "Su unidad tiene deuda"));
             await Until(() => Application.Current.ShownPage as DebtBalancePage);
 
             // up to date
@@ -99,7 +99,7 @@ namespace RennoVik.App.Units.Tests
             text = await Banner(() => api.Estado.Clientes[0].MovilNumero = "");
             Assert.Contains("IMPORTANTE", text);
             Assert.DoesNotContain("FUERA DE SERVICIO", text);
-            Tap(Label(page, "Editar perfil aquí."));
+            await Tap(Label(page, "Editar perfil aquí."));
             await Until(() => Shell.Current.CurrentState.Location.OriginalString.EndsWith("profileedit") ? "" : null);
         }
 
@@ -110,17 +110,17 @@ namespace RennoVik.App.Units.Tests
             await using var api = StartApi();
             await LogInAsync(api, "juan.perez@example.com", "Clave123");
             var myUnits = await SelectUnitAsync("Casa");
-            Tap(Label(myUnits, "Asociar/Desvincular Unidad"));
+            await Tap(Label(myUnits, "Asociar/Desvincular Unidad"));
             var page = await Until(() => Application.Current.ShownPage as RegisteredUnitsPage);
             await Until(() => Label(page, "Casa (1001)") != null && Label(page, "Local (1002)") != null);
 
-            Tap(Label(page, "Local (1002)").Parent.LogicalChildren.OfType<Label>().Single(l => l.Text == "DESVINCULAR"));
+            await Tap(Label(page, "Local (1002)").Parent.LogicalChildren.OfType<Label>().Single(l => l.Text == "DESVINCULAR"));
             var confirm = await Until(() => Popup as ConfirmPopup);
-            Tap(Label(confirm, "CONFIRMAR"));
+            await Tap(Label(confirm, "CONFIRMAR"));
             await Until(() => Label(page, "Local (1002)") == null && Label(page, "Casa (1001)") != null ? "" : null);
             Assert.DoesNotContain(api.Estado.Clientes[0].Unidades, u => u.Numero == 1002);
 
-            Tap(Label(page, "Casa (1001)").Parent.LogicalChildren.OfType<Label>().Single(l => l.Text == "ALIAS"));
+            await Tap(Label(page, "Casa (1001)").Parent.LogicalChildren.OfType<Label>().Single(l => l.Text == "ALIAS"));
             var edit = await Until(() => Application.Current.ShownPage as EditAliasPage);
             var alias = edit.Descendants().OfType<Entry>().Single();
             await Until(() => alias.Text == "Casa" ? "" : null);
@@ -130,7 +130,7 @@ namespace RennoVik.App.Units.Tests
             Assert.NotNull(Label(result, "Su alias ha sido actualizado correctamente."));
             Assert.Equal("Casa Centro", api.Estado.Clientes[0].Unidades.Single(u => u.Numero == 1001).Alias);
             Assert.Equal("Casa Centro", Named<Label>(TitleBar(myUnits), "bas_DescriptionUnit").Text);
-            Tap(Label(result, "ACEPTAR"));
+            await Tap(Label(result, "ACEPTAR"));
             await Until(() => Application.Current.ShownPage as RegisteredUnitsPage);
         }
 
@@ -156,7 +156,7 @@ namespace RennoVik.App.Units.Tests
             next.SendClicked();
             var popup = await Until(() => Popup as ResultPopup);
             Assert.NotNull(Label(popup, "La unidad ingresada es inválida"));
-            Tap(Label(popup, "ACEPTAR"));
+            await Tap(Label(popup, "ACEPTAR"));
             await Until(() => Popup == null && Shown(next) ? "" : null);
 
             // the wrong owner, then the right one
@@ -176,11 +176,11 @@ namespace RennoVik.App.Units.Tests
             }
             await Confirm(false);
             Assert.NotNull(Label(popup, "El titular seleccionado no corresponde a la unidad"));
-            Tap(Label(popup, "ACEPTAR"));
+            await Tap(Label(popup, "ACEPTAR"));
             page.Descendants().OfType<Button>().Where(Shown).Single(b => b.Text == "ANTERIOR").SendClicked();
             await Confirm(true);
             Assert.NotNull(Label(popup, "Su unidad \"Depto (1004)\", a nombre de FERNANDEZ LUCIA se ha registrado exitosamente."));
-            Tap(Label(popup, "ACEPTAR"));
+            await Tap(Label(popup, "ACEPTAR"));
             registered = await Until(() => Application.Current.ShownPage as RegisteredUnitsPage);
             await Until(() => Label(registered, "Depto (1004)"));
         }
