@@ -1,5 +1,7 @@
 using System;
 using System.Diagnostics;
+using System.Net.Http;
+using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
@@ -40,12 +42,25 @@ namespace RennoVik.App.Host
         static void ConfigureServices(IServiceCollection services, string apiUrl)
         {
             services.AddSingleton<IDeviceInfo, HostDeviceInfo>();
+            services.AddHttpClient("AguasClient").AddHttpMessageHandler(() => new PhoneNetwork());
 
             if (apiUrl != null)
             {
                 // before the app's first request: "AguasClient" takes its BaseAddress from the ApiUrl setting
                 services.AddOptions<HttpClientFactoryOptions>("AguasClient")
                     .PostConfigure<ICurrentConfiguration>((_, configuration) => configuration.ApiUrl = apiUrl);
+            }
+        }
+
+        /// <summary>The phone's network answers on its own threads, so an answer never comes back inside the call that sent
+        /// the request (a loopback API stand-in can answer that fast: the app's step after the call would then run before
+        /// the rest of the tap that made it, e.g. ConfirmPopup closing the ResultPopup its confirm just opened).</summary>
+        sealed class PhoneNetwork : DelegatingHandler
+        {
+            protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                await Task.Yield();
+                return await base.SendAsync(request, cancellationToken);
             }
         }
 
