@@ -80,8 +80,6 @@ namespace RennoVik.Api
     public class Mensaje : MelvanixMensajeExtension
     {
         public int UsuarioId { get; set; }
-        public string Titulo { get; set; }
-        public string Texto { get; set; }
         public bool? Notificado { get; set; }
         public int DiasAtras { get; set; }
     }
@@ -221,7 +219,7 @@ namespace RennoVik.Api
         public void Notificar(int usuarioId, string titulo, string texto, int accion = 1, string valor2 = null) =>
             Notificaciones.Add(new Mensaje
             {
-                MensajeId = NuevoId(), UsuarioId = usuarioId, Titulo = titulo, Texto = texto,
+                MensajeId = NuevoId(), UsuarioId = usuarioId, Asunto = titulo, Contenido = texto,
                 Fecha = DateTime.Now, Leido = false, Notificado = false, ValorInt1 = accion, ValorVarchar2 = valor2
             });
     }

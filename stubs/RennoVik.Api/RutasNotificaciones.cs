@@ -26,7 +26,7 @@ namespace RennoVik.Api
                         && (f.Notificado == null || (m.Notificado ?? false) == f.Notificado)
                         && (f.FechaDesde == null || m.Fecha >= f.FechaDesde.Value.LocalDateTime)
                         && (f.FechaHasta == null || m.Fecha <= f.FechaHasta.Value.LocalDateTime)
-                        && palabras.All(p => $"{m.Titulo} {m.Texto}".Contains(p, StringComparison.CurrentCultureIgnoreCase)))
+                        && palabras.All(p => $"{m.Asunto} {m.Contenido}".Contains(p, StringComparison.CurrentCultureIgnoreCase)))
                     .OrderByDescending(m => m.Fecha).AsEnumerable();
                 if (f.PageSize > 0) lista = lista.Skip((Math.Max(f.PageIndex, 1) - 1) * f.PageSize).Take(f.PageSize);
                 return Ok(lista.ToList());

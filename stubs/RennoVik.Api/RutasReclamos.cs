@@ -1,4 +1,4 @@
-// Stand-in for the utility's RennoVik API: claims (api/claim/*). A unit's claims and the user's public-road
+// Stand-in for the utility's RennoVik API: claims (api/claim/*). A unit's open claims and the user's public-road
 // claims are listed; a new claim gets a number, a retry of an open claim with the same motive answers that
 // claim (isNew false); public-road claims keep location, photos and comment, served back under /imagenes.
 using Microsoft.AspNetCore.Builder;
@@ -51,7 +51,7 @@ namespace RennoVik.Api
                 var abierto = e.ReclamosPublicos.FirstOrDefault(r => r.UsuarioId == c.UsuarioId && r.Motivo == m.Motivo && r.Abierto
                     && Cerca(r.Latitud, m.Latitud) && Cerca(r.Longitud, m.Longitud));
                 if (abierto != null)
-                    return Ok(new ClaimResponseModel { Number = abierto.Numero, Type = motivo.Type, IsNew = false }, YaAbierto);
+                    return Ok(new ClaimResponseModel { Number = abierto.Numero, Type = motivo.Type, IsNew = false }, YaAbierto.Replace("[NUMERO_RECLAMO]", abierto.Numero.ToString()));
                 var r = new ReclamoPublico
                 {
                     Numero = e.NuevoNumeroReclamo(), UsuarioId = c.UsuarioId, NombreUsuario = $"{c.Nombre} {c.Apellido}", Motivo = m.Motivo,
@@ -98,7 +98,7 @@ namespace RennoVik.Api
             }
             return Ok(new ClaimContainerModel
             {
-                UnitClaims = e.Reclamos.Where(r => unidades.Contains(r.Unidad)).OrderByDescending(r => r.Fecha).Select(r => Ver(r, e.MotivosUnidad)).ToList(),
+                UnitClaims = e.Reclamos.Where(r => unidades.Contains(r.Unidad) && r.Abierto).OrderByDescending(r => r.Fecha).Select(r => Ver(r, e.MotivosUnidad)).ToList(),
                 PublicClaims = e.ReclamosPublicos.Where(r => r.UsuarioId == c.UsuarioId).OrderByDescending(r => r.Fecha).Select(r => Ver(r, e.MotivosPublicos)).ToList()
             });
         });

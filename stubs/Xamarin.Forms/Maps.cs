@@ -1,5 +1,6 @@
 // Stands in for Xamarin.Forms.Maps (no rendering): Map keeps its visible region; MoveToRegion sets
-// VisibleRegion at once (raising PropertyChanged as the platform map does when it settles).
+// VisibleRegion once the calling step has ended, on the main thread (raising PropertyChanged as the platform map
+// does when it settles).
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -62,7 +63,10 @@ namespace Xamarin.Forms.Maps
 
         public void MoveToRegion(MapSpan mapSpan)
         {
-            VisibleRegion = mapSpan ?? throw new ArgumentNullException(nameof(mapSpan));
+            if (mapSpan == null) throw new ArgumentNullException(nameof(mapSpan));
+            var main = System.Threading.SynchronizationContext.Current;
+            if (main != null) main.Post(_ => VisibleRegion = mapSpan, null);
+            else System.Threading.Tasks.Task.Run(() => VisibleRegion = mapSpan);
         }
 
         /// <summary>The user pans the map to <paramref name="region"/>.</summary>

@@ -23,7 +23,8 @@ namespace RennoVik.App.Account.Tests
             return await Phone.Until(() => Phone.Shown as GuestUserPage);
         }
 
-        // "Ingresar sin usuario": GuestUserShell's home (with "Iniciar Sesión" on the title bar), useful data and public claims
+        // "Ingresar sin usuario": GuestUserShell's home (with "Iniciar Sesión" on the title bar), useful data and public claims,
+        // whose "RECLAMO EN VIA PÚBLICA" opens the claim page, where the GPS button moves the map to the phone's position
         [Fact]
         public async Task GuestSeesHomeUsefulDataAndPublicClaims()
         {
@@ -41,6 +42,12 @@ namespace RennoVik.App.Account.Tests
             var claims = await Phone.Until(() => Phone.Shown as PublicClaimListPage);
             Assert.Contains("Reclamos en vía pública", Phone.Texts(claims));
             Assert.False(claims.Descendants().OfType<CollectionView>().Single().IsVisible);
+            Phone.Tap(claims, "RECLAMO EN VIA PÚBLICA");
+            var generate = await Phone.Until(() => Phone.Shown as GeneratePublicClaimPage);
+            Geolocation.CurrentLocation = new Location(-31.4135, -64.1811);
+            generate.Descendants().OfType<ImageButton>().Single().SendClicked();
+            var map = generate.Descendants().OfType<Xamarin.Forms.Maps.Map>().Single();
+            await Phone.Until(() => map.VisibleRegion?.Center == new Xamarin.Forms.Maps.Position(-31.4135, -64.1811));
         }
 
         // TermsPage from the flyout and, as a modal with its close icon, from registration: the server's terms text

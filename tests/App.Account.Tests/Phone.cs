@@ -26,8 +26,10 @@ namespace RennoVik.App.Account.Tests
         {
             await Settle();
             while (PopupNavigation.Instance.PopupStack.Count > 0) await PopupNavigation.Instance.PopAsync();
-            // on the phone a start is a new process: no view of the previous app still hears the new one's messages
+            // on the phone a start is a new process: no view of the previous app still hears the new one's messages,
+            // and no route that the previous app's shell registered is known
             MessagingCenter.ClearSubscribers();
+            ((System.Collections.IDictionary)typeof(Routing).GetField("s_routes", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
             foreach (var key in new[] { "user", "socialuser", "userconfig", "apiversion" }) Plugin.Settings.CrossSettings.Current.Remove(key);
             Xamarin.Essentials.SecureStorage.RemoveAll();
             return await StartAsync(api);

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Microsoft.Extensions.DependencyInjection;
 using RennoVik.Api;
 using RennoVik.App.Framework.Config;
+using RennoVik.App.UI.Base.Views;
 using RennoVik.App.UI.Home.Views;
 using RennoVik.App.UI.Login.Views;
 using RennoVik.App.UI.Registration.Views;
@@ -18,7 +19,7 @@ namespace RennoVik.App.Account.Tests
     public class SocialSignInTests
     {
         // ProviderLoginPage: a known, complete client signs in with Google and lands on home; a new one signs in with
-        // Facebook, completes RegistrationPage in social mode and lands on home
+        // Facebook, completes RegistrationPage in social mode and lands on the signed-in home
         [Fact]
         public async Task SignInWithGoogleOrFacebook()
         {
@@ -41,7 +42,8 @@ namespace RennoVik.App.Account.Tests
             Phone.Type(registration, "Cód. área", "351");
             Phone.Type(registration, "Celular", "5557777");
             Phone.Tap(registration, "Registrarme");
-            await Phone.Until(() => Phone.Shown as UserHomePage);
+            var home = await Phone.Until(() => Phone.Shown as UserHomePage);
+            Assert.False(((BaseTitleView)Shell.GetTitleView(home)).FindByName<Frame>("btn_login").IsVisible);
             lock (api.Estado.Cerrojo) Assert.True(api.Estado.ClientePorUsuario("lucia.diaz@example.com").EstaCompleto);
             Assert.Equal("lucia.diaz@example.com", App.ServiceProvider.GetService<GetActualUser>().Invoke().Email);
         }

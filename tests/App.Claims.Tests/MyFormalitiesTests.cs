@@ -11,7 +11,7 @@ namespace RennoVik.App.Claims.Tests
     public class MyFormalitiesTests
     {
         // From home, the flyout's "Mis trámites" opens MyFormalitiesPage; its "Reclamos en curso" row opens the unit tabs on
-        // the claims tab.
+        // the claims tab, where the unit picked in its popup lists its open claims.
         [Fact]
         public async Task MyFormalitiesFromHomeLeadsToTheClaims()
         {
@@ -24,6 +24,10 @@ namespace RennoVik.App.Claims.Tests
             var claims = await Shown<ClaimsPage>();
             Assert.IsType<UnitTabPage>(claims.Parent);
             Assert.Contains("Reclamos en curso", Texts(claims));
+            await Tap(claims, "Seleccionar Unidad/Alias");
+            await Tap(await PopupWith("Casa (1001)"), "Casa (1001)");
+            await Until(() => Texts(claims).Contains("250101"));
+            Assert.DoesNotContain("250102", Texts(claims));
         }
     }
 }

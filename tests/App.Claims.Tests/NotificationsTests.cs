@@ -11,7 +11,7 @@ namespace RennoVik.App.Claims.Tests
 {
     public class NotificationsTests
     {
-        // Juan has 2 unread of 3 (10 "Nueva factura" → debt summary of unit 1001, 11 a link, 12 read). After login the bell
+        // Juan has 2 unread of 3, each with its subject and text (10 "Nueva factura" → debt summary of unit 1001, 11 a link, 12 read). After login the bell
         // (Mis Unidades) shows 2; the list "2 SIN LEER"; opening 11 shows it, marks it read and the bell falls to 1; SIGUIENTE/ANTERIOR move
         // to 12 and back, and on to 10 (read too, bell gone); IR on 10 (unit Local picked) selects unit 1001 and opens its
         // debt summary; ELIMINAR on 12 removes it from the list and the server.
@@ -28,12 +28,15 @@ namespace RennoVik.App.Claims.Tests
             Tap(BellCount(myUnits));
             var list = await Shown<NotificationsPage>();
             await Until(() => Texts(list).Contains("2 SIN LEER"));
+            Assert.Contains("Nueva factura", Texts(list));
             var mensaje = api.Estado.Notificaciones.ToDictionary(m => m.MensajeId.Value);
 
             await Tap(list, mensaje[11].FechaFormateada);
             var detail = await Shown<NotificationDetailPage>();
             await Until(() => mensaje[11].Leido == true && Bell(detail) == "1");
             Assert.Contains(mensaje[11].HoraFormateada, Texts(detail));
+            Assert.Contains("Corte programado", Texts(detail));
+            Assert.Contains("El jueves habrá un corte programado de 8 a 14 hs en barrio Centro.", Texts(detail));
             Assert.Contains("IR", Texts(detail));
             await Tap(detail, "SIGUIENTE");
             await Until(() => Texts(detail).Contains(mensaje[12].FechaFormateada));

@@ -34,8 +34,8 @@ namespace RennoVik.App.Claims.Tests
             Assert.DoesNotContain("250104", Texts(list));
         }
 
-        // Reclamos: the user's public-road claim 250104 is listed. RECLAMO EN VIA PÚBLICA: step 1 takes the position from
-        // the GPS and the motive from OptionSelectionPopup, step 2 a photo from the camera, step 3 a comment; SIGUIENTE and
+        // Reclamos: the user's public-road claim 250104 is listed. RECLAMO EN VIA PÚBLICA: step 1 takes the position the
+        // user's first pan of the map gives and the motive from OptionSelectionPopup, step 2 a photo from the camera, step 3 a comment; SIGUIENTE and
         // CONFIRMAR refuse while their step is incomplete. Confirmed, the success popup gives the number, back on the list
         // the claim is listed, and its DETALLE shows the data, the map on its position and its photo.
         [Fact]
@@ -49,8 +49,9 @@ namespace RennoVik.App.Claims.Tests
 
             await Tap(list, "RECLAMO EN VIA PÚBLICA");
             var generate = await Shown<GeneratePublicClaimPage>();
-            Geolocation.CurrentLocation = new Location(-31.4135, -64.1811);
-            generate.Descendants().OfType<ImageButton>().Single().SendClicked();
+            var pan = generate.Descendants().OfType<Xamarin.Forms.Maps.Map>().Single();
+            await Until(() => pan.VisibleRegion != null);                         // the map settles on the default position
+            pan.SetVisibleRegion(Xamarin.Forms.Maps.MapSpan.FromCenterAndRadius(new Xamarin.Forms.Maps.Position(-31.4135, -64.1811), Xamarin.Forms.Maps.Distance.FromMiles(0.3)));
             await Tap(generate, "SIGUIENTE");                                      // no motive yet: stays on step 1
             Assert.Contains("1. Indique el lugar y el motivo", Texts(generate));
             await Tap(generate, "Seleccione el motivo");
@@ -91,7 +92,7 @@ namespace RennoVik.App.Claims.Tests
             await Tap(detail, "SIGUIENTE");
             var map = detail.Descendants().OfType<CustomMap>().Single();
             Assert.True(map.IsVisible && map.Parent is VisualElement { IsVisible: true });
-            Assert.Equal(new Xamarin.Forms.Maps.Position(-31.4135, -64.1811), map.VisibleRegion.Center);
+            await Until(() => map.VisibleRegion?.Center == new Xamarin.Forms.Maps.Position(-31.4135, -64.1811));
             await Tap(detail, "SIGUIENTE");
             var photos = detail.Descendants().OfType<CollectionView>().Single();
             var url = (string)photos.ItemsSource.Cast<object>().Single();

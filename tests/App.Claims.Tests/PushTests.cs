@@ -6,7 +6,6 @@ using RennoVik.Api;
 using RennoVik.App.Domain.Common;
 using RennoVik.App.Domain.Notifications;
 using RennoVik.App.Framework.Jobs.Interfaces;
-using RennoVik.App.Services;
 using RennoVik.App.Services.Notifications.Interfaces;
 using RennoVik.App.UI.Home.Views;
 using RennoVik.App.UI.Notifications.Views;
@@ -19,7 +18,8 @@ namespace RennoVik.App.Claims.Tests
 {
     public class PushTests
     {
-        // What the Android head does around the logged-in app: FCM hands a token and MainActivity sends
+        // What the Android head does around the logged-in app: FCM hands a token to the DependencyService's device
+        // installation and MainActivity sends
         // "RegisterDeviceForNotifications" (home registers the installation with the user's tags); the periodic job calls
         // INotificationJob.RequestNotifications and its receiver sends "UpdateNotificationCountBell" (a new message: the bell
         // goes 2 → 3); a tap on the tray notification calls App.HandleNotificationAction (its detail opens, read: bell back to 2;
@@ -28,7 +28,7 @@ namespace RennoVik.App.Claims.Tests
         public async Task HeadRegistersThePhoneFollowsTheJobAndOpensATappedNotification()
         {
             await using var api = await LogInAsync();
-            ServiceContainer.Resolve<IDeviceInstallationService>().Token = "fcm-token-juan";
+            DependencyService.Resolve<IDeviceInstallationService>().Token = "fcm-token-juan";   // MainActivity.OnSuccess
             MessagingCenter.Send(new GenericMessage(), "RegisterDeviceForNotifications");
             var installation = await Until(() => api.Estado.Instalaciones.Values.SingleOrDefault());
             Assert.Equal(("fcm", "fcm-token-juan"), (installation.Platform, installation.PushChannel));
@@ -38,7 +38,7 @@ namespace RennoVik.App.Claims.Tests
             var myUnits = await Shown<MyUnitsPage>();
             Assert.Equal("2", Bell(myUnits));
             lock (api.Estado.Cerrojo)
-                api.Estado.Notificaciones.Add(new Mensaje { MensajeId = 20, UsuarioId = 1, Titulo = "Corte", Texto = "Corte mañana", Fecha = DateTime.Now, Leido = false, ValorInt1 = 1 });
+                api.Estado.Notificaciones.Add(new Mensaje { MensajeId = 20, UsuarioId = 1, Asunto = "Corte", Contenido = "Corte mañana", Fecha = DateTime.Now, Leido = false, ValorInt1 = 1 });
             var count = await App.ServiceProvider.GetService<INotificationJob>().RequestNotifications();
             Assert.Equal(3, count);
             MessagingCenter.Send(new GenericMessage(), "UpdateNotificationCountBell", count.Value);

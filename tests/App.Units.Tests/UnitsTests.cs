@@ -134,7 +134,7 @@ namespace RennoVik.App.Units.Tests
             await Until(() => Application.Current.ShownPage as RegisteredUnitsPage);
         }
 
-        // J14: associate a unit in three steps: the unit number, its owner among others, the confirm
+        // J14: associate a unit in three steps: the unit number, its owner among others, the confirm of what was entered
         [Fact]
         public async Task AssociateUnit()
         {
@@ -171,6 +171,7 @@ namespace RennoVik.App.Units.Tests
             {
                 owners.SendItemTapped(owners.ItemsSource.Cast<RennoVik.App.Domain.Common.CheckeableItem>().First(o => o.Description == Owner(right)));
                 page.Descendants().OfType<Button>().Where(Shown).Single(b => b.Text == "SIGUIENTE").SendClicked();
+                Assert.Equal(new[] { "1004", "Depto", Owner(right) }, Texts(page).SkipWhile(t => t != "3. Confirme los datos").Skip(1).Take(3));
                 page.Descendants().OfType<Button>().Where(Shown).Single(b => b.Text == "CONFIRMAR").SendClicked();
                 popup = await Until(() => Popup as ResultPopup);
             }

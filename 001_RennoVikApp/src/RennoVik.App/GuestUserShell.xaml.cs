@@ -26,6 +26,7 @@ namespace RennoVik.App
         void RegisterRoutes()
         {
             routes.Add("usefuldatatab", typeof(UsefulDataTabPage));
+            routes.Add("generatepublicclaim", typeof(UI.PublicClaims.Views.GeneratePublicClaimPage));
 
             foreach (var item in routes)
                 Routing.RegisterRoute(item.Key, item.Value);

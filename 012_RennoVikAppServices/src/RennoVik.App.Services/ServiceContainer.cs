@@ -1,26 +1,22 @@
 using System;
-using System.Collections.Concurrent;
+using Xamarin.Forms;
 
 namespace RennoVik.App.Services
 {
     // Contenedor de los servicios de notificaciones push: el head nativo (BoostrapHelper) los registra,
-    // App y el head los resuelven; cada tipo se crea una sola vez.
+    // App y el head los resuelven; cada tipo se crea una sola vez y queda en el DependencyService, donde el head
+    // también lo busca.
     public static class ServiceContainer
     {
-        private static readonly ConcurrentDictionary<Type, Lazy<object>> Services = new ConcurrentDictionary<Type, Lazy<object>>();
-
-        public static void Register<T>(Func<T> factory)
+        public static void Register<T>(Func<T> factory) where T : class
         {
-            Services[typeof(T)] = new Lazy<object>(() => factory());
+            DependencyService.RegisterSingleton(factory());
         }
 
-        public static T Resolve<T>()
+        public static T Resolve<T>() where T : class
         {
-            if (!Services.TryGetValue(typeof(T), out var service))
-            {
-                throw new InvalidOperationException($"No hay ningún servicio registrado para {typeof(T).Name}.");
-            }
-            return (T)service.Value;
+            return DependencyService.Get<T>()
+                ?? throw new InvalidOperationException($"No hay ningún servicio registrado para {typeof(T).Name}.");
         }
     }
 }

@@ -10,6 +10,10 @@ namespace BRILATIA.Framework.Libreria.Comun
 
         public bool? Leido { get; set; }
 
+        public string Asunto { get; set; }
+
+        public string Contenido { get; set; }
+
         public int? ValorInt1 { get; set; }
 
         public string ValorVarchar1 { get; set; }

@@ -117,6 +117,7 @@ namespace RennoVik.App.UI.Units.ViewModels
                     break;
                 case 3:
                     ShowStep3 = true;
+                    OnPropertyChanged(nameof(UnitModel));
                     break;
                 default:
                     ShowStep1 = true;

@@ -148,6 +148,7 @@ namespace RennoVik.App.UI.Registration.ViewModels
                     else
                     {
                         await _getClientByUserName.Invoke(CancellationTokenSource.Token, ClientModel.UserName);
+                        App.ActualUser = App.ServiceProvider.GetService<GetActualUser>().Invoke();
                         Application.Current.MainPage = new AppShell();
                         await Shell.Current.GoToAsync("///main/userhome");
                     }

@@ -31,6 +31,7 @@ namespace RennoVik.App.UI.Units.Views
             {
                 _viewModel.SelectedUnit = args;
                 _viewModel.SelectedUnitLabel = args.Descripcion;
+                _viewModel.ShowList = true;
                 _viewModel.CancellationTokenSource = new CancellationTokenSource();
                 _viewModel.GetClaims().ConfigureAwait(false);
             });
