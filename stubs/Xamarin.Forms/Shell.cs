@@ -49,6 +49,9 @@ namespace Xamarin.Forms
 
         internal static bool IsRegistered(string route) { lock (s_routes) return s_routes.ContainsKey(route); }
 
+        /// <summary>Drops every registered route (for tests that start the app again in one process).</summary>
+        public static void Clear() { lock (s_routes) s_routes.Clear(); }
+
         public static Element GetOrCreateContent(string route)
         {
             Func<Element> f;

@@ -29,7 +29,7 @@ namespace RennoVik.App.Account.Tests
             // on the phone a start is a new process: no view of the previous app still hears the new one's messages,
             // and no route that the previous app's shell registered is known
             MessagingCenter.ClearSubscribers();
-            ((System.Collections.IDictionary)typeof(Routing).GetField("s_routes", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+            Routing.Clear();
             foreach (var key in new[] { "user", "socialuser", "userconfig", "apiversion" }) Plugin.Settings.CrossSettings.Current.Remove(key);
             Xamarin.Essentials.SecureStorage.RemoveAll();
             return await StartAsync(api);
