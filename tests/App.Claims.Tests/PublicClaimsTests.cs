@@ -35,8 +35,8 @@ namespace RennoVik.App.Claims.Tests
         }
 
         // Reclamos: the user's public-road claim 250104 is listed. RECLAMO EN VIA PÚBLICA: step 1 takes the position the
-        // user's first pan of the map gives and the motive from OptionSelectionPopup, step 2 a photo from the camera, step 3
-        // a comment; SIGUIENTE and CONFIRMAR refuse while their step is incomplete. Confirmed, the success popup gives the
+        // user's first pan of the map gives and the motive from OptionSelectionPopup, step 2 three photos from the camera of
+        // which the first and then the middle one are deleted (those left move up and stay shown), step 3 a comment; SIGUIENTE and CONFIRMAR refuse while their step is incomplete. Confirmed, the success popup gives the
         // number, back on the list the claim is listed, and its DETALLE shows the data, the map on its position and its photo.
         [Fact]
         public async Task NewPublicClaimThroughItsStepsIsListedWithItsDetail()
@@ -61,12 +61,21 @@ namespace RennoVik.App.Claims.Tests
 
             await Tap(generate, "SIGUIENTE");                                      // no photo yet
             Assert.Contains("2. Agregue hasta 3 fotos", Texts(generate));
-            var photo = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".jpg");
-            File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 1, 2, 3, 4, 0xFF, 0xD9 });
-            MediaPicker.NextPhotoPath = photo;
-            await Tap(generate, "AGREGAR FOTO");
-            await Tap(await PopupWith("TOMAR FOTO"), "TOMAR FOTO");
-            await Until(() => Texts(generate).Contains("BORRAR"));
+            var taken = new string[3];
+            for (int i = 0; i < taken.Length; i++)
+            {
+                taken[i] = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".jpg");
+                File.WriteAllBytes(taken[i], new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 1, 2, 3, (byte)i, 0xFF, 0xD9 });
+                MediaPicker.NextPhotoPath = taken[i];
+                await Tap(generate, "AGREGAR FOTO", i);
+                await Tap(await PopupWith("TOMAR FOTO"), "TOMAR FOTO");
+                await Until(() => Texts(generate).Count(t => t == "BORRAR") == i + 1);
+            }
+            await Tap(generate, "BORRAR");
+            await Until(() => Texts(generate).Count(t => t == "BORRAR") == 2);
+            await Tap(generate, "BORRAR", 1);
+            await Until(() => Texts(generate).Count(t => t == "BORRAR") == 1);
+            var photo = taken[1];
             await Tap(generate, "SIGUIENTE");
             await Until(() => Texts(generate).Contains("3. Comentarios"));
 

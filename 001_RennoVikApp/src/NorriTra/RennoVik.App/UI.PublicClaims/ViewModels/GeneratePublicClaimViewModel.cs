@@ -206,6 +206,7 @@ namespace RennoVik.App.UI.PublicClaims.ViewModels
                         if (position == 0)
                         {
                             PhotoPath1 = PhotoPath2;
+                            HasPhoto1 = true;
                             PhotoPath2 = PhotoPath3;
                             PhotoPath3 = null;
                             HasPhoto3 = false;
@@ -213,6 +214,7 @@ namespace RennoVik.App.UI.PublicClaims.ViewModels
                         else if (position == 1)
                         {
                             PhotoPath2 = PhotoPath3;
+                            HasPhoto2 = true;
                             PhotoPath3 = null;
                             HasPhoto3 = false;
                         }
@@ -519,7 +521,8 @@ namespace RennoVik.App.UI.PublicClaims.ViewModels
             }
             catch (Exception ex)
             {
-                throw ex;
+                Crashes.TrackError(ex);
+                await _userDialogs.AlertAsync("Ocurrió un error inesperado al intentar completar esta acción");
             }
             CheckValidSteps();
         }
