@@ -68,8 +68,9 @@ namespace Social.Providers
         }
 
         /// <summary>The provider's sign-in page for an app (Google's o/oauth2/v2/auth, Facebook's dialog/oauth, response_type=token):
-        /// the user signs in and the page redirects to the app's redirect_uri with an access token in the fragment. The token is
-        /// a JWT (sub, email, given_name, family_name) signed by this stand-in, and userinfo, debug_token and me answer for it.</summary>
+        /// the user signs in and the page redirects to the app's redirect_uri with an access token and the request's state in the
+        /// fragment. The token is a JWT (sub, email, given_name, family_name) signed by this stand-in, and userinfo, debug_token
+        /// and me answer for it.</summary>
         public string SignIn(string authorizationUrl, SocialProviderUser user)
         {
             var uri = new Uri(authorizationUrl);
@@ -102,7 +103,8 @@ namespace Social.Providers
                 SigningCredentials = new SigningCredentials(_appleKey, SecurityAlgorithms.RsaSha256)
             }));
             _tokens[token] = new Issued(provider, user, now, now.AddHours(1));
-            return $"{redirect}#access_token={token}&token_type=Bearer&expires_in=3600";
+            string state = query["state"] == null ? "" : "&state=" + HttpUtility.UrlEncode(query["state"]);
+            return $"{redirect}#access_token={token}&token_type=Bearer&expires_in=3600{state}";
         }
 
         protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Net;
+using System.Security.Cryptography;
 using System.Threading.Tasks;
 using BRILATIA.Framework.Social.Enums;
 using Xamarin.Essentials;
@@ -13,6 +14,7 @@ namespace RennoVik.App.Framework.Config
     {
         private readonly string _clientId;
         private readonly string _packageName;
+        private string _state;
 
         public event EventHandler<string> Completed;
         public event EventHandler<string> Error;
@@ -41,6 +43,11 @@ namespace RennoVik.App.Framework.Config
                 throw new NotSupportedException(provider.ToString());
             }
 
+            var bytes = new byte[16];
+            using (var rng = RandomNumberGenerator.Create()) rng.GetBytes(bytes);
+            _state = BitConverter.ToString(bytes).Replace("-", "");
+            url += $"&state={_state}";
+
             return Browser.OpenAsync(url, BrowserLaunchMode.SystemPreferred);
         }
 
@@ -52,8 +59,10 @@ namespace RennoVik.App.Framework.Config
                 .GroupBy(p => p[0])
                 .ToDictionary(g => g.Key, g => g.First().Length > 1 ? WebUtility.UrlDecode(g.First()[1]) : string.Empty);
 
-            if (values.TryGetValue("access_token", out var token) && !string.IsNullOrEmpty(token))
+            if (values.TryGetValue("access_token", out var token) && !string.IsNullOrEmpty(token)
+                && _state != null && values.TryGetValue("state", out var state) && state == _state)
             {
+                _state = null;
                 Completed?.Invoke(this, token);
             }
             else
