@@ -247,6 +247,7 @@ namespace RennoVik.App.UI.Units.ViewModels
                         await OpenResultPopup(message);
 
                         // Refresh the claims view
+                        IsBusy = false;
                         await GetClaims().ConfigureAwait(false);
                     }
                     else
