@@ -332,6 +332,10 @@ namespace RennoVik.App.UI.Units.ViewModels
                     InvoicesToPay = new ObservableCollection<Invoice>(debtHeaderResult.Data.InvoicesToPay);
                     ShowInvoicesToPay = (debtHeaderResult.Data.InvoicesToPay.Count > 0);
                 }
+                else
+                {
+                    InvoicesToPay = new ObservableCollection<Invoice>();
+                }
 
 
                 if (debtHeaderResult.Data.OwedInvoices != null && debtHeaderResult.Data.OwedInvoices.Any())
