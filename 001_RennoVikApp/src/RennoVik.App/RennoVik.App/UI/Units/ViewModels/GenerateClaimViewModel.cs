@@ -154,6 +154,7 @@ namespace RennoVik.App.UI.Units.ViewModels
                         claimFormalityModel.Number = result.Data.Number;
                         var message = ((ClaimFormalityModel)claimFormalityModel).SuccesMessageResult;
                         await OpenResultPopup(message);
+                        IsBusy = false;
                         await GetClaimsAvailable().ConfigureAwait(false);
                         TelemetryHelper.Beat(this, "BTN_GENERAR_CONFIRMAR_EXITO", $"{result.Data.Unit}");
                     }
