@@ -37,7 +37,7 @@ namespace RennoVik.App.UI.Contact.ViewModels
             InstagramCommand = new Command(OnInstagramClicked);
             TwitterCommand = new Command(OnTwitterClicked);
             ViewNameTelemetryInternal = "CONTACTO";
-            PhoneNumber =  string.Format("{0:### ### ####}", double.Parse("08105550100"));
+            PhoneNumber =  string.Format("{0:0### ### ####}", double.Parse("08105550100"));
             this.Titletxt = "Contacto";
         }
        
