@@ -155,7 +155,7 @@ namespace RennoVik.App.UI.UnitPreferences.ViewModels
         {
             string headerTitle = "Seleccione un tipo de teléfono.";
             var list = new List<GenericItem>();
-            foreach (var phoneType in PhoneTypes)
+            foreach (var phoneType in PhoneTypes ?? Enumerable.Empty<PhoneType>())
             {
                 list.Add(new GenericItem
                     {
@@ -177,7 +177,7 @@ namespace RennoVik.App.UI.UnitPreferences.ViewModels
         {
             string headerTitle = "Seleccione un tipo de tarjeta de crédito.";
             var list = new List<GenericItem>();
-            foreach (var creditcard in CreditCardNetwork)
+            foreach (var creditcard in CreditCardNetwork ?? Enumerable.Empty<CreditCardNetwork>())
             {
                 list.Add(new GenericItem
                 {
