@@ -12,9 +12,10 @@ namespace RennoVik.App.Claims.Tests
     public class NotificationsTests
     {
         // Juan has 2 unread of 3, each with its subject and text (10 "Nueva factura" → debt summary of unit 1001, 11 a link,
-        // 12 read). After login the bell (Mis Unidades) shows 2; the list "2 SIN LEER"; opening 11 shows it, marks it read
-        // and the bell falls to 1; SIGUIENTE/ANTERIOR move to 12 and back, and on to 10 (read too, bell gone); IR on 10 (unit Local picked) selects unit 1001 and opens its
-        // debt summary; ELIMINAR on 12 removes it from the list and the server.
+        // 12 read, with no action). After login the bell (Mis Unidades) shows 2; the list "2 SIN LEER"; opening 11 shows it,
+        // marks it read and the bell falls to 1; SIGUIENTE/ANTERIOR move to 12 (no IR) and back, and on to 10 (read too, bell
+        // gone); IR on 10 (unit Local picked) selects unit 1001 and opens its debt summary; ELIMINAR on 12 removes it from the
+        // list and the server.
         [Fact]
         public async Task BellListDetailNextPreviousActionAndDelete()
         {
@@ -40,8 +41,10 @@ namespace RennoVik.App.Claims.Tests
             Assert.Contains("IR", Texts(detail));
             await Tap(detail, "SIGUIENTE");
             await Until(() => Texts(detail).Contains(mensaje[12].FechaFormateada));
+            Assert.DoesNotContain("IR", Texts(detail));
             await Tap(detail, "ANTERIOR");
             await Until(() => Texts(detail).Contains(mensaje[11].FechaFormateada));
+            Assert.Contains("IR", Texts(detail));
             await Tap(detail, "ANTERIOR");
             await Until(() => Texts(detail).Contains(mensaje[10].FechaFormateada) && mensaje[10].Leido == true && Bell(detail) == null);
 

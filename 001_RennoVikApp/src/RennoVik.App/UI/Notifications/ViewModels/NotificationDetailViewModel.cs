@@ -225,6 +225,8 @@ namespace RennoVik.App.UI.Notifications.ViewModels
 				_actualIndex = _actualIndex - 1;
 			}
 			Notificacion.Leido = true;
+			HaveAction = Notificacion.ValorInt1.HasValue && Notificacion.ValorInt1.Value != NotificacionAccionTipoEnum.SinAccion.Value;
+			TieneImagen = !string.IsNullOrEmpty(Notificacion.ValorVarchar1);
 			SetNotificationAsReaded();
 			IsBusy = false;
 		}
@@ -257,6 +259,8 @@ namespace RennoVik.App.UI.Notifications.ViewModels
 				}
 			}
 			Notificacion.Leido = true;
+			HaveAction = Notificacion.ValorInt1.HasValue && Notificacion.ValorInt1.Value != NotificacionAccionTipoEnum.SinAccion.Value;
+			TieneImagen = !string.IsNullOrEmpty(Notificacion.ValorVarchar1);
 			SetNotificationAsReaded();
 			IsBusy = false;
 		}
