@@ -183,6 +183,7 @@ namespace RennoVik.App.UI.Units.ViewModels
                     ShowDebts = Debts != null && Debts.Any();
 
                     DebtTotal = operation.Data.TotalDebtBalanceFormatted;
+                    DebtBalance = null;
 
                     ShowGenerateDebtBalance = operation.Data.IsAllowedGenerateRd;
                 }
