@@ -103,7 +103,8 @@ namespace RennoVik.App.Units.Tests
             await Until(() => Shell.Current.CurrentState.Location.OriginalString.EndsWith("profileedit") ? "" : null);
         }
 
-        // J12/J13: the registered units, unlink after the confirm, and a new alias on the server and the title bar
+        // J12/J13: the registered units, unlink after the confirm, and a new alias on the server and the title bar (an alias
+        // the server refuses is not shown)
         [Fact]
         public async Task RegisteredUnits()
         {
@@ -124,6 +125,13 @@ namespace RennoVik.App.Units.Tests
             var edit = await Until(() => Application.Current.ShownPage as EditAliasPage);
             var alias = edit.Descendants().OfType<Entry>().Single();
             await Until(() => alias.Text == "Casa" ? "" : null);
+            alias.Text = "Casa de la calle San Martín 1200";
+            Button(edit, "ACEPTAR").SendClicked();
+            var refused = await Until(() => Popup as ResultPopup);
+            Assert.NotNull(Label(refused, "El alias no puede tener más de 30 caracteres"));
+            Assert.Equal("Casa", Named<Label>(TitleBar(myUnits), "bas_DescriptionUnit").Text);
+            await Tap(Label(refused, "ACEPTAR"));
+            await Until(() => Popup == null ? "" : null);
             alias.Text = "Casa Centro";
             Button(edit, "ACEPTAR").SendClicked();
             var result = await Until(() => Popup as ResultPopup);

@@ -161,7 +161,7 @@ namespace RennoVik.App.UI.Units.ViewModels
                     await _routingService.NavigateTo("..");
                 };
 
-            if (App.ActualUser.SelectedUnit != null && App.ActualUser.SelectedUnit.UnidadId == Unit.UnidadId)
+            if (string.IsNullOrEmpty(errorMessage) && App.ActualUser.SelectedUnit != null && App.ActualUser.SelectedUnit.UnidadId == Unit.UnidadId)
             {
                 App.ActualUser.SelectedUnit = Unit;
                 _updateActualUser.Invoke(App.ActualUser);
