@@ -42,7 +42,7 @@ namespace RennoVik.App.UI.Units.Views
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
-            MessagingCenter.Unsubscribe<GenericMessage>(this, "UpdateFilterUnit");
+            MessagingCenter.Unsubscribe<GenericMessage, Unit>(this, "UpdateFilterUnit");
             _viewModel.CancellationTokenSource.Cancel();
             _viewModel.IsBusy = false;
         }
