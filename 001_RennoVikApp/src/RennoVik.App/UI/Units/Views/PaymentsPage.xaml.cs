@@ -39,6 +39,8 @@ namespace RennoVik.App.UI.Units.Views
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
+            MessagingCenter.Unsubscribe<GenericMessage>(this, "UpdateInvoices");
+            MessagingCenter.Unsubscribe<GenericMessage>(this, "ConfirmAdhereToOnlineInvoiceFromMyInvoicesThis");
             _viewModel.CancellationTokenSource.Cancel();
             _viewModel.IsBusy = false;
         }
