@@ -260,6 +260,11 @@ namespace RennoVik.App.UI.Units.ViewModels
 
         private async Task GetPayments()
         {
+            if (App.ActualUser == null || App.ActualUser.SelectedUnit == null)
+            {
+                return;
+            }
+
             var operationResult = await _getPayments.Invoke(CancellationTokenSource.Token, App.ActualUser.SelectedUnit.Numero.ToString());
             if (operationResult != null && operationResult.IsSuccess && operationResult.Data != null && operationResult.Data != null)
             {
