@@ -39,8 +39,8 @@ namespace RennoVik.App.UI.PublicClaims.Views
 
         protected override void OnDisappearing()
         {
-            MessagingCenter.Unsubscribe<GenericMessage>(this, "RequestPermissionsResult");
-            MessagingCenter.Unsubscribe<GenericMessage>(this, "ClaimTypeSelected");
+            MessagingCenter.Unsubscribe<GenericMessage, System.Collections.Generic.Dictionary<string, int>>(this, "RequestPermissionsResult");
+            MessagingCenter.Unsubscribe<GenericMessage, RennoVik.App.Domain.Claims.ClaimFormalityModel>(_viewModel, "ClaimTypeSelected");
 
             base.OnDisappearing();
             _viewModel.CancellationTokenSource.Cancel();
