@@ -225,7 +225,7 @@ namespace RennoVik.App.UI.Registration.ViewModels
                 var loginResult = await _loginSocialUser.Invoke(CancellationTokenSource.Token, account.Token, OauthIdentityProviderEnum.APPLE.ToString(), DeviceInfo.Platform.ToString(), socialUser);
                 if (loginResult)
                 {
-                    var clientResult = new OperationResult<Client>();
+                    var clientResult = await _getClientByUserName.Invoke(CancellationTokenSource.Token, account.Email);
 
                     if (clientResult != null && clientResult.IsSuccess && clientResult.Data != null)
                     {
