@@ -128,6 +128,9 @@ namespace RennoVik.App.UI.UnitPreferences.ViewModels
 
             var items = new List<GenericItem>();
 
+            if (this.PhoneTypes == null)
+                return;
+
             foreach (var item in this.PhoneTypes)
             {
                 items.Add(new GenericItem()
