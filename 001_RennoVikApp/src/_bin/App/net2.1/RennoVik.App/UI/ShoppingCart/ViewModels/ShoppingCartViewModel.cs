@@ -143,9 +143,9 @@ namespace RennoVik.App.UI.ShoppingCart.ViewModels
         {
             Items.Clear();
             var r = await _getShoppingCart.Invoke(CancellationTokenSource.Token, App.ActualUser);
-            ShowRemoveAll =  r.Data.Count > 1 ;
-            ShowClean = r.Data.Count > 0 ;
-            if (r.Data.Count == 0)
+            ShowRemoveAll =  r?.Data?.Count > 1 ;
+            ShowClean = r?.Data?.Count > 0 ;
+            if ((r?.Data?.Count ?? 0) == 0)
             {
                 ShowTextClean = "TU CARRITO ESTÁ VACÍO";
                 Items = new ObservableCollection<ShopCartItem>();
@@ -156,7 +156,7 @@ namespace RennoVik.App.UI.ShoppingCart.ViewModels
             }
             if (r != null)
             {
-                if (r.IsSuccess)
+                if (r.IsSuccess && r.Data != null)
                 {
                     foreach (var its in r.Data.Items)
                     {
