@@ -167,9 +167,9 @@ namespace RennoVik.App.Domain.Common
   {
     public const string EnabledButton = "#00aa48";
     public const string DisabledButton = "#332196F3";
-    public static Color AlertToast = Color.FromArgb(238, 28, 37, 1);
-    public static Color SuccessToast = Color.FromArgb(119, 184, 68, 1);
-    public static Color WarningToast = Color.FromArgb(255, 241, 184, 1);
+    public static Color AlertToast = Color.FromArgb(238, 28, 37);
+    public static Color SuccessToast = Color.FromArgb(119, 184, 68);
+    public static Color WarningToast = Color.FromArgb(255, 241, 184);
   }
 
   public class GenericItem
