@@ -76,7 +76,8 @@ namespace BRILATIA.Framework.Membresia.Entidades.ViewModels
             ret.Email = this.Email;
             ret.Membresia = new Membresia();
             ret.Membresia.Habilitado = this.Habilitado;
-            ret.Membresia.Bloqueado = this.Membresia.Bloqueado;
+            if (this.Membresia != null)
+                ret.Membresia.Bloqueado = this.Membresia.Bloqueado;
 
             ret.Membresia.FechaCaducidad = this.FechaCaducidad;
 
