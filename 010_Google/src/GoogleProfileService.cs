@@ -33,6 +33,7 @@ namespace BRILATIA.Framework.Social.Google
             httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", accessToken);
 
             HttpResponseMessage httpResponse = await httpClient.GetAsync(GOOGLE_URI_USERINFO);
+            httpResponse.EnsureSuccessStatusCode();
             string httpResponseContent = await httpResponse.Content.ReadAsStringAsync();
 
             GoogleProfile googleProfile = JsonSerializer.Deserialize<GoogleProfile>(httpResponseContent, _options);
@@ -97,6 +98,7 @@ namespace BRILATIA.Framework.Social.Google
             var uri = new Uri(string.Format(GOOGLE_APITOKENINFO_URL, token));
 
             var response = await httpClient.GetAsync(uri);
+            response.EnsureSuccessStatusCode();
 
             var content = await response.Content.ReadAsStringAsync();
             var tokenInfo = JsonSerializer.Deserialize<GoogleApiTokenInfo>(content, _options);
