@@ -60,6 +60,11 @@ namespace BRILATIA.Framework.Social.Microsoft
 
             HttpResponseMessage apiHttpResponse = await httpClient.GetAsync(MICROSOFT_URI_USERINFO);
 
+            if (!apiHttpResponse.IsSuccessStatusCode)
+            {
+                return null;
+            }
+
             string? apiResponse = await apiHttpResponse.Content.ReadAsStringAsync();
             MicrosoftApiTokenInfo? apiResult = JsonSerializer.Deserialize<MicrosoftApiTokenInfo>(apiResponse, _options);
 
