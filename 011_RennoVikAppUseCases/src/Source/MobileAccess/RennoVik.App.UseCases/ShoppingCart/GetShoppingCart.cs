@@ -40,7 +40,7 @@ namespace RennoVik.App.UseCases.ShoppingCart
             try
             {
                 var response = await _shoppingCartRepository.GetShoppingCartAsync(ct, updateAuthClient);
-                if(response != null)
+                if(response != null && response.Data != null)
                 {
                     if(user == null)
                         user = _accountRepository.ActualUser;
