@@ -225,10 +225,10 @@ namespace RennoVik.App.Services.Account
                 body = "grant_type=client_credentials" +
                        "&client_id=" + this._currentConfiguration.ClientId +
                        "&client_secret=" + this._currentConfiguration.ClientSecret +
-                       "&external_token=" + socialToken +
-                       "&social_email=" + socialUser.Email +
-                       "&social_firstname=" + socialUser.FirstName +
-                       "&social_lastname=" + socialUser.LastName +
+                       "&external_token=" + WebUtility.UrlEncode(socialToken) +
+                       "&social_email=" + WebUtility.UrlEncode(socialUser.Email) +
+                       "&social_firstname=" + WebUtility.UrlEncode(socialUser.FirstName) +
+                       "&social_lastname=" + WebUtility.UrlEncode(socialUser.LastName) +
                        "&provider=" + provider +
                        "&platform=APP-" + platform +
                        "&scope=" + this._currentConfiguration.Scope +
