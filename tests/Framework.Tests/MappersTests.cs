@@ -31,10 +31,12 @@ namespace Framework.Tests
             Assert.True(invoice.IsAllowedCharge);
         }
 
-        [Fact]
-        public void InvoiceMapper_sin_vencimiento_ni_saldo()
+        [Theory]
+        [InlineData(null)]
+        [InlineData("")]
+        public void InvoiceMapper_sin_vencimiento_ni_saldo(string balance)
         {
-            var invoice = InvoiceMapper.DebtStatusInvoiceToInvoice(new DebtStatusInvoice { Balance = null, IsAllowedCharge = "n" });
+            var invoice = InvoiceMapper.DebtStatusInvoiceToInvoice(new DebtStatusInvoice { Balance = balance, IsAllowedCharge = "n" });
 
             Assert.Equal("S/D", invoice.DueDateFormated);
             Assert.Equal("$0", invoice.BalanceFormatted);

@@ -19,7 +19,7 @@ namespace RennoVik.Core.Entities.Mappers
 
             var invoice = new Invoice();
 
-            invoice.Balance = Convert.ToDecimal(debtStatusInvoice.Balance, CULTUREINFO_ES_AR);
+            invoice.Balance = string.IsNullOrEmpty(debtStatusInvoice.Balance) ? 0m : Convert.ToDecimal(debtStatusInvoice.Balance, CULTUREINFO_ES_AR);
             invoice.BalanceFormatted = string.IsNullOrEmpty(debtStatusInvoice.Balance) ? "$0" : $"${debtStatusInvoice.Balance}";
             
             if (!string.IsNullOrEmpty(debtStatusInvoice.DueDate1))
