@@ -1,10 +1,12 @@
 using RennoVik.Api.Internal.Entities;
 using System;
+using System.Globalization;
 
 namespace RennoVik.Core.Entities.Mappers
 {
     public static class ShopCartRequestMapper
     {
+        private static CultureInfo CULTUREINFO_ES_AR = new CultureInfo("es-Ar");
 
         public static ShopCartRequest FromDebtStatusInvoice(DebtStatusInvoice debtStatusInvoice)
         {
@@ -13,8 +15,8 @@ namespace RennoVik.Core.Entities.Mappers
                 InvoiceType = debtStatusInvoice.InvoiceType,
                 InvoicePrefix = debtStatusInvoice.InvoicePrefix,
                 InvoiceNumber = debtStatusInvoice.InvoiceNumber,
-                DueDate = DateTime.Parse(debtStatusInvoice.DueDate1),
-                Balance = decimal.Parse(debtStatusInvoice.Balance)
+                DueDate = DateTime.Parse(debtStatusInvoice.DueDate1, CULTUREINFO_ES_AR),
+                Balance = decimal.Parse(debtStatusInvoice.Balance, CULTUREINFO_ES_AR)
             };
         }
 
