@@ -75,6 +75,7 @@ namespace Framework.Tests
 
         [Theory]
         [InlineData("application/pdf", "pdf", "file-pdf")]
+        [InlineData("image/jpg", "jpg", "file-jpg")]
         [InlineData("image/jpeg", "jpeg", "file-jpg")]
         [InlineData("text/plain", "txt", "file-text")]
         public void FileExtensionEnum_ida_y_vuelta(string contentType, string extension, string icon)

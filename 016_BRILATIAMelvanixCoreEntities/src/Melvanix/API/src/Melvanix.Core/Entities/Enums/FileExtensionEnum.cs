@@ -53,6 +53,7 @@ namespace BRILATIA.Melvanix.Core.Entities.Enums
             {
                 PDF_DESCRIPCION => PDF_ALIAS,
                 ZIP_DESCRIPCION => ZIP_ALIAS,
+                JPG_DESCRIPCION => JPG_ALIAS,
                 JPEG_DESCRIPCION => JPEG_ALIAS,
                 PNG_DESCRIPCION => PNG_ALIAS,
                 TXT_DESCRIPCION => TXT_ALIAS,
@@ -77,6 +78,7 @@ namespace BRILATIA.Melvanix.Core.Entities.Enums
             {
                 PDF_ALIAS => PDF_ICON,
                 ZIP_ALIAS => ZIP_ICON,
+                JPG_ALIAS => JPG_ICON,
                 JPEG_ALIAS => JPEG_ICON,
                 PNG_ALIAS => PNG_ICON,
                 TXT_ALIAS => TXT_ICON,
@@ -101,6 +103,7 @@ namespace BRILATIA.Melvanix.Core.Entities.Enums
             {
                 PDF_ALIAS => PDF_DESCRIPCION,
                 ZIP_ALIAS => ZIP_DESCRIPCION,
+                JPG_ALIAS => JPG_DESCRIPCION,
                 JPEG_ALIAS => JPEG_DESCRIPCION,
                 PNG_ALIAS => PNG_DESCRIPCION,
                 TXT_ALIAS => TXT_DESCRIPCION,
