@@ -39,7 +39,7 @@ namespace RennoVik.App.UI.Units.Views
         {
             base.OnDisappearing();
 
-            MessagingCenter.Unsubscribe<GenericMessage>(this, "RequestPermissionsResult");
+            MessagingCenter.Unsubscribe<GenericMessage, Dictionary<string, int>>(this, "RequestPermissionsResult");
             _viewModel.CancellationTokenSource.Cancel();
             _viewModel.IsBusy = false;
 
