@@ -99,6 +99,11 @@ namespace BRILATIA.Framework.Social.Facebook
 
             var response = await httpClient.GetAsync(uri);
 
+            if (!response.IsSuccessStatusCode)
+            {
+                return null;
+            }
+
             var content = await response.Content.ReadAsStringAsync();
 
             var userInfo = JsonSerializer.Deserialize<FacebookProviderUserDetails>(content, _options);

@@ -1,6 +1,7 @@
 using Autofac;
 using BRILATIA.Framework.Social;
 using BRILATIA.Framework.Social.Apple;
+using BRILATIA.Framework.Social.Entities;
 using BRILATIA.Framework.Social.Facebook;
 using BRILATIA.Framework.Social.Facebook.Interfaces;
 using BRILATIA.Framework.Social.Google;
@@ -74,6 +75,20 @@ namespace Social.Tests
 
             Assert.Equal((nombre, apellido, "maria.gomez@correo.example", socialId, imagen, proveedor),
                 (user.FirstName, user.LastName, user.Email, user.SocialId, user.ImageUrl, user.Provider));
+        }
+
+        [Theory]
+        [InlineData("google")]
+        [InlineData("facebook")]
+        [InlineData("microsoft")]
+        public async Task UnTokenAjenoNoDaUnUsuario(string proveedor)
+        {
+            Task<SocialUser> datos = Servicio(proveedor).GetUserDetailsFromTokenAsync($"{proveedor}-token-ajeno");
+
+            if (proveedor == "google")
+                await Assert.ThrowsAsync<HttpRequestException>(() => datos);
+            else
+                Assert.Null(await datos);
         }
 
         [Fact]
