@@ -28,7 +28,7 @@ namespace RennoVik.App.Units.Tests
             return page;
         }
 
-        // J15: the cart's items and total; one removed, then all after the confirm
+        // The cart's items and total; one removed, then all after the confirm
         [Fact]
         public async Task Cart()
         {
@@ -49,7 +49,7 @@ namespace RennoVik.App.Units.Tests
             Assert.Empty(api.Estado.CarritoDe(api.Estado.Clientes[0]).Items);
         }
 
-        // J15-J17: PAGAR opens the gateway; its approved, rejected or pending end leads to PayoutConfirmPage with
+        // PAGAR opens the gateway; its approved, rejected or pending end leads to PayoutConfirmPage with
         // that status, and the cart count is 0
         [Theory]
         [InlineData("aprobar", "PagoAprobado", "APROBADO.")]

@@ -51,7 +51,7 @@ namespace RennoVik.App.Units.Tests
             Assert.Equal(count, api.Estado.SolicitudesDebito.Count);
         }
 
-        // J18-J20: the menu warns of the debt; the credit-card and bank-account forms are checked, sent and recorded
+        // The menu warns of the debt; the credit-card and bank-account forms are checked, sent and recorded
         [Fact]
         public async Task AutomaticDebit()
         {

@@ -34,7 +34,7 @@ namespace RennoVik.App.Units.Tests
             return Launcher.OpenedFiles.Last().File.FullPath;
         }
 
-        // J5: the last invoice's image, its PDF opened by the launcher, and "Su unidad está al día." for a unit with none
+        // The last invoice's image, its PDF opened by the launcher, and "Su unidad está al día." for a unit with none
         [Fact]
         public async Task MyInvoice()
         {
@@ -70,7 +70,7 @@ namespace RennoVik.App.Units.Tests
             return row;
         }
 
-        // J6: the owed invoices and their total; the debt summary generated after the confirm, then listed,
+        // The owed invoices and their total; the debt summary generated after the confirm, then listed,
         // added to the cart and downloaded; where the unit may not generate one, the warning
         [Fact]
         public async Task DebtBalance()
@@ -106,7 +106,7 @@ namespace RennoVik.App.Units.Tests
             Assert.Null(Label(page, "GENERAR RESUMEN DE DEUDA"));
         }
 
-        // J11: invoices to pay, one added to the cart (the cart count rises), downloaded; the online invoice
+        // Invoices to pay, one added to the cart (the cart count rises), downloaded; the online invoice
         // adhered after the confirm, with the server's message
         [Fact]
         public async Task PayInvoices()
@@ -138,7 +138,7 @@ namespace RennoVik.App.Units.Tests
             await Until(() => Label(page, "ADHERIDO A LA FACTURA ELECTRÓNICA"));
         }
 
-        // J7: the payments list with a receipt to download; the adhesion buttons follow the unit's flags
+        // The payments list with a receipt to download; the adhesion buttons follow the unit's flags
         [Fact]
         public async Task Payments()
         {
@@ -161,7 +161,7 @@ namespace RennoVik.App.Units.Tests
             Assert.False(Enabled(Label(page, "ADHERIDO A DÉBITO AUTOMÁTICO")));
         }
 
-        // J8: the chart's periods and values are the unit's consumptions; a unit with none shows the empty state
+        // The chart's periods and values are the unit's consumptions; a unit with none shows the empty state
         [Fact]
         public async Task Consumption()
         {

@@ -13,7 +13,7 @@ namespace RennoVik.App.Units.Tests
 {
     public class UnitsTests
     {
-        // J1/J3: the unit picker searches the user's units by words; the picked one becomes the selected unit,
+        // The unit picker searches the user's units by words; the picked one becomes the selected unit,
         // and the page, the title bar, the banner and the menu follow it
         [Fact]
         public async Task PickTheUnit()
@@ -45,7 +45,7 @@ namespace RennoVik.App.Units.Tests
             Assert.NotNull(Label(page, "23.150,50"));
         }
 
-        // J2: the header banner shows the state the server holds for the selected unit, and its tap leads on
+        // The header banner shows the state the server holds for the selected unit, and its tap leads on
         [Fact]
         public async Task HeaderBanner()
         {
@@ -103,7 +103,7 @@ namespace RennoVik.App.Units.Tests
             await Until(() => Shell.Current.CurrentState.Location.OriginalString.EndsWith("profileedit") ? "" : null);
         }
 
-        // J12/J13: the registered units, unlink after the confirm, and a new alias on the server and the title bar (an alias
+        // The registered units, unlink after the confirm, and a new alias on the server and the title bar (an alias
         // the server refuses is not shown)
         [Fact]
         public async Task RegisteredUnits()
@@ -142,7 +142,7 @@ namespace RennoVik.App.Units.Tests
             await Until(() => Application.Current.ShownPage as RegisteredUnitsPage);
         }
 
-        // J14: associate a unit in three steps: the unit number, its owner among others, the confirm of what was entered
+        // Associate a unit in three steps: the unit number, its owner among others, the confirm of what was entered
         [Fact]
         public async Task AssociateUnit()
         {
