@@ -36,8 +36,9 @@ namespace RennoVik.App.Claims.Tests
 
         // Reclamos: the user's public-road claim 250104 is listed. RECLAMO EN VIA PÚBLICA: step 1 takes the position the
         // user's first pan of the map gives and the motive from OptionSelectionPopup, step 2 three photos from the camera of
-        // which the first and then the middle one are deleted (those left move up and stay shown), step 3 a comment; SIGUIENTE and CONFIRMAR refuse while their step is incomplete. Confirmed, the success popup gives the
-        // number, back on the list the claim is listed, and its DETALLE shows the data, the map on its position and its photo.
+        // which the first and then the middle one are deleted (those left move up and stay shown), step 3 a comment;
+        // SIGUIENTE and CONFIRMAR refuse while their step is incomplete. Confirmed, the success popup gives the number, back
+        // on the list the claim is listed, and its DETALLE shows the data, the map on its position and its photo.
         [Fact]
         public async Task NewPublicClaimThroughItsStepsIsListedWithItsDetail()
         {
