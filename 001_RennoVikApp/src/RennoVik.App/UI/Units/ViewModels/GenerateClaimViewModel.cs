@@ -152,7 +152,7 @@ namespace RennoVik.App.UI.Units.ViewModels
                     if (result.IsSuccess && result.Data != null && result.Data.IsNew)
                     {
                         claimFormalityModel.Number = result.Data.Number;
-                        var message = ((ClaimFormalityModel)claimFormalityModel).SuccesMessageResult;
+                        var message = claimFormalityModel.SuccesMessageResult;
                         await OpenResultPopup(message);
                         IsBusy = false;
                         await GetClaimsAvailable().ConfigureAwait(false);
