@@ -225,8 +225,7 @@ namespace RennoVik.App.UI.Notifications.ViewModels
 				_actualIndex = _actualIndex - 1;
 			}
 			Notificacion.Leido = true;
-			HaveAction = Notificacion.ValorInt1.HasValue && Notificacion.ValorInt1.Value != NotificacionAccionTipoEnum.SinAccion.Value;
-			TieneImagen = !string.IsNullOrEmpty(Notificacion.ValorVarchar1);
+			ShowActionAndImage();
 			SetNotificationAsReaded();
 			IsBusy = false;
 		}
@@ -259,8 +258,7 @@ namespace RennoVik.App.UI.Notifications.ViewModels
 				}
 			}
 			Notificacion.Leido = true;
-			HaveAction = Notificacion.ValorInt1.HasValue && Notificacion.ValorInt1.Value != NotificacionAccionTipoEnum.SinAccion.Value;
-			TieneImagen = !string.IsNullOrEmpty(Notificacion.ValorVarchar1);
+			ShowActionAndImage();
 			SetNotificationAsReaded();
 			IsBusy = false;
 		}
@@ -272,6 +270,13 @@ namespace RennoVik.App.UI.Notifications.ViewModels
 		}
 
 
+
+		// El botón de acción y la imagen siguen a la notificación mostrada.
+		private void ShowActionAndImage()
+		{
+			HaveAction = Notificacion.ValorInt1.HasValue && Notificacion.ValorInt1.Value != NotificacionAccionTipoEnum.SinAccion.Value;
+			TieneImagen = !string.IsNullOrEmpty(Notificacion.ValorVarchar1);
+		}
 
 		// Metodo que obtiene de la api y conforma la lista de notificaciones del usuario.
 		private async Task GetNotification()
@@ -291,7 +296,7 @@ namespace RennoVik.App.UI.Notifications.ViewModels
 					if (!NotificacionNoExiste)
 					{
 						Notificacion.Leido = true;
-						HaveAction = Notificacion.ValorInt1.HasValue && Notificacion.ValorInt1.Value != NotificacionAccionTipoEnum.SinAccion.Value;
+						ShowActionAndImage();
 						_totalNotificaciones = notifications.Count();
 						if (_totalNotificaciones > 1)
 						{
@@ -299,7 +304,6 @@ namespace RennoVik.App.UI.Notifications.ViewModels
 						}
 
 						_actualIndex = notifications.FindIndex(x => x.MensajeId.ToString() == NotificacionId);
-						TieneImagen = !string.IsNullOrEmpty(Notificacion.ValorVarchar1);
 						SetNotificationAsReaded();
 					}
 					else
