@@ -94,6 +94,9 @@ namespace RennoVik.App.Units.Tests
             Assert.Contains("FUERA DE SERVICIO", text);
             Assert.Contains("Estamos realizando tareas de mantenimiento hasta las 23 : 59", text);
             Assert.DoesNotContain("PAGA TU FACTURA", text);
+            // the home, back on it, hides its units' shortcuts
+            var home = await GoAsync<RennoVik.App.UI.Home.Views.UserHomePage>("//main/userhome");
+            await Until(() => !Named<AbsoluteLayout>(home, "HomeMyUnits").IsVisible);
 
             // an incomplete profile (no mobile number): the tap opens the profile
             text = await Banner(() => api.Estado.Clientes[0].MovilNumero = "");

@@ -1,7 +1,9 @@
 using System.Collections.ObjectModel;
 using System.Data;
+using System.Text.Json;
 using BRILATIA.Framework.Data.Dapper.Extensions;
 using Microsoft.Data.SqlClient.Server;
+using RennoVik.Core.Entities.DTOs;
 using RennoVik.Core.Entities.Extensions;
 using Xunit;
 
@@ -29,6 +31,14 @@ namespace Framework.Tests
 
             Assert.Equal(5, items.FindIndex(2, c => c == 'f'));
             Assert.Equal(0, items.FindIndex(c => c == 'a'));
+        }
+
+        [Fact]
+        public void LoginDTO_lleva_un_CUIL_de_once_digitos()
+        {
+            var login = JsonSerializer.Deserialize<LoginDTO>("{\"Cuil\":20123456789,\"Password\":\"Clave123\"}");
+
+            Assert.Equal(20123456789, login.Cuil);
         }
 
         [Theory]

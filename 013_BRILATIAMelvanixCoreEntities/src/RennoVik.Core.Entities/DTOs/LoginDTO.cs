@@ -2,7 +2,7 @@ namespace RennoVik.Core.Entities.DTOs
 {
     public class LoginDTO
     {
-        public int Cuil { get; set; }
+        public long Cuil { get; set; }
         public string Password { get; set; }
     }
 }

@@ -16,18 +16,18 @@ namespace RennoVik.App.UI.Home.Views
             InitializeComponent();
             _viewModel = App.ServiceProvider.GetService<UserHomeViewModel>();
 
-            MessagingCenter.Subscribe(this, "UpdateDisableHome",
-               (GenericMessage obj) => { HomeMyUnits.IsVisible = false; });
-
-            MessagingCenter.Subscribe(this, "UpdateHome",
-               (GenericMessage obj) => { HomeMyUnits.IsVisible = true; });
-
             BindingContext = _viewModel;
         }
 
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            MessagingCenter.Subscribe(this, "UpdateDisableHome",
+               (GenericMessage obj) => { HomeMyUnits.IsVisible = false; });
+
+            MessagingCenter.Subscribe(this, "UpdateHome",
+               (GenericMessage obj) => { HomeMyUnits.IsVisible = true; });
+
             if (this.userhome_headerinvoice.ViewModel != null &&
                           this.userhome_headerinvoice.ViewModel.IsInitialized)
             {
